@@ -1,0 +1,41 @@
+using System;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace Selnotor
+{
+    static class Program
+    {
+		/// <summary>
+		/// Kept in a static field so the mutex stays referenced for the whole run.
+		/// </summary>
+		static Mutex s_Mutex;
+
+		/// <summary>
+		/// The main entry point for the application.
+		/// </summary>
+		[STAThread]
+        static void Main(string[] args)
+        {
+			bool bOnlyInstance;
+			// A Local\ name limits the check to the current session, so another logged-on user can
+			// run their own copy; createdNew is false when this session already holds the mutex.
+			s_Mutex = new Mutex(false, "Local\\MyAppName{A6F214AB-669D-41B2-9F30-8DD5E5AC9AE1}", out bOnlyInstance);
+			if (!bOnlyInstance)
+			{
+				frmMainProgPrompt dlg = new frmMainProgPrompt();
+				dlg.ShowDialog();
+			}
+			else
+			{
+				SelnotorWCFThreadHost host = new SelnotorWCFThreadHost();
+				Application.EnableVisualStyles();
+				Application.SetCompatibleTextRenderingDefault(false);
+				// Blocks until the main window closes; only then is the host stopped.
+				Application.Run(GlobalClass.DlgMain = new frmMain());
+				host.Stop();
+				Thread.Sleep(100);
+			}
+        }
+    }
+}
