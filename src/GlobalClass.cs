@@ -1,4 +1,3 @@
-using Microsoft.Scripting;
 using NationalInstruments.DAQmx;
 using System;
 using System.Collections.Generic;

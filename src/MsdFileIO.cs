@@ -243,7 +243,7 @@ namespace Selnotor{
                 }
 
                 // Update some spectrum header info:
-                long relTimeStamp = spec.RelativeTimeStamp; // shoehorn this in here, since it was computed in selnotor and passed to file io. It was just created in SelnotorMsd and isn't a data member of MsdFileIO. 
+                long relTimeStamp = spec.RelativeTimeStamp.ToBinary(); // shoehorn this in here, since it was computed in selnotor and passed to file io. It was just created in SelnotorMsd and isn't a data member of MsdFileIO. 
                 // NumPoints is overwritten from the data length so the header written below always
                 // matches the number of points written after it.
                 spec.NumPoints = spec.Data.Length;

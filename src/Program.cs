@@ -31,6 +31,7 @@ namespace Selnotor
 				SelnotorWCFThreadHost host = new SelnotorWCFThreadHost();
 				Application.EnableVisualStyles();
 				Application.SetCompatibleTextRenderingDefault(false);
+				PdfSharp.Fonts.GlobalFontSettings.FontResolver = new PdfSharp.Snippets.Font.FailsafeFontResolver();
 				// Blocks until the main window closes; only then is the host stopped.
 				Application.Run(GlobalClass.DlgMain = new frmMain());
 				host.Stop();

@@ -58,6 +58,7 @@ namespace Selnotor
         public string DataFileName { get; set; }                  // cm.fileName obtained from the main program
        
         public List<Spectrum> QuadSpecList { get; set; }
+        public int Start { get; set; }                             // index in QuadSpecList of the spectrum the scope's stats show
 
         
         public string elementID;

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 namespace Selnotor
@@ -16,6 +18,23 @@ namespace Selnotor
         public double EndTime { get; set; }
         public double StartMass { get; set; }
         public double EndMass { get; set; }
+
+        // Read by the scope plot only; not written to .msd files.
+        public double YTrimMin { get { return MinIntensity; } }
+        public DateTime AcqTime { get { return RelativeTimeStamp; } }
+        /// <summary>
+        /// Fixed m/z axis limits for the mass plot (Max/Min switch YMaxAxis/YMinAxis on); off by default.
+        /// </summary>
+        public TOFAxisParam TOFParam { get; set; }
+        /// <summary>
+        /// Raw records (mV per point of Data) behind this spectrum; more than one is drawn as a stack.
+        /// </summary>
+        public List<double[]> TOFRawSpecs { get; set; }
+        public struct TOFAxisParam
+        {
+            public bool Max, Min;
+            public double YMaxAxis, YMinAxis;
+        }
         #endregion
 
         #region class methods
@@ -25,6 +44,7 @@ namespace Selnotor
         public SpectrumTOF_MT ()
         {
             StartTime = EndTime = StartMass = EndMass = 0.0;
+            TOFRawSpecs = new List<double[]>();
         }
 
         /// <summary>

@@ -388,7 +388,7 @@ namespace Selnotor
                 XmlNodeList rootChildren = GlobalClass.XmlWrkCfgOnlyDoc.SelectNodes(Xpath);
                 // Top-level elements are put in sibling order using the working tune document
                 // before they are added, so the tree keeps that order.
-                var HiearSortedChildren = XmlDomUtils.RankBySibOrder(rootChildren, GlobalClass.XmlWrkTuneDoc);
+                var HiearSortedChildren = XmlDomUtils.RankBySibOrder(rootChildren, GlobalClass.XmlWrkTuneDoc, true, true);
                 for (int ix = 0; ix < HiearSortedChildren.Count; ix++)           
                 {
                     XmlNode node = HiearSortedChildren.ElementAt(ix).Value;
@@ -398,7 +398,7 @@ namespace Selnotor
                     XmlNodeList childBranchs = GlobalClass.XmlWrkCfgOnlyDoc.SelectNodes(Xpath);
                     if ((childBranchs != null) && (childBranchs.Count > 0))
                     {
-                        cfgTreeUt.addChildBranches(tBranch, childBranchs, GlobalClass.XmlWrkCfgOnlyDoc);
+                        cfgTreeUt.addChildBranches(tBranch, childBranchs, GlobalClass.XmlWrkCfgOnlyDoc, true, true);
                     }
                     showList.Add(tBranch);
                 }

@@ -317,7 +317,7 @@ namespace Selnotor
 
         /// <summary>
         /// Runs the file, then requires it to define a global table SelnotorIDs listing the ids it
-        /// changed. Without that table the state is closed and nothing is pushed to the screens.
+        /// changed. Without that table nothing is pushed to the screens.
         /// </summary>
         private void processLuaFile(string luaFileName)
         {
@@ -331,7 +331,6 @@ namespace Selnotor
                     Console.Beep();
                     MessageBox.Show(this, "Lua table 'SelnotorIDs' was not found.\n\n\tThe lua file will not be loaded into memory...", "Selnotor",
                         MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    lua.Close();
                     return;
                 }
                 foreach (DictionaryEntry de in lua.GetTable("SelnotorIDs"))
@@ -345,7 +344,6 @@ namespace Selnotor
             }
             catch (System.Exception error)
             {
-                lua.Close();
                 MessageBox.Show(this, "Error processLuaFile(): " + error.Message + "\n" + error.StackTrace, "Selnotor",
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
             }

@@ -273,6 +273,19 @@ namespace Selnotor
 
         private void buttonExec_Click(object sender, System.EventArgs e)
         {
+            try
+            {
+                // Same shared scope and bindings as buttonLoad_Click; an expression's value is shown.
+                pyScope.SetVariable("Set", new PythonSet(fromOutside.Set));
+                pyScope.SetVariable("Get", new PythonGet(fromOutside.Get));
+                object result = pyEngine.Execute(textBoxPythonCmd.Text, pyScope);
+                textBoxLuaResult.Text = (result == null) ? "" : result.ToString();
+            }
+            catch (Exception err)
+            {
+                MessageBox.Show(this, "Error: buttonExec_Click() - " + err.Message + "\n" + err.StackTrace,
+                            "Selnotor", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
         }
 
         ////////////////////////////////////////////////////////////////////

@@ -276,58 +276,60 @@ namespace Selnotor
                 PdfPage page = document.AddPage();
                 XGraphics xgraphics = XGraphics.FromPdfPage(page);
 
-                XFont xfont = new XFont("Arial", 11, XFontStyle.BoldItalic);
+                XFont xfont = new XFont("Arial", 11, XFontStyleEx.BoldItalic);
 
-                Point location = new Point(10, 10);
+                XPoint location = new XPoint(10, 10);
                 string space5 = "          ";
 
                 for (int i = 0; i < 3; i++)
                 {
                     xgraphics.DrawString("", xfont, XBrushes.Black, location);
                     // Empty strings draw nothing; only the half-line step moves the text down.
-                    location.Y += ((int)xfont.GetHeight(xgraphics) / 2);
+                    location.Y += ((int)xfont.GetHeight() / 2);
                 }
 
                 if (isDecRun == true)
                 {
                     xgraphics.DrawString(space5 + "Decade Run for Quarupole #:" + quadNum , xfont, XBrushes.Black, location);
-                    location.Y += ((int)xfont.GetHeight(xgraphics) / 2);
+                    location.Y += ((int)xfont.GetHeight() / 2);
 
                     for (int i = 0; i < 7; i++)
                     {
                         xgraphics.DrawString("", xfont, XBrushes.Black, location);
-                        location.Y += ((int)xfont.GetHeight(xgraphics) / 2);
+                        location.Y += ((int)xfont.GetHeight() / 2);
                     }
                 }
                 else
                 {
                     xgraphics.DrawString(space5 + "Resolution Run for Quarupole #:" + quadNum, xfont, XBrushes.Black, location);
-                    location.Y += ((int)xfont.GetHeight(xgraphics) / 2);
+                    location.Y += ((int)xfont.GetHeight() / 2);
 
                     xgraphics.DrawString("", xfont, XBrushes.Black, location);
-                    location.Y += ((int)xfont.GetHeight(xgraphics) / 2);
+                    location.Y += ((int)xfont.GetHeight() / 2);
 
                     xgraphics.DrawString(space5 + "m/z " + resMass , xfont, XBrushes.Black, location);
                     xgraphics.DrawString("", xfont, XBrushes.Black, location);
-                    location.Y += ((int)xfont.GetHeight(xgraphics));
+                    location.Y += ((int)xfont.GetHeight());
 
                     xgraphics.DrawString(space5 + "m/z " + textBoxDecadeRun.Text, xfont, XBrushes.Black, location);
                     
                     for (int i = 0; i < 3; i++)
                     {
                         xgraphics.DrawString("", xfont, XBrushes.Black, location);
-                        location.Y += ((int)xfont.GetHeight(xgraphics) / 2);
+                        location.Y += ((int)xfont.GetHeight() / 2);
                     }
                 }
 
-                xgraphics.DrawImage(img, location);
+                MemoryStream pngStream = new MemoryStream();
+                img.Save(pngStream, ImageFormat.Png);
+                xgraphics.DrawImage(XImage.FromStream(pngStream), location);
 
                 // The timestamp goes 0.8 of the captured image height below the image's top edge.
                 location.Y = (location.Y + (int)(screenGrfx.VisibleClipBounds.Height * 0.8));
                 
                 string commentLine = System.DateTime.Now.ToString();
 
-                xgraphics.DrawString(space5 + commentLine, xfont, Brushes.Black, location);
+                xgraphics.DrawString(space5 + commentLine, xfont, XBrushes.Black, location);
 
                 string dataDir = "";
                 // Without a set data folder, the path is cut just before "Config" and "Data\" is
@@ -372,8 +374,12 @@ namespace Selnotor
 
                 File.Move(fileName, finalFileName);
 
-                // The PDF opens in the system's default viewer for the file type.
-                Process.Start(finalFileName);
+                // The PDF opens in the system's default viewer for the file type (Mono hands a
+                // document to no viewer itself, so there it goes through xdg-open).
+                if (Environment.OSVersion.Platform == PlatformID.Unix)
+                    Process.Start("xdg-open", "\"" + finalFileName.Replace('\\', '/') + "\"");
+                else
+                    Process.Start(finalFileName);
 
                 //restore this form
                 if (wasMaximized)

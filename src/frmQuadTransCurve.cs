@@ -228,9 +228,9 @@ PdfSharp.Pdf.PdfDocument();
                 PdfSharp.Drawing.XGraphics gfx =
 PdfSharp.Drawing.XGraphics.FromPdfPage(page);
                 PdfSharp.Drawing.XFont font = new PdfSharp.Drawing.XFont("Arial",
-11, PdfSharp.Drawing.XFontStyle.BoldItalic);
+11, PdfSharp.Drawing.XFontStyleEx.BoldItalic);
 
-                Point p_PicPoint = new Point(10, 10);
+                PdfSharp.Drawing.XPoint p_PicPoint = new PdfSharp.Drawing.XPoint(10, 10);
                 string tab = "          ";
 
                 // Each empty DrawString with a half-line step only moves the pen down. Three of
@@ -239,36 +239,38 @@ PdfSharp.Drawing.XGraphics.FromPdfPage(page);
                 {
                     gfx.DrawString("", font, PdfSharp.Drawing.XBrushes.Black,
 p_PicPoint);
-                    p_PicPoint.Y += (int)(font.GetHeight(gfx) / 2);
+                    p_PicPoint.Y += (int)(font.GetHeight() / 2);
                 }
 
                 gfx.DrawString(tab + "Resolution - Transmission Curve to Quadrupole #:" + quadNum, font, PdfSharp.Drawing.XBrushes.Black, p_PicPoint);
-                p_PicPoint.Y += (int)(font.GetHeight(gfx) / 2);
+                p_PicPoint.Y += (int)(font.GetHeight() / 2);
                 gfx.DrawString("", font, PdfSharp.Drawing.XBrushes.Black,
 p_PicPoint);
-                p_PicPoint.Y += (int)(font.GetHeight(gfx) / 2);
+                p_PicPoint.Y += (int)(font.GetHeight() / 2);
                 gfx.DrawString(tab + "m/z " + mass, font,
 PdfSharp.Drawing.XBrushes.Black, p_PicPoint);
-                p_PicPoint.Y += (int)(font.GetHeight(gfx) / 2);
+                p_PicPoint.Y += (int)(font.GetHeight() / 2);
                 gfx.DrawString("", font, PdfSharp.Drawing.XBrushes.Black,
 p_PicPoint);
-                p_PicPoint.Y += (int)(font.GetHeight(gfx) / 2);
+                p_PicPoint.Y += (int)(font.GetHeight() / 2);
                 gfx.DrawString(tab + "Transmission @ 2.00 amu width: " + transInfo20
 + "%", font, PdfSharp.Drawing.XBrushes.Black, p_PicPoint);
-                p_PicPoint.Y += (int)(font.GetHeight(gfx) / 2);
+                p_PicPoint.Y += (int)(font.GetHeight() / 2);
                 gfx.DrawString("", font, PdfSharp.Drawing.XBrushes.Black,
 p_PicPoint);
-                p_PicPoint.Y += (int)(font.GetHeight(gfx) / 2);
+                p_PicPoint.Y += (int)(font.GetHeight() / 2);
                 gfx.DrawString(tab + "Transmission @ 0.70 amu width: " + transInfo07
 + "%", font, PdfSharp.Drawing.XBrushes.Black, p_PicPoint);
                 gfx.DrawString("", font, PdfSharp.Drawing.XBrushes.Black,
 p_PicPoint);
-                p_PicPoint.Y += (int)(font.GetHeight(gfx) / 2);
+                p_PicPoint.Y += (int)(font.GetHeight() / 2);
 
-                gfx.DrawImage((PdfSharp.Drawing.XImage)memImage, p_PicPoint);
+                System.IO.MemoryStream pngStream = new System.IO.MemoryStream();
+                memImage.Save(pngStream, System.Drawing.Imaging.ImageFormat.Png);
+                gfx.DrawImage(PdfSharp.Drawing.XImage.FromStream(pngStream), p_PicPoint);
                 p_PicPoint.Y = p_PicPoint.Y + (int)(memGraphics.VisibleClipBounds.Height * 0.8);
                 string time = DateTime.Now.ToString();
-                gfx.DrawString(tab + time, font, Brushes.Black, p_PicPoint);
+                gfx.DrawString(tab + time, font, PdfSharp.Drawing.XBrushes.Black, p_PicPoint);
 
                 // The folder is the part of the config path before its last "Config", plus
                 // "Data\". If "Config" does not appear, LastIndexOf returns -1 and Substring
@@ -287,7 +289,11 @@ GlobalClass.caConfigFilePathName.Substring(0, startSubstring);
                 string savelocation = shortConfigDirectory + "Resolution Transmission Curve "
                     + timename + ".pdf";
                 System.IO.File.Move(savelocationtemp, savelocation);
-                System.Diagnostics.Process.Start(savelocation);
+                // Mono hands a document to no viewer itself, so there it goes through xdg-open.
+                if (Environment.OSVersion.Platform == PlatformID.Unix)
+                    System.Diagnostics.Process.Start("xdg-open", "\"" + savelocation.Replace('\\', '/') + "\"");
+                else
+                    System.Diagnostics.Process.Start(savelocation);
 
                 // Restores the previous window state. Maximizing again is enough to bring back the
                 // size, while a normal window gets its saved size, location and chart size back.

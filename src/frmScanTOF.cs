@@ -45,6 +45,8 @@ namespace Selnotor
 
         SpectrumTOF_MT curSpec;
         public List<SpectrumTOF_MT> TOFSpecList { get; set; }
+        public int SPECTRUM_COUNTER = 0;    // spectra drawn by the scopes
+        public Dictionary<string, double> topLabels = new Dictionary<string, double>();    // label -> point index of the mass plot
 
         private frmScope dlgScope;
         private frmMain dlgMain;

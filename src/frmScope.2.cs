@@ -39,7 +39,6 @@ namespace Selnotor
         public double ScalingFactor { get; set; } // display the current scaling factor for charts:
         public Boolean IsQGA { get; set; }  // keeps track to see if scope is used by the QGA viewer, no changing to scope needed; used for
         //  buttonMeter and buttonAcquire;
-        public enum XAxis {m_z, Time, us};
         public XAxis XAxisDisplay {get; set;}
         // maintaining a copy of the last spectrum viewed so that it can be converted appropriately in the response to the user changing display type
         private List <xyPt> lastSetOfPnts = new List<xyPt>();
@@ -554,7 +553,7 @@ namespace Selnotor
                     case "QGA":
                         // The X title depends on the global QGA display mode: Time for mass
                         // concentration, otherwise m/z.
-                        chartScope.ChartAreas["Default"].AxisX.Title = (GlobalClass.QGAScan.QGADisplayMode == QGAcontroller.QGADisplayMode.MassConcentration) ? "Time" : "m/z"; ;
+                        chartScope.ChartAreas["Default"].AxisX.Title = (GlobalClass.QGAScan.QGADisplayMode == RgaWindow.QGAModes.Trend) ? "Time" : "m/z"; ;
                         chartScope.ChartAreas["Default"].AxisX.LabelStyle.Format = "#,#.#"; //this is set in the execute command
                         break;
                     case "Optimize":
@@ -714,9 +713,7 @@ namespace Selnotor
         }
 
         /////////////////////////////////////////////////////////////  Various display types for the buttons ////////////////////
-        public enum ScalingFactorType { pA, µA, mA };
 
-        public enum SpectrumDisplayType { Centroid, Profile };
 
         //keeps track to see waht type of display the spectrum is in
         private SpectrumDisplayType specDisplayType = SpectrumDisplayType.Profile;

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.IO;
-using Selnotor.PresetScans;
 using System.Management;
 using Microsoft.Win32;
 using System.Runtime.InteropServices;
@@ -74,7 +73,7 @@ namespace Selnotor
                         break;
                     case "QGA":
                         chartScope.ChartAreas["Default"].AxisY.Title = "Intensity";
-                        chartScope.ChartAreas["Default"].AxisX.Title = GlobalClass.QGAScan.QGADisplayMode == DisplayMode.Spectral ? "m/z" : "Time";
+                        chartScope.ChartAreas["Default"].AxisX.Title = GlobalClass.QGAScan.QGADisplayMode == RgaWindow.QGAModes.Scanning ? "m/z" : "Time";
                         break;
                     default:
                         chartScope.ChartAreas["Default"].AxisY.Title = "Intensity (mV)";
@@ -396,7 +395,7 @@ namespace Selnotor
                         break;
                     case "QGA":
                         chartScope.ChartAreas["Default"].AxisY.Title = "Intensity";
-                        chartScope.ChartAreas["Default"].AxisX.Title = GlobalClass.QGAScan.QGADisplayMode == DisplayMode.Spectral ? "m/z" : "Time";
+                        chartScope.ChartAreas["Default"].AxisX.Title = GlobalClass.QGAScan.QGADisplayMode == RgaWindow.QGAModes.Scanning ? "m/z" : "Time";
                         break;
                     default:
                         chartScope.ChartAreas["Default"].AxisY.Title = "Intensity (mV)";

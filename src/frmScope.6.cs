@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 using NationalInstruments;
-using NationalInstruments.ModularInstruments.NIScope;
 using System.IO;
 using System.Xml;
 using System.Diagnostics;

@@ -325,6 +325,76 @@ namespace Selnotor
             // early returns above run before it is set, so they also leave it false.
             GlobalClass.TOFScan.ScopeBusy = false;
         }
+
+        // Fits the Y axis to the live traces ("RealTime", "RealTime1".."n") with a tenth of the
+        // peak as margin; the whole axis is shown unless the scope is in Fixed mode.
+        private void NormalizeYAxis()
+        {
+            double min = double.MaxValue, max = double.MinValue;
+            foreach (Series series in chartScope.Series)
+            {
+                if (!series.Name.StartsWith("RealTime"))
+                    continue;
+                foreach (DataPoint point in series.Points)
+                {
+                    min = Math.Min(min, point.YValues[0]);
+                    max = Math.Max(max, point.YValues[0]);
+                }
+            }
+            if (min > max)
+                return;
+            double margin = Math.Max(Math.Abs(max), Math.Abs(min)) * 0.1;
+            if (margin == 0)
+                margin = 1;
+            var axisY = chartScope.ChartAreas["Default"].AxisY;
+            axisY.Maximum = max + margin;
+            axisY.Minimum = min - margin;
+            if (cboScopeMode.Text != "Fixed")
+                axisY.ScaleView.Zoom(axisY.Minimum, axisY.Maximum);
+            UpdateTextMinMax();
+        }
+
+        // Centroided spectrum as "RealTime"; each raw record of TOFRawSpecs as profile
+        // "RealTime1".."n", every trace lifted 1.1 peak heights above the one below.
+        private void CreateStackPlot(List<xyPt> xyPts, SpectrumTOF_MT TOFSpec)
+        {
+            CreateGenericCentroidChart(xyPts, "RealTime");
+            double step = Math.Abs(TOFSpec.MaxIntensity) * 1.1;
+            int n = 1;
+            for (; n <= TOFSpec.TOFRawSpecs.Count; n++)
+            {
+                string name = "RealTime" + n.ToString();
+                Series series = chartScope.Series.FindByName(name);
+                if (series == null)
+                {
+                    series = new Series(name);
+                    series.ChartArea = "Default";
+                    series.ChartType = SeriesChartType.FastLine;
+                    series.IsVisibleInLegend = false;
+                    series.Color = buffercolor[n % buffercolor.Length];
+                    chartScope.Series.Add(series);
+                }
+                series.Points.Clear();
+                double[] raw = TOFSpec.TOFRawSpecs[n - 1];
+                for (int i = 0; i < raw.Length && i < TOFSpec.NumPoints; i++)
+                    series.Points.AddXY(TOFSpec.Data[i][2], raw[i] + step * n);
+            }
+            // traces left from a spectrum with more records
+            for (Series old; (old = chartScope.Series.FindByName("RealTime" + n.ToString())) != null; n++)
+                chartScope.Series.Remove(old);
+        }
+
+        private TimeSpan shortestTOFLag = TimeSpan.MaxValue;
+
+        // True when a spectrum reaches the scope over 10 s later than the quickest one did,
+        // i.e. the display has fallen behind the acquisition.
+        private bool checkForExcessiveDelays(DateTime acqTime)
+        {
+            TimeSpan lag = DateTime.Now - acqTime;
+            if (lag < shortestTOFLag)
+                shortestTOFLag = lag;
+            return lag - shortestTOFLag > TimeSpan.FromSeconds(10);
+        }
         #endregion
 
         #region Scope_Functions_Quad
@@ -419,6 +489,13 @@ namespace Selnotor
                         MessageBoxIcon.Error);
             }
             GlobalClass.QuadScan.ScopeBusy = false;
+        }
+
+        // Text for lblScanNum: the scan number first (Format_Chart_Norm parses it), then the
+        // peak of the newer spectrum and its m/z shift from the older one.
+        private string UpdateStats(Spectrum first, Spectrum last)
+        {
+            return string.Format("{0}\n(m/z {1:0.00}\n{2:0.0} mV\nshift {3:0.00})", last.ScanNum, last.Maxmz, last.MaxIntensity, last.Maxmz - first.Maxmz);
         }
 
         #endregion

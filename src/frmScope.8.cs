@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Xml;
-using ExtensionMethods;
 using Selnotor;
-using Utilities;
 using System.Drawing;
 using System.Resources;
 
@@ -394,6 +392,9 @@ public partial class frmScope : System.Windows.Forms.Form
 		chartScope.Invalidate();		
 	}
 
+
+	// Entry for RgaWindow's newest spectrum: trend lines (and a fresh setup) go through AddSpecToChart, a mass scan redraws through UpdateQGALineGraph.
+	public void PlotQGASpectrum() { if (QGAlineColors == null || GlobalClass.QGAScan.QGADisplayMode == RgaWindow.QGAModes.Trend) AddSpecToChart(); else UpdateQGALineGraph(); }
 
     private void UpdateQGALineGraph()
 	{

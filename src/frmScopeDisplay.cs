@@ -3,11 +3,6 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using NationalInstruments;
-using NationalInstruments.ModularInstruments.ModularInstrumentsSystem;
-using NationalInstruments.ModularInstruments.NIScope;
-using NationalInstruments.ModularInstruments.Common;
-using NationalInstruments.ModularInstruments.Interpreters;
-using NationalInstruments.ModularInstruments.Interpreters.Queries;
 
 namespace Selnotor
 {
