@@ -49,7 +49,6 @@ namespace Selnotor
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "RgaWindow";
-            this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
             this.Text = "QGA Scan";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.RgaWindow_FormClosing);
             this.ResumeLayout(false);

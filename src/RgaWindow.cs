@@ -26,6 +26,7 @@ namespace Selnotor
         private readonly object portLock = new object();
         private Stream portStream;
         private StreamReader portReader;
+        private System.Threading.Tasks.Task<string> pendingLine;     // the read in progress on the port
         private string portName = "";
         private string lastError = "";
         private double[] scanSettings;             // start mass, end mass, samples per m/z, scan speed
@@ -210,10 +211,14 @@ namespace Selnotor
                         portStream = new FileStream(portName, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1);
                     }
                     portReader = new StreamReader(portStream, Encoding.ASCII);
+                    // Drop what is left on the line from before (an answer to a program that quit).
+                    while (nextLine().Wait(300))
+                        pendingLine = null;
                     IsConnected = true;
                     foreach (XmlNode elm in GlobalClass.XmlWrkTuneDoc.SelectNodes("//SelnotorElement[InstType=\"QGA\" and Value!=\"NA\" and Value!=\"\"]"))
                         if (elm != portElm)
                             Ask(SetCommand(elm.SelectSingleNode("./ElementID").InnerText), 3000);
+                    Ask("GET", 3000);       // the box answers
                     lastError = "";
                 }
                 catch (Exception e)
@@ -232,7 +237,15 @@ namespace Selnotor
                 try { portStream.Close(); } catch (Exception) { }
             portStream = null;
             portReader = null;
+            pendingLine = null;
             IsConnected = false;
+        }
+
+        private System.Threading.Tasks.Task<string> nextLine()
+        {
+            if (pendingLine == null)
+                pendingLine = portReader.ReadLineAsync();
+            return pendingLine;
         }
 
         /// <summary>
@@ -247,13 +260,14 @@ namespace Selnotor
                 byte[] line = Encoding.ASCII.GetBytes(command + "\n");
                 portStream.Write(line, 0, line.Length);
                 portStream.Flush();
-                System.Threading.Tasks.Task<string> answer = portReader.ReadLineAsync();
+                System.Threading.Tasks.Task<string> answer = nextLine();
                 if (!answer.Wait(timeoutMs))
                 {
                     Disconnect();
                     lastError = "no answer on " + portName;
                     throw new TimeoutException("the QGA box does not answer on " + portName);
                 }
+                pendingLine = null;
                 if (answer.Result == null || answer.Result.StartsWith("ERR"))
                     throw new IOException("QGA box: " + answer.Result + " (to " + command + ")");
                 return answer.Result;

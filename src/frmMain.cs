@@ -235,8 +235,7 @@ namespace Selnotor
                     GlobalClass.QGAScan.StartQGAScan();
                 else
                     GlobalClass.QGAScan.StopQGAScan();
-                GlobalClass.Devices.QGA_active = on;
-                qgaScanToolStripMenuItem.Checked = on;
+                GlobalClass.Devices.QGA_active = qgaScanToolStripMenuItem.Checked = GlobalClass.QGAScan.IsScanning;
             }
             catch (Exception e)
             {
@@ -417,7 +416,7 @@ namespace Selnotor
         private void tofScanToolStripMenuItem_Click(object sender, EventArgs e) { SetTOF(!tofOn); }
         private void tofTimeToolStripMenuItem_Click(object sender, EventArgs e) { ShowWindow(dlgScopeTOFTime); }
         private void tofMassToolStripMenuItem_Click(object sender, EventArgs e) { ShowWindow(dlgScopeProf); }
-        private void qgaScanToolStripMenuItem_Click(object sender, EventArgs e) { SetQGA(!qgaScanToolStripMenuItem.Checked); }
+        private void qgaScanToolStripMenuItem_Click(object sender, EventArgs e) { SetQGA(!GlobalClass.QGAScan.IsScanning); }
         private void qgaWindowToolStripMenuItem_Click(object sender, EventArgs e) { ShowWindow(GlobalClass.QGAScan); }
         private void qgaScopeToolStripMenuItem_Click(object sender, EventArgs e) { ShowWindow(dlgScopeQGA); }
         private void trendReviewToolStripMenuItem_Click(object sender, EventArgs e) { ShowWindow(dlgTrend); }
@@ -466,7 +465,7 @@ namespace Selnotor
 
                 SetQuad(false);
                 SetTOF(false);
-                if (qgaScanToolStripMenuItem.Checked)
+                if (GlobalClass.QGAScan.IsScanning)
                     SetQGA(false);
                 SetOptics(false);
             }

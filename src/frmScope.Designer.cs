@@ -343,62 +343,62 @@ namespace Selnotor
             "Auto",
             "Creep",
             "Fixed"});
-            this.cboScopeMode.Location = new System.Drawing.Point(660, 30);
+            this.cboScopeMode.Location = new System.Drawing.Point(660, 27);
             this.cboScopeMode.Name = "cboScopeMode";
             this.cboScopeMode.Size = new System.Drawing.Size(85, 21);
             this.cboScopeMode.TabIndex = 3;
             this.toolTip1.SetToolTip(this.cboScopeMode, "Y scaling after each spectrum");
-            this.SetButton(this.btnNorm, "btnNorm", "Norm", 660, 55, 41, 4, "Fit the Y axis to the highest visible point", this.btnNorm_Click);
-            this.SetButton(this.btnZero, "btnZero", "Zero", 704, 55, 41, 5, "Put the lowest visible point at the bottom", this.btnZero_Click);
-            this.SetButton(this.btnBaseline, "btnBaseline", "Baseline", 660, 80, 85, 6, "Show the baseline", this.btnBaseline_Click);
-            this.SetButton(this.btnZoom10x, "btnZoom10x", "+10%", 660, 105, 41, 7, "Zoom Y in by 10%", this.ZoomIn10_Click);
-            this.SetButton(this.btnZoom50X, "btnZoom50X", "x2", 704, 105, 41, 8, "Zoom Y in by 2", this.ZoomIn50_Click);
-            this.SetButton(this.btnUZoom10x, "btnUZoom10x", "-10%", 660, 130, 41, 9, "Zoom Y out by 10%", this.ZoomOut10_Click);
-            this.SetButton(this.btnUZoom50x, "btnUZoom50x", "/2", 704, 130, 41, 10, "Zoom Y out by 2", this.btnUZoom50x_Click);
+            this.SetButton(this.btnNorm, "btnNorm", "Norm", 660, 50, 41, 4, "Fit the Y axis to the highest visible point", this.btnNorm_Click);
+            this.SetButton(this.btnZero, "btnZero", "Zero", 704, 50, 41, 5, "Put the lowest visible point at the bottom", this.btnZero_Click);
+            this.SetButton(this.btnBaseline, "btnBaseline", "Baseline", 660, 74, 85, 6, "Show the baseline", this.btnBaseline_Click);
+            this.SetButton(this.btnZoom10x, "btnZoom10x", "+10%", 660, 98, 41, 7, "Zoom Y in by 10%", this.ZoomIn10_Click);
+            this.SetButton(this.btnZoom50X, "btnZoom50X", "x2", 704, 98, 41, 8, "Zoom Y in by 2", this.ZoomIn50_Click);
+            this.SetButton(this.btnUZoom10x, "btnUZoom10x", "-10%", 660, 122, 41, 9, "Zoom Y out by 10%", this.ZoomOut10_Click);
+            this.SetButton(this.btnUZoom50x, "btnUZoom50x", "/2", 704, 122, 41, 10, "Zoom Y out by 2", this.btnUZoom50x_Click);
             this.checkBoxPeak.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.checkBoxPeak.Location = new System.Drawing.Point(662, 156);
+            this.checkBoxPeak.Location = new System.Drawing.Point(662, 147);
             this.checkBoxPeak.Name = "checkBoxPeak";
             this.checkBoxPeak.Size = new System.Drawing.Size(83, 18);
             this.checkBoxPeak.TabIndex = 11;
             this.checkBoxPeak.Text = "Peak Pick";
             this.toolTip1.SetToolTip(this.checkBoxPeak, "Click a peak to measure height, width and resolution");
             this.checkBoxPeak.CheckedChanged += new System.EventHandler(this.checkBoxPeak_CheckedChanged);
-            this.chkPeakPick.Location = new System.Drawing.Point(662, 156);
+            this.chkPeakPick.Location = new System.Drawing.Point(662, 147);
             this.chkPeakPick.Name = "chkPeakPick";
             this.chkPeakPick.Size = new System.Drawing.Size(83, 18);
             this.chkPeakPick.Text = "Peak Pick";
             this.chkPeakPick.Visible = false;
             this.chkPeakPick.CheckedChanged += new System.EventHandler(this.chkPeakPick_CheckedChanged);
             this.chkShowCalFit.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.chkShowCalFit.Location = new System.Drawing.Point(662, 176);
+            this.chkShowCalFit.Location = new System.Drawing.Point(662, 340);
             this.chkShowCalFit.Name = "chkShowCalFit";
             this.chkShowCalFit.Size = new System.Drawing.Size(83, 18);
             this.chkShowCalFit.TabIndex = 12;
-            this.chkShowCalFit.Text = "Show Cal Fit";
+            this.chkShowCalFit.Text = "Cal Fit";
             this.toolTip1.SetToolTip(this.chkShowCalFit, "Show the peak of the quad spectrum beside the scan number");
-            this.SetButton(this.buttonMeter, "buttonMeter", "Meter", 660, 198, 85, 13, "Show the ion meter", this.buttonMeter_Click);
-            this.SetButton(this.clearButton, "clearButton", "Clear", 660, 198, 85, 14, "Clear the chart", this.clearButton_Click);
+            this.SetButton(this.buttonMeter, "buttonMeter", "Meter", 660, 167, 85, 13, "Show the ion meter", this.buttonMeter_Click);
+            this.SetButton(this.clearButton, "clearButton", "Clear", 660, 167, 85, 14, "Clear the chart", this.clearButton_Click);
             this.clearButton.Visible = false;
-            this.SetButton(this.buttonDisplay, "buttonDisplay", "Display", 660, 223, 85, 15, "Display settings", this.buttonDisplay_Click);
-            this.SetButton(this.buttonAcquire, "buttonAcquire", "Acquire", 660, 248, 85, 16, "Save spectra to an .msd file", this.buttonAcquire_Click);
+            this.SetButton(this.buttonDisplay, "buttonDisplay", "Display", 660, 191, 85, 15, "Display settings", this.buttonDisplay_Click);
+            this.SetButton(this.buttonAcquire, "buttonAcquire", "Acquire", 660, 215, 85, 16, "Save spectra to an .msd file", this.buttonAcquire_Click);
             this.SetButton(this.testAcquire, "testAcquire", "Test", 660, 322, 41, 17, "Plot a test trace", this.testAcquire_Click);
             this.testAcquire.Visible = false;
             this.SetButton(this.button3, "button3", "T0", 704, 322, 41, 18, "Restart the acquisition clock", this.button3_Click);
             this.button3.Visible = false;
             this.lblIntensityMax.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.lblIntensityMax.Location = new System.Drawing.Point(660, 276);
+            this.lblIntensityMax.Location = new System.Drawing.Point(660, 243);
             this.lblIntensityMax.Name = "lblIntensityMax";
             this.lblIntensityMax.Size = new System.Drawing.Size(85, 15);
             this.lblIntensityMax.Text = "0.000 mV";
             this.toolTip1.SetToolTip(this.lblIntensityMax, "Highest visible intensity");
             this.lblScanNumInd.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.lblScanNumInd.Location = new System.Drawing.Point(660, 293);
+            this.lblScanNumInd.Location = new System.Drawing.Point(660, 259);
             this.lblScanNumInd.Name = "lblScanNumInd";
             this.lblScanNumInd.Size = new System.Drawing.Size(85, 15);
             this.lblScanNumInd.Text = "Scan:";
             this.lblScanNum.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.lblScanNum.AutoSize = true;
-            this.lblScanNum.Location = new System.Drawing.Point(660, 308);
+            this.lblScanNum.Location = new System.Drawing.Point(660, 275);
             this.lblScanNum.Name = "lblScanNum";
             this.lblScanNum.Text = "";
             // The axis text boxes are kept for their handlers; the limits are set in the Display dialog.
@@ -418,7 +418,8 @@ namespace Selnotor
             // 
             // frmScope
             // 
-            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            // No AutoScaleDimensions here: the subclass designers set them, and scaling in both
+            // InitializeComponents would scale the controls twice but the form once.
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(747, 396);
             this.Controls.Add(this.chartScope);
