@@ -126,9 +126,8 @@ namespace Selnotor{
                 MasterHeader.CalFileName = calFl;
                 MasterHeader.ScanFileName = scanFl;
                 FileInfo f = new FileInfo(fileName);                            // this is the complete file name and path provided by the file save dialog box
-                // OpenWrite does not truncate, so bytes beyond the new data remain if an existing,
-                // larger file is overwritten.
-                writer = new BinaryWriter(f.OpenWrite());
+                // An existing file is emptied first, so no bytes of a larger old file remain.
+                writer = new BinaryWriter(f.Open(FileMode.Create));
                 writeInitialized = true;
                 writeInProgress = true;
             }catch(Exception e){
@@ -250,10 +249,8 @@ namespace Selnotor{
                 // Scan numbers are assigned here rather than taken from the spectrum, starting at
                 // 1 for each file and reset to 0 in EndWriting.
                 spec.ScanNum = ++scanCounter;
-                // Needs at least two points; a spectrum with fewer than two points throws here and
-                // the error is shown in a message box, after NumScans has not yet been counted but
-                // the scan number has already been used.
-                spec.Increment = spec.Data[1][2] - spec.Data[0][2];
+                // A spectrum of one point (a QGA trend of one mass) has no mass step.
+                spec.Increment = spec.Data.Length > 1 ? spec.Data[1][2] - spec.Data[0][2] : 0;
                 MasterHeader.NumScans += 1;
 
                 // calc some intensity values for the header
@@ -349,6 +346,7 @@ namespace Selnotor{
                         MasterHeader = new MasterHeaderInfo(); // initalize for Q and QGA
                     }
                     MasterHeader.ReadHeader(reader);
+                    MasterHeader.FileName = fileName;   // the file as opened, not the name it was first written under
                 }
                 
                 int i = 0;
@@ -394,6 +392,7 @@ namespace Selnotor{
                     }
                     ListSpectrum.Add(spec);
                 }
+                reader.Close();
 
                 // Legacy headers hold no scan count, so it is taken from the number of spectra
                 // read.

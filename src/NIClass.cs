@@ -79,6 +79,8 @@ namespace Selnotor
                     // without OpticsClose adds to OptUSBNum a second time.
                     OpticsNICheck();
                 }
+                // Sets OptRS232exist when RS232 optics and their port are there, and writes them.
+                GlobalClass.UpdateAllRS232Optics(true);
 
                 if (GlobalClass.OptCardNum == 0 && GlobalClass.OptUSBNum == 0 && GlobalClass.OptRS232exist == false )   //Currently no optics board connected.
                 {
@@ -209,6 +211,9 @@ namespace Selnotor
                     GlobalClass.UpdateAllUSBNIOptics(GlobalClass.OptUSBZeroVArray);
                     GlobalClass.OptUSBNum = 0;
                 }
+
+                if (GlobalClass.OptRS232exist)
+                    GlobalClass.UpdateAllRS232Optics(false);
                 IsOptConnected = false;
                 return true;
             }

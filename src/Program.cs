@@ -28,12 +28,13 @@ namespace Selnotor
 			}
 			else
 			{
-				SelnotorWCFThreadHost host = new SelnotorWCFThreadHost();
 				Application.EnableVisualStyles();
 				Application.SetCompatibleTextRenderingDefault(false);
 				PdfSharp.Fonts.GlobalFontSettings.FontResolver = new PdfSharp.Snippets.Font.FailsafeFontResolver();
+				GlobalClass.DlgMain = new frmMain();
+				SelnotorWCFThreadHost host = new SelnotorWCFThreadHost();
 				// Blocks until the main window closes; only then is the host stopped.
-				Application.Run(GlobalClass.DlgMain = new frmMain());
+				Application.Run(GlobalClass.DlgMain);
 				host.Stop();
 				Thread.Sleep(100);
 			}

@@ -118,7 +118,7 @@ namespace Selnotor
                 dlgMain = dlgMainIn;
 
                 SpecCount = 0;
-                SpecNumAve = 0;
+                SpecNumAve = 1;
                 DataFileName = null;
                 QuadWriter = new MsdFileIO();
 
@@ -319,11 +319,13 @@ namespace Selnotor
 
                     if (calList.Count > 0) 
                     {
-                        // The first pole entry is stored twice, in row 0 and again in row 1, so
-                        // the table occupies rows 0..Count. That is why ModifyValue below is given
-                        // Count + 1, and why calcMass is seeded with the first entry's y value.
+                        // The first pole entry's value is stored twice, in row 0 at mass 0 and in
+                        // row 1, so it holds below the first pole mass (at the same mass the slope
+                        // would be 0/0 = NaN on ao2) and the table occupies rows 0..Count. That is
+                        // why ModifyValue below is given Count + 1, and why calcMass is seeded with
+                        // the first entry's y value.
                         thisCalValue = calList.Item(0).InnerText.Split(',');
-                        calArray[0, 0] = double.Parse(thisCalValue[0]);
+                        calArray[0, 0] = 0;
                         calArray[0, 1] = double.Parse(thisCalValue[1]);
                         calcMass = calArray[0, 1];
 
@@ -635,6 +637,8 @@ namespace Selnotor
                 SpecCount++;
 
                 ReduceToSpectrum(RecordArray);//our main function to this whole thing
+                // A scan stopped and restarted from the UI thread meanwhile reads on its own task.
+                if (!IsScanning || ar.AsyncState != inputTask) return;
 
                 //we have drawn the queue so we return true so wait if check has to come before this for while loop.
                 if (Optimize) return;
@@ -878,9 +882,8 @@ namespace Selnotor
                 rQuadScanSpectrum.NumPoints = NumMassBins;
 
                 QuadSpecList.Add(rQuadScanSpectrum);
-                // The list is a sliding window of the last SpecNumAve spectra. If SpecNumAve is 0,
-                // it is emptied after every scan. Handlers that index QuadSpecList[SpecCount − 1]
-                // rely on SpecCount never exceeding SpecNumAve.
+                // The list is a sliding window of the last SpecNumAve spectra. Handlers that index
+                // QuadSpecList[SpecCount − 1] rely on SpecCount never exceeding SpecNumAve.
                 while (QuadSpecList.Count > SpecNumAve)
                 {
                     QuadSpecList.RemoveAt(0);
@@ -899,7 +902,7 @@ namespace Selnotor
                 else if (QuadWriter.WriteInProgress)
                 {
                     QuadWriter.EndWriting();
-                    dlgMain.dlgTrend.StopRealTmDisplay();
+                    dlgMain.Invoke((MethodInvoker)(() => dlgMain.dlgTrend.StopRealTmDisplay()));
                 }
 
                 if (dlgScope != null)
@@ -1050,6 +1053,7 @@ namespace Selnotor
                         }
                         dlgMain.UpdateTuneDialog(elementID);
                         StartQuadScan();
+                        dlgMain.BeginInvoke(new Action(() => dlgMain.dlgOptimizeTune.OnOptFinished()));
                     }
                     else
                     {
@@ -1126,7 +1130,8 @@ namespace Selnotor
             // the saving of time is sort of time sensitive, we must catch it happen 
             // right at inputread function. Once save is already started, the delay 
             // introduced by starting a seperate thread shouldn't be a big problem
-            if (!(saveRequest && SpecCount != 1))
+            // (a save asked for with new parameters starts on the first scan after the restart)
+            if (!(saveRequest && (SpecCount != 1 || HasNewPara)))
             {
                 Thread procDataThread = new Thread(SavingSpectratoTrend);
                 procDataThread.Start();
@@ -1162,8 +1167,9 @@ namespace Selnotor
                     #region Trend Real Time Deploy
 
 
-                    // The trend window is started and shown from this worker thread, not the UI
-                    // thread.
+                    // The trend window is started and shown on the UI thread.
+                    dlgMain.Invoke((MethodInvoker)delegate
+                    {
                     dlgMain.dlgTrend.StartRealTmDisplay(DataFileName,
                         (double[,])massRanges.Clone(), lineColors, InstrumentType.Quad, GlobalClass.caScanQuadSetupPathName.TrimEnd('\0'));
 
@@ -1172,6 +1178,7 @@ namespace Selnotor
 
                     if (dlgMain.dlgTrend.WindowState == FormWindowState.Minimized)
                         dlgMain.dlgTrend.WindowState = FormWindowState.Normal;
+                    });
 
                     #endregion
 
@@ -1187,7 +1194,8 @@ namespace Selnotor
 
                 if (dlgMain.dlgTrend != null)
                 {
-                    dlgMain.dlgTrend.UpdateDisplayRealTm((SpectrumQ)QuadSpecList[QuadSpecList.Count - 1].Clone(), lineColors, !writeForever);
+                    SpectrumQ spec = (SpectrumQ)QuadSpecList[QuadSpecList.Count - 1].Clone();
+                    dlgMain.Invoke((MethodInvoker)(() => dlgMain.dlgTrend.UpdateDisplayRealTm(spec, lineColors, !writeForever)));
                 }
 
 
@@ -1208,7 +1216,7 @@ namespace Selnotor
                                 {
                                     QuadWriter.EndWriting();
                                 }
-                                dlgMain.dlgTrend.StopRealTmDisplay();
+                                dlgMain.Invoke((MethodInvoker)(() => dlgMain.dlgTrend.StopRealTmDisplay()));
                                 dlgScope.DoneSaving(saveModeNum.ToString() + " minutes of data have been saved.");
                             }
                             break;
@@ -1222,7 +1230,7 @@ namespace Selnotor
                                 {
                                     QuadWriter.EndWriting();
                                 }
-                                dlgMain.dlgTrend.StopRealTmDisplay();
+                                dlgMain.Invoke((MethodInvoker)(() => dlgMain.dlgTrend.StopRealTmDisplay()));
                                 dlgScope.DoneSaving(saveModeNum.ToString() + " scans of data have been saved.");
                             }
                             break;
@@ -1406,7 +1414,7 @@ namespace Selnotor
                                         SpecNumAve = 10;
                                         if (GlobalClass.PeakWidth <= 0.7 && dlgScope.scopeImage == null) 
                                         {
-                                            dlgScope.GetScopeForPrint();
+                                            dlgScope.Invoke((MethodInvoker)dlgScope.GetScopeForPrint);
                                         }
                                     }
                                 }
@@ -1496,6 +1504,7 @@ namespace Selnotor
                         compositesum = compositesum / 5;
                         XmlElement BLElement = GlobalClass.XmlScanQuadDoc.DocumentElement;
                         XmlNode BLNode = BLElement.SelectSingleNode("//QScan/Baseline");
+                        double residual = compositesum;   // the spectra are relative to the old baseline
                         compositesum += double.Parse(BLNode.InnerText);
                         BLNode.InnerText = String.Format("{0:0.000}", compositesum);
                         // The backup is taken again after the update, so the new baseline survives
@@ -1509,7 +1518,7 @@ namespace Selnotor
 
                             for (int ctr = 0; ctr < QuadSpecList[i].NumPoints; ctr++)
                             {
-                                ssum += Math.Abs((QuadSpecList[i].Data[ctr][1]) - compositesum);
+                                ssum += Math.Abs((QuadSpecList[i].Data[ctr][1]) - residual);
                             }
                         }
                         // Noise is the square root of the mean absolute deviation over all bins of
@@ -1707,6 +1716,7 @@ namespace Selnotor
                     compositesum = compositesum / 5;
                     XmlElement BLElement = GlobalClass.XmlScanQuadDoc.DocumentElement;
                     XmlNode BLNode = BLElement.SelectSingleNode("//QScan/Baseline");
+                    double residual = compositesum;   // the spectra are relative to the old baseline
                     compositesum += double.Parse(BLNode.InnerText);
                     BLNode.InnerText = String.Format("{0:0.000}", compositesum);
                     double ssum = 0;
@@ -1717,7 +1727,7 @@ namespace Selnotor
 
                         for (int ctr = 0; ctr < QuadSpecList[i].NumPoints; ctr++)
                         {
-                            ssum += Math.Abs((QuadSpecList[i].Data[ctr][1]) - compositesum);
+                            ssum += Math.Abs((QuadSpecList[i].Data[ctr][1]) - residual);
                         }
                     }
                     NoiseSigma = Math.Sqrt((double)(ssum / (cquarter - 1)));

@@ -4,6 +4,8 @@ using System.IO.Ports;
 using System.Windows.Forms;
 using System.Threading;
 using System.Xml;
+using System.IO;
+using System.Collections.Concurrent;
 
 namespace Selnotor
 {
@@ -16,6 +18,10 @@ namespace Selnotor
         private frmTuneDlg tuneDlg;
         private byte[] inbuf = new Byte[1];
         public SerialPort serial;
+        // A pseudo-terminal, which Mono's SerialPort refuses: its path, the lines read from it and its writing end.
+        private string ptyName;
+        private BlockingCollection<string> ptyLines;
+        private Stream ptyOut;
 
         //global event and status flags
         private bool readStopRequested = false;
@@ -124,8 +130,8 @@ namespace Selnotor
             serial.ReadBufferSize = 0x8000;//Default Buffer size is 0x1000
             serial.ReadTimeout = 100; //milliseconds
             // The threshold only affects the DataReceived event, which is never subscribed to
-            // here; reading is done by polling in doReadLoop.
-            serial.ReceivedBytesThreshold = 4096;
+            // here; reading is done by polling in doReadLoop. Mono does not implement it.
+            try { serial.ReceivedBytesThreshold = 4096; } catch (NotImplementedException) { }
             // Latin-1 maps every byte 0-255 to one char, so no received byte is lost or replaced
             // during decoding.
             serial.Encoding = Encoding.GetEncoding(28591);//28591 - Western European (ISO) 
@@ -139,6 +145,11 @@ namespace Selnotor
                 //open serial port
                 serial.Open();
             }
+            catch (IOException)
+            {
+                // A pseudo-terminal has no modem lines, so Mono's SerialPort refuses it: open the path itself.
+                return openPty(portname);
+            }
             catch (Exception)
             {
                 //return false on error
@@ -148,6 +159,36 @@ namespace Selnotor
 
 
             return true;
+        }
+
+        // Opened once and kept, as a read blocked on a closed stream would take the next answer. Two
+        // streams, since Mono's FileStream writes its read-ahead back out when one stream does both.
+        private bool openPty(string portname)
+        {
+            try
+            {
+                if (ptyName != portname)
+                {
+                    Stream input = new FileStream(portname, FileMode.Open, FileAccess.Read, FileShare.ReadWrite, 1);
+                    ptyOut = new FileStream(portname, FileMode.Open, FileAccess.Write, FileShare.ReadWrite, 1);
+                    BlockingCollection<string> lines = ptyLines = new BlockingCollection<string>();
+                    StreamReader reader = new StreamReader(input, serial.Encoding);
+                    ptyName = portname;
+                    new Thread(() =>
+                    {
+                        try { for (string l; (l = reader.ReadLine()) != null; ) lines.Add(l); }
+                        catch (Exception) { }
+                        if (ptyLines == lines) ptyName = null;   // the pty is gone: open it afresh next time
+                    }) { IsBackground = true }.Start();
+                }
+                string stale;
+                while (ptyLines.TryTake(out stale)) { }
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
         }
 
     //process a line received, as delimited by \n
@@ -225,7 +266,10 @@ namespace Selnotor
             {
                 try
                 {
-                    serialBuffer = serial.ReadLine();   //strip off \n delimiter     
+                    if (serial.IsOpen)
+                        serialBuffer = serial.ReadLine();   //strip off \n delimiter     
+                    else if (!ptyLines.TryTake(out serialBuffer, serial.ReadTimeout))
+                        throw new TimeoutException();
                 }
                 catch (TimeoutException)
                 {
@@ -309,7 +353,14 @@ namespace Selnotor
         {
             try
             {
-                serial.Write(cmd);
+                if (serial.IsOpen)
+                    serial.Write(cmd);
+                else
+                {
+                    byte[] bytes = serial.Encoding.GetBytes(cmd);
+                    ptyOut.Write(bytes, 0, bytes.Length);
+                    ptyOut.Flush();
+                }
             }
             catch(Exception ex)
             {

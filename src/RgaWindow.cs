@@ -39,6 +39,8 @@ namespace Selnotor
         private bool saveRequest = false;
         private SaveModeType saveMode = SaveModeType.None;
         private double saveModeNum = 0;
+        private int saveFromCount;                 // SpecCount and time when the save was asked for
+        private long saveFromTicks;
         private Dictionary<int, Color> lineColors;
         private double[,] massRanges;
         private bool writeDataToFile;
@@ -288,9 +290,9 @@ namespace Selnotor
                     return;
                 }
                 SetQGAScanSettings();
-                SpecCount = 0;
+                SpecCount = saveFromCount = 0;
                 SpecList.Clear();
-                startTicks = DateTime.Now.Ticks;
+                startTicks = saveFromTicks = DateTime.Now.Ticks;
                 IsScanning = true;
                 int run = ++scanRun;
                 Thread scanThread = new Thread(() => ScanLoop(run));
@@ -307,7 +309,9 @@ namespace Selnotor
         public void StopQGAScan()
         {
             // Does not wait for the worker: this is called while the scan document is locked.
+            // The worker's spectrum or failure in flight is dropped.
             IsScanning = false;
+            scanRun++;
             UpdateState();
         }
 
@@ -329,7 +333,7 @@ namespace Selnotor
                 IsScanning = false;
                 BeginInvoke(new MethodInvoker(delegate ()
                 {
-                    UpdateState();
+                    dlgMain.SetQGA(false);      // unticks the menu
                     MessageBox.Show(this, "ScanLoop() Error: " + e.Message, "Selnotor", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }));
             }
@@ -432,6 +436,8 @@ namespace Selnotor
             isSaving = isSavingIn;
             writeDataToFile = writeToFile;
             writeForever = writeForeverIn;
+            saveFromCount = SpecCount;
+            saveFromTicks = DateTime.Now.Ticks;
         }
 
         public void StopSavingData()
@@ -478,9 +484,9 @@ namespace Selnotor
             if (!writeForever)
             {
                 string done = null;
-                if (saveMode == SaveModeType.Time && DateTime.Now.Ticks >= startTicks + TimeSpan.FromMinutes(saveModeNum).Ticks)
+                if (saveMode == SaveModeType.Time && DateTime.Now.Ticks >= saveFromTicks + TimeSpan.FromMinutes(saveModeNum).Ticks)
                     done = saveModeNum.ToString() + " minutes of data have been saved.";
-                else if (saveMode == SaveModeType.Count && SpecCount >= (int)saveModeNum)
+                else if (saveMode == SaveModeType.Count && SpecCount - saveFromCount >= (int)saveModeNum)
                     done = saveModeNum.ToString() + " scans of data have been saved.";
                 if (done != null)
                 {

@@ -197,11 +197,11 @@ namespace Selnotor
                 {
                     string validLow = tdNode.SelectSingleNode("./IOType/AnalogOut/ValidLow").InnerText;
                     string validHigh = tdNode.SelectSingleNode("./IOType/AnalogOut/ValidHigh").InnerText;
-                    // Bounds are inclusive and compared as integers; a value that is not an
-                    // integer throws FormatException, which is caught and its message returned.
-                    int iLow = Convert.ToInt32(validLow);
-                    int iHigh = Convert.ToInt32(validHigh);
-                    int iValue = Convert.ToInt32(value);
+                    // Bounds are inclusive; a value that is not a number throws FormatException,
+                    // which is caught and its message returned.
+                    double iLow = Convert.ToDouble(validLow);
+                    double iHigh = Convert.ToDouble(validHigh);
+                    double iValue = Convert.ToDouble(value);
                     if (iValue > iHigh)
                     {
                         return "Value is outside the upper limit of " + validHigh;
@@ -259,6 +259,10 @@ namespace Selnotor
                         return result;
                     }
                     tdNode.SelectSingleNode("./Value").InnerText = value;
+                }
+                else
+                {
+                    return "Cannot set an IO type of " + (tdIOType.FirstChild is XmlElement ? tdIOType.FirstChild.Name : tdIOType.InnerText);
                 }
 
                 // refresh the GUI in case of anyone changes the global tune ( the tune panel)
@@ -322,7 +326,7 @@ namespace Selnotor
                 // Set start mass
                 XmlElement qscan = GlobalClass.XmlScanQuadDoc.DocumentElement;
                 string dataEndMass = qscan.SelectSingleNode("//QScan/EndMass").InnerText;
-                int iEndMass = Convert.ToInt32(dataEndMass);
+                double iEndMass = Convert.ToDouble(dataEndMass);
                 if (mass < iMinMass)
                 {
                     return "Mass cannot be less than " + dataMinMass.Trim();
@@ -340,9 +344,10 @@ namespace Selnotor
                 // throws, the dialog and document disagree.
                 string s = GlobalClass.DlgMain.dlgScanQuadSetup.StartMass = mass.ToString();
                 qscan.SelectSingleNode("//QScan/StartMass").InnerText = s;
+                GlobalClass.ValidateQScanParameters();
                 if (GlobalClass.QuadScan != null)
                 {
-                    GlobalClass.QuadScan.HasNewData = true;//flags change occurs on the setting by others like this -- change has been propagated to devices.
+                    GlobalClass.QuadScan.HasNewPara = true;//flags change occurs on the setting by others like this -- change has been propagated to devices.
                 }
 
                 return "Success";
@@ -370,7 +375,7 @@ namespace Selnotor
                 XmlElement qscan = GlobalClass.XmlScanQuadDoc.DocumentElement;
                 // Mirror of the start-mass check: end may equal start but not be below it.
                 string dataStartMass = qscan.SelectSingleNode("//QScan/StartMass").InnerText;
-                int iStartMass = Convert.ToInt32(dataStartMass);
+                double iStartMass = Convert.ToDouble(dataStartMass);
                 if (mass < iMinMass)
                 {
                     return "Mass cannot be less than " + dataMinMass.Trim();
@@ -386,9 +391,10 @@ namespace Selnotor
 
                 string s = GlobalClass.DlgMain.dlgScanQuadSetup.EndMass = mass.ToString();
                 qscan.SelectSingleNode("//QScan/EndMass").InnerText = s;
+                GlobalClass.ValidateQScanParameters();
                 if (GlobalClass.QuadScan != null)
                 {
-                    GlobalClass.QuadScan.HasNewData = true;//flags change occurs on the setting by others like this -- change has been propagated to devices.
+                    GlobalClass.QuadScan.HasNewPara = true;//flags change occurs on the setting by others like this -- change has been propagated to devices.
                 }
 
                 return "Success";

@@ -91,8 +91,8 @@ namespace Selnotor
         private Dictionary<int, string> lineNames = new Dictionary<int, string>();
         private double lastXForAll = 0;
         /// <summary>
-        /// X is one clock shared by all lines, not kept per line. A reading from any known id
-        /// advances it by that reading's interval.
+        /// Each line advances its own X by its interval; a new line starts at the latest X of any
+        /// line.
         /// </summary>
         public void UpdateAnalogInChart(int id, double millisecs, double value)
         {
@@ -118,11 +118,11 @@ namespace Selnotor
                 }
                 else
                 {
-                    // For example, a shared time of 2.0 s and millisecs of 500 give x = 2.5 s.
-                    lastX = this.lastXForAll + millisecs / 1000;            // convert millisecs to seconds
+                    // For example, a line at 2.0 s and millisecs of 500 give x = 2.5 s.
+                    lastX += millisecs / 1000;            // convert millisecs to seconds
                     linesLastX.Remove(id);
                     linesLastX.Add(id, lastX);
-                    this.lastXForAll = lastX;
+                    this.lastXForAll = Math.Max(this.lastXForAll, lastX);
                 }
                 String _SeriesName2;
                 lineNames.TryGetValue(id, out _SeriesName2);

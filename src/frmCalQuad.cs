@@ -87,6 +87,7 @@ namespace Selnotor
         {
             try
             {
+                if (!formLoaded) return;   // not opened yet: Load copies the shared document
                 lock (GlobalClass.XmlCalQuadDoc) { xmlEditCalDoc.LoadXml(GlobalClass.XmlCalQuadDoc.InnerXml); }
 
                 processCtrlsWithConfInfo();
@@ -275,8 +276,10 @@ namespace Selnotor
                 // clear the rows.
                 if (dataGridViewMassCal.Rows.Count == 0)
                 {
+                    deleteCalFrmDom = false;        // Mono removes the grid's new row as each column comes.
                     dataGridViewMassCal.Columns.Add("Mass", "Mass");
                     dataGridViewMassCal.Columns.Add("Scan Array", "Calibration");
+                    deleteCalFrmDom = true;
                     dataGridViewMassCal.Columns[0].Width = dataGridViewMassCal.Width / 5;
                     dataGridViewMassCal.Columns[1].Width = (int)(dataGridViewMassCal.Width * 0.48);
                     dataGridViewMassCal.Columns["Mass"].SortMode = DataGridViewColumnSortMode.NotSortable;
@@ -538,9 +541,9 @@ namespace Selnotor
                         SaveFileDialog saveFileDialog = new SaveFileDialog();
                         String filePathStr;
 
-                        // The file path must contain a backslash, or Substring throws and the
-                        // error message is shown.
-                        filePathStr = tmpCalFile.Substring(0, tmpCalFile.LastIndexOf('\\'));
+                        // The file path must contain a backslash or slash (as a file dialog gives
+                        // it under Mono), or Substring throws and the error message is shown.
+                        filePathStr = tmpCalFile.Substring(0, tmpCalFile.LastIndexOfAny(new[] { '\\', '/' }));
 
                         saveFileDialog.InitialDirectory = filePathStr;
                         saveFileDialog.DefaultExt = ".calq";
@@ -570,7 +573,7 @@ namespace Selnotor
                 openFileDialog.DefaultExt = ".calq";
                 openFileDialog.FileName = tmpCalFile;
   
-                filePathStr = tmpCalFile.Substring(0, tmpCalFile.LastIndexOf('\\'));
+                filePathStr = tmpCalFile.Substring(0, tmpCalFile.LastIndexOfAny(new[] { '\\', '/' }));
 
                 openFileDialog.InitialDirectory = filePathStr;
                 openFileDialog.Filter = "Quad calibration files (*.calq)|*.calq|All files (*.*)|*.*";
@@ -608,7 +611,7 @@ namespace Selnotor
                 SaveFileDialog saveFileDialog = new SaveFileDialog();
                 String filePathStr;
 
-                filePathStr = tmpCalFile.Substring(0, tmpCalFile.LastIndexOf('\\'));
+                filePathStr = tmpCalFile.Substring(0, tmpCalFile.LastIndexOfAny(new[] { '\\', '/' }));
 
                 saveFileDialog.InitialDirectory = filePathStr;
                 saveFileDialog.DefaultExt = ".calq";

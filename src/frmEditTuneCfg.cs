@@ -116,6 +116,7 @@ namespace Selnotor
         {
             try
             {
+                initDone = false;
                 XmlNode nd;
                 // The ID is spliced into the XPath between double quotes, so an ID containing a
                 // double quote breaks the query. When no element matches, xmlToModify is null and
@@ -373,8 +374,7 @@ namespace Selnotor
                     comboBoxMasterState.Items.Clear();
                     comboBoxMasterState.Items.Add("None");
                     // A selection of 0 fires SelectedValueChanged, but initDone is false while the
-                    // constructor runs, so auto-move does not run yet. On a later call initDone is
-                    // true and auto-move can change the parent.
+                    // controls are loaded, so auto-move does not run.
                     comboBoxMasterState.SelectedIndex = 0;
 
                     for (int x = 0; x < masterStates.Count; x++)
@@ -407,6 +407,7 @@ namespace Selnotor
                 // This must stay last. Loading the controls fires change handlers that turn Apply
                 // on, and this resets it so that only user edits enable it.
                 buttonApply.Enabled = false;
+                initDone = true;
             }
             catch (Exception ex)
             {
@@ -669,8 +670,7 @@ namespace Selnotor
         bool initDone = false; // this Ensures that all edits have been applied in the loading of this form before proceding.
         private void comboBoxMasterState_SelectedValueChanged(object sender, EventArgs e)
         {
-            // This blocks auto-move while the constructor fills the combos. Later reloads are not
-            // blocked.
+            // This blocks auto-move while UpdateTuneConfigToModify fills the combos.
             if (!initDone)
                 return;
 

@@ -61,14 +61,15 @@ namespace Selnotor
                 dlgScopeTOFTime = MakeScope(new frmScope(dlgScopeOpt, this), "TOF Time");
                 dlgScopeProf = MakeScope(new frmScope(dlgScopeOpt, this), "TOF Mass");
                 dlgScopeQGA = MakeScope(new frmScope(dlgScopeOpt, this), "QGA");
+                dlgScopeQGA.IsQGA = true;
 
                 GlobalClass.QuadScan = new QuadScan(dlgScopeQuad, dlgScopeOpt, this);
                 GlobalClass.TOFScan = new frmScanTOF(dlgScopeTOFTime, this);
                 GlobalClass.QGAScan = new RgaWindow(this);
 
-                // frmTuneDlg makes and keeps its own frmOptimize; this one only answers frmQuadTest.
+                // frmTuneDlg makes its frmOptimize (it needs the tune dialog); frmQuadTest reaches it here.
                 dlgTune = new frmTuneDlg(null, dlgScopeOpt);
-                dlgOptimizeTune = new frmOptimize(dlgTune);
+                dlgOptimizeTune = dlgTune.dlgOptimizeTune;
                 GlobalClass.RS232Interface = new RS232Interface(dlgTune);
 
                 dlgConfig = new frmConfig();
@@ -207,6 +208,7 @@ namespace Selnotor
                     return;
                 if (on && !quad.IsConnected)
                 {
+                    IntPtr handle = dlgScopeQuad.Handle;   // the scan Invokes on the scope (meter), shown or not
                     quad.IsConnected = quad.QuadOpen();
                     if (quad.IsConnected)
                         quad.StartQuadScan();
@@ -252,6 +254,9 @@ namespace Selnotor
                 {
                     if (!tofChannelsMade)
                     {
+                        // The scan thread Invokes on both scopes, shown or not: make their handles.
+                        IntPtr handle = dlgScopeTOFTime.Handle;
+                        handle = dlgScopeProf.Handle;
                         tof.InitNIDevInterface();
                         tofChannelsMade = true;
                     }

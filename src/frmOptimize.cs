@@ -598,10 +598,10 @@ namespace Selnotor
 
                     string xpath = "//SelnotorElement[ElementID =\"" + elementID + "\"]";
                     XmlNode node = GlobalClass.XmlWrkTuneDoc.SelectSingleNode(xpath);
-                    // The voltage sent back comes from the element's current Value in the working
-                    // tune document, not from origTuneVal.
-                    string voltage = node.SelectSingleNode("./Value").InnerText;
+                    // The sweep wrote every step into Value, so the value from before it is sent back.
+                    string voltage = origTuneVal;
                     GlobalClass.UpdateVoltage(elementID, voltage, true);
+                    dlgTuneParent.OnSomeOneChangedGlobalTune(elementID);
                     GlobalClass.QuadScan.StartQuadScan();
                 }
             }
@@ -681,6 +681,7 @@ namespace Selnotor
                 result = MessageBox.Show(this, "Optics are not connected. Do you still wish to run optimization?", "Selnotor", MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
                 if (result == DialogResult.No)
                 {
+                    OnOptFinished();
                     return;
                 }
             }
@@ -742,6 +743,7 @@ namespace Selnotor
                 else
                 {
                     MessageBox.Show(this, "Quadrupole must be scanning to run optimization.", "Selnotor", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    OnOptFinished();
                 }
             }
             else
@@ -797,8 +799,9 @@ namespace Selnotor
 
                         xpath = "//SelnotorElement[ElementID =\"" + elementID + "\"]";
                         XmlNode node = GlobalClass.XmlWrkTuneDoc.SelectSingleNode(xpath);
-                        string voltage = node.SelectSingleNode("./Value").InnerText;
+                        string voltage = origTuneVal;
                         GlobalClass.UpdateVoltage(elementID, voltage, true);
+                        dlgTuneParent.OnSomeOneChangedGlobalTune(elementID);
                         GlobalClass.QuadScan.StartQuadScan();
                     }
                 }

@@ -375,8 +375,11 @@ namespace Selnotor
                 pyScope.SetVariable("Get", pget);
 
                 // Script errors, syntax or runtime, surface as exceptions and end up in the
-                // message box below.
+                // message box below. What the script prints is listed as its load results.
+                MemoryStream output = new MemoryStream();
+                pyEngine.Runtime.IO.SetOutput(output, System.Text.Encoding.UTF8);
                 pyScope.Engine.ExecuteFile(textBoxPythonFile.Text, pyScope);
+                listBoxPythonResults.Items.AddRange(System.Text.Encoding.UTF8.GetString(output.ToArray()).Split(new[] { '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries));
 
 
             }

@@ -105,18 +105,17 @@ namespace Selnotor
                     return;
                 }
 
-                // With one or two series the exclusion above would leave nothing to search, so the
-                // plain base-class normalisation is used instead.
+                // With one or two series the plain base-class normalisation is used instead.
                 if (allSeriesCount <= 2)
                 {
                     YMaxNorm();
                     return;
                 }
 
-                // The last two series are left out of the search so the "10x" trace, which holds
+                // The last series is left out of the search so the "10x" trace, which holds
                 // every other trace times ten, cannot set the maximum. Series[Count-1] is taken to
                 // be that trace, so "10x" must stay the last series added.
-                for (int seriesIndex = 0; seriesIndex < allSeriesCount - 2; seriesIndex++ )  //force not to scale to the max of "10x" series.
+                for (int seriesIndex = 0; seriesIndex < allSeriesCount - 1; seriesIndex++ )  //force not to scale to the max of "10x" series.
                 {
                     Series series = chartScope.Series[seriesIndex];
                     foreach (DataPoint point in series.Points)
@@ -155,6 +154,7 @@ namespace Selnotor
 
         public void ChangeHeader(string newheader)
         {
+            if (InvokeRequired) { Invoke((MethodInvoker)(() => ChangeHeader(newheader))); return; }   // from the scan thread
             textBoxDecadeRun.Text = newheader;
         }
 
@@ -163,7 +163,7 @@ namespace Selnotor
             try
             {
                 Size graphSize = chartScope.Size;
-                Image img = new Bitmap(graphSize.Width, graphSize.Height, System.Drawing.Imaging.PixelFormat.Format48bppRgb);
+                Image img = new Bitmap(graphSize.Width, graphSize.Height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
 
                 using (MemoryStream stream = new MemoryStream())
                 {
@@ -261,6 +261,7 @@ namespace Selnotor
                 this.Location = new Point((screen.Right - (this.chartScope.Width + (this.chartScope.Width/6))), 0);
 
                 this.Refresh();
+                Application.DoEvents();     // Mono: the menu closes and the new size shows before the capture
 
                 Graphics grfx = this.chartScope.CreateGraphics();
                 Size graphSize = chartScope.Size;

@@ -1119,12 +1119,14 @@ namespace Selnotor
 
         public void UpdateCalibration(String newcalibration)
         {
+            if (InvokeRequired) { Invoke((MethodInvoker)(() => UpdateCalibration(newcalibration))); return; }   // from the scan thread
             textBoxCal.Text = newcalibration;
             ValApplyCal();
         }
 
         public void UpdateResolution(String newresolution)
         {
+            if (InvokeRequired) { Invoke((MethodInvoker)(() => UpdateResolution(newresolution))); return; }   // from the scan thread
             textBoxRes.Text = newresolution;
             ValApplyRes();
         }

@@ -72,7 +72,7 @@ System.ComponentModel.CancelEventArgs e)
             {
                 Size s = chartScope.Size;
                 System.Drawing.Image m_curBmp = new Bitmap(s.Width, s.Height,
-                System.Drawing.Imaging.PixelFormat.Format48bppRgb);
+                System.Drawing.Imaging.PixelFormat.Format24bppRgb);
                 Font p_Font = new Font("Arial", 11);
                 Point p_PicPoint = new Point(10, 10);
                 string p_Str = "\n\n\n";
@@ -209,6 +209,7 @@ e.StackTrace, "Selnotor", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 this.Location = new Point(workingArea.Right -
 (chartScope.Width + (chartScope.Width / 6)), 0);
                 this.Refresh();
+                Application.DoEvents();     // Mono: the menu closes and the new size shows before the capture
 
                 Graphics g = chartScope.CreateGraphics();
 

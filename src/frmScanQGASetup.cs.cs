@@ -664,6 +664,7 @@ namespace Selnotor
                         break;
                 }
                 xmlNode.InnerText = dataGridViewTrend.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
+                this.buttonApply.Enabled = true;
             }
             catch (System.Exception exc)
             {

@@ -25,12 +25,12 @@ namespace Selnotor
         /// <summary>
         /// Set the mass scan start mass
         /// </summary>
-        public string StartMass { set { textBoxStartMass.Text = value; } }
+        public string StartMass { set { textBoxStartMass.Text = value; XmlNode n = xmlEditScanQuadDoc.SelectSingleNode("//QScan/StartMass"); if (n != null) n.InnerText = value; } }
 
         /// <summary>
         /// Set the mass scan end mass
         /// </summary>
-        public string EndMass { set { textBoxEndMass.Text = value; } }
+        public string EndMass { set { textBoxEndMass.Text = value; XmlNode n = xmlEditScanQuadDoc.SelectSingleNode("//QScan/EndMass"); if (n != null) n.InnerText = value; } }
 
         /// <summary>
         /// When the form loads, copy the global scan settings, set everything up using them, then make sure the masses are valid
@@ -147,6 +147,7 @@ namespace Selnotor
         /// </summary>
         public void OnSomeOneChangedGlobalCal()
         {
+            if (tmpScanFile == null) return;   // not opened yet: Load checks the masses
             validaMasses();
         }
 
@@ -265,9 +266,9 @@ namespace Selnotor
             try
             {
                 OpenFileDialog ofd = new OpenFileDialog();
-                // A path without a backslash gives -1 here, and Substring then throws. That
-                // exception is reported by the catch below.
-                int i = tmpScanFile.LastIndexOf('\\');
+                // A path without a backslash or slash gives -1 here, and Substring then throws.
+                // That exception is reported by the catch below.
+                int i = tmpScanFile.LastIndexOfAny(new[] { '\\', '/' });
                 ofd.InitialDirectory = tmpScanFile.Substring(0, i);
                 ofd.DefaultExt = ".scnq";
                 ofd.FileName = tmpScanFile;
@@ -311,11 +312,11 @@ namespace Selnotor
             try
             {
                 SaveFileDialog sfd = new SaveFileDialog();
-                int i = tmpScanFile.LastIndexOf('\\');
+                int i = tmpScanFile.LastIndexOfAny(new[] { '\\', '/' });
                 sfd.InitialDirectory = tmpScanFile.Substring(0, i);
                 sfd.DefaultExt = ".scnq";
                 sfd.FileName = tmpScanFile;
-                string s = tmpScanFile.Substring(0, tmpScanFile.LastIndexOf('\\'));
+                string s = tmpScanFile.Substring(0, tmpScanFile.LastIndexOfAny(new[] { '\\', '/' }));
                 sfd.InitialDirectory = s;
                 sfd.Filter = "Scan quad files (*.scnq)|*.scnq|All files (*.*)|*.*";
                 if (sfd.ShowDialog() != DialogResult.OK)
@@ -737,7 +738,7 @@ namespace Selnotor
                         SaveFileDialog sfd = new SaveFileDialog();
                         sfd.DefaultExt = ".scnq";
                         sfd.FileName = tmpScanFile;
-                        string s = tmpScanFile.Substring(0, tmpScanFile.LastIndexOf('\\'));
+                        string s = tmpScanFile.Substring(0, tmpScanFile.LastIndexOfAny(new[] { '\\', '/' }));
                         sfd.InitialDirectory = s;
                         sfd.Filter = "Scan quad files (*.scnq)|*.scnq|All files (*.*)|*.*";
                         if (sfd.ShowDialog() != DialogResult.OK)

@@ -478,7 +478,8 @@ namespace Selnotor
 
                         updateConcomitantDlgs((SpectrumTOF_MT)curSpec.Clone());
 
-                        if (IsSaving)
+                        // A save asked with new parameters starts after the restart below.
+                        if (IsSaving && !HasNewPara)
                             saveSpectrumToTrend((SpectrumTOF_MT)curSpec.Clone());
 
                         SpecCount++;
@@ -734,7 +735,7 @@ namespace Selnotor
                 // Max and min start from the first sample. Because the comparison below uses >=,
                 // sample 0 always sets Maxmz and MaxTime, even for a flat spectrum. When values
                 // tie, the last matching sample wins.
-                TOFSpec.MaxIntensity = TOFSpec.MinIntensity = (data[0] + baseline) * polarity * 1000;
+                TOFSpec.MaxIntensity = TOFSpec.MinIntensity = (data[0] * 1000 + baseline) * polarity;
 
                 for (int i = 0; i < System.Linq.Enumerable.Count(data); i++)
                 {
@@ -744,9 +745,8 @@ namespace Selnotor
                     // delay set in CommunicateToTOFCard. At 1000 MHz the period is 1e-9 s, so each
                     // index adds 1 ns.
                     specData[i][0] = collectDelay + GlobalClass.MasstoTime(startMass) + i * samplePeriod * Math.Pow(10, 9);
-                    // The baseline is added and the polarity applied, then the value is scaled by
-                    // 1000, turning card volts into millivolts.
-                    specData[i][1] = (data[i] + baseline) * polarity * 1000;
+                    // Card volts are scaled to millivolts, the baseline (mV) added and the polarity applied.
+                    specData[i][1] = (data[i] * 1000 + baseline) * polarity;
                     // The time is in ns, so dividing by 1000 turns it into microseconds before the
                     // coefficients are applied. The result is m/z = (t_us * CalCoef1 + CalCoef2)^2
                     // + CalCoef3.
@@ -822,7 +822,7 @@ namespace Selnotor
             if (TOFWriter.WriteInProgress)
             {
                 TOFWriter.EndWriting();
-                dlgMain.dlgTrend.StopRealTmDisplay();
+                dlgMain.BeginInvoke((MethodInvoker)(() => dlgMain.dlgTrend.StopRealTmDisplay()));
             }
             mutexIO.ReleaseMutex();
         }
@@ -850,14 +850,18 @@ namespace Selnotor
                         mutexIO.ReleaseMutex();
                     }
 
-                    dlgMain.dlgTrend.StartRealTmDisplay(DataFileName, (double[,])massRanges.Clone(), lineColors, InstrumentType.NIcRIO, GlobalClass.caScanTOFSetupPathName.TrimEnd(new char[] { '\0' }));
+                    // The trend window is started and shown on the UI thread.
+                    dlgMain.BeginInvoke((MethodInvoker)(() => dlgMain.dlgTrend.StartRealTmDisplay(DataFileName, (double[,])massRanges.Clone(), lineColors, InstrumentType.NIcRIO, GlobalClass.caScanTOFSetupPathName.TrimEnd(new char[] { '\0' }))));
                     while (!dlgMain.dlgTrend.RealTmDisplayMode) { Thread.SpinWait(1000); };
 
-                    if (!dlgMain.dlgTrend.Visible)
-                        dlgMain.dlgTrend.Visible = true;
+                    dlgMain.Invoke((MethodInvoker)delegate
+                    {
+                        if (!dlgMain.dlgTrend.Visible)
+                            dlgMain.dlgTrend.Visible = true;
 
-                    if (dlgMain.dlgTrend.WindowState == FormWindowState.Minimized)
-                        dlgMain.dlgTrend.WindowState = FormWindowState.Normal;
+                        if (dlgMain.dlgTrend.WindowState == FormWindowState.Minimized)
+                            dlgMain.dlgTrend.WindowState = FormWindowState.Normal;
+                    });
                 }
 
                 if (writeDataToFile)
@@ -871,9 +875,12 @@ namespace Selnotor
 
                 if (dlgMain.dlgTrend != null && IsSaving)
                 {
-                    if (dlgMain.dlgTrend.RealTmDisplayMode)
-                        dlgMain.dlgTrend.UpdateDisplayRealTm((SpectrumTOF_MT)spec.Clone(), lineColors, false);
-                    dlgMain.dlgTrend.Refresh();
+                    dlgMain.Invoke((MethodInvoker)delegate
+                    {
+                        if (dlgMain.dlgTrend.RealTmDisplayMode)
+                            dlgMain.dlgTrend.UpdateDisplayRealTm((SpectrumTOF_MT)spec.Clone(), lineColors, false);
+                        dlgMain.dlgTrend.Refresh();
+                    });
                 }
 
                 if (!writeForever)
@@ -894,15 +901,15 @@ namespace Selnotor
                                 mutexIO.ReleaseMutex();
                             }
 
-                            dlgMain.dlgTrend.StopRealTmDisplay();
+                            dlgMain.BeginInvoke((MethodInvoker)(() => dlgMain.dlgTrend.StopRealTmDisplay()));
                             dlgScope.DoneSaving(saveModeNum.ToString() + " minutes of data have been saved.");
                         }
                     }
                     else if (saveMode == SaveModeType.Count)
                     {
-                        // SpecCount is reset by StartFetchingData and on every scan restart. The
-                        // count is taken before this spectrum is added to it.
-                        if (SpecCount >= saveModeNum)
+                        // SpecCount is reset by StartFetchingData and on every scan restart. It
+                        // does not count this spectrum yet.
+                        if (SpecCount + 1 >= saveModeNum)
                         {
                             if (IsSaving)
                                 StopSavingData();
@@ -914,7 +921,7 @@ namespace Selnotor
                                 mutexIO.ReleaseMutex();
                             }
 
-                            dlgMain.dlgTrend.StopRealTmDisplay();
+                            dlgMain.BeginInvoke((MethodInvoker)(() => dlgMain.dlgTrend.StopRealTmDisplay()));
                             dlgScope.DoneSaving(saveModeNum.ToString() + " scans of data have been saved.");
                         }
                     }

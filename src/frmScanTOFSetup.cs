@@ -242,7 +242,7 @@ namespace Selnotor
                 }
 
                 double tPulseTime = Convert.ToDouble(rootElement.SelectSingleNode("Trigger/Selnotor/PulseTime").InnerText);
-                isNumClipped |= !rangeChkFrequency(ref tPulseTime);
+                isNumClipped |= !rangeChkTime(ref tPulseTime);
                 textBoxTPulseTime.Text = formatBaseline(tPulseTime);
 
                 // Burst/Continuous mode check boxes
@@ -1201,12 +1201,12 @@ namespace Selnotor
                 // Load the original scan tof document back to xmlEditScanTOFDoc
                 xmlEditScanTOFDoc.LoadXml(GlobalClass.XmlScanTOFDoc.InnerXml);
 
-                buttonApply.Enabled = false;
                 // Update scan tof parameters in the GUI
                 tmpScanTofFl = GlobalClass.caScanTOFSetupPathName.TrimEnd('\0');
                 setEditingFlName(GlobalClass.caScanTOFSetupPathName.TrimEnd('\0'));
 
                 initCtrlsWithNewTOFScan();
+                buttonApply.Enabled = false;
 
                 this.Visible = false;
             }

@@ -238,7 +238,7 @@ namespace Selnotor
                 allFilesToolStripMenuItem.Visible = false;
 
             bufferAToolStripMenuItem3.Visible =
-                bufferBToolStripMenuItem1.Visible =
+                bufferBToolStripMenuItem2.Visible =
                 loadAndSubtractToolStripMenuItem.Visible = false;
 
             lastScopeLoaded = null;  //if no files are present, then null out lastloaded.
@@ -426,7 +426,7 @@ namespace Selnotor
             try
             {
                 Size sizeChart = chartScope.Size;
-                System.Drawing.Image img = new System.Drawing.Bitmap(sizeChart.Width, sizeChart.Height, System.Drawing.Imaging.PixelFormat.Format48bppRgb);
+                System.Drawing.Image img = new System.Drawing.Bitmap(sizeChart.Width, sizeChart.Height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
                 using (MemoryStream image_stream = new MemoryStream())
                 {
                     // The printed image is a bitmap snapshot of the chart at its current size, so

@@ -18,7 +18,7 @@ namespace Selnotor
         #region Chart Formatting
         /// <summary>
         /// The X axis is normalised only when no scan number is shown or the scan is the first one.
-        /// From the second scan on, the current X range is kept.
+        /// From the second scan on, the current X range is kept, except on the QGA trend's time axis.
         /// </summary>
         public void Format_Chart_Norm()
         {
@@ -74,6 +74,8 @@ namespace Selnotor
                     case "QGA":
                         chartScope.ChartAreas["Default"].AxisY.Title = "Intensity";
                         chartScope.ChartAreas["Default"].AxisX.Title = GlobalClass.QGAScan.QGADisplayMode == RgaWindow.QGAModes.Scanning ? "m/z" : "Time";
+                        if (GlobalClass.QGAScan.QGADisplayMode == RgaWindow.QGAModes.Trend)
+                            XNormalize();   // the time axis grows with every scan
                         break;
                     default:
                         chartScope.ChartAreas["Default"].AxisY.Title = "Intensity (mV)";
@@ -196,7 +198,7 @@ namespace Selnotor
                 ProgressBarAdjuster(openFileDialog1.FileName);
                 // The chart builder may set loadAll. When it does, the selected files are also
                 // loaded into the "TOF Mass" window, and that window is created if none is open.
-                if (specDisplayType == SpectrumDisplayType.Profile)
+                if (specDisplayType == SpectrumDisplayType.Centroid)
                 {
                     createCVSCentroidChart(SeriesName, ref loadAll);
                 }
@@ -255,12 +257,12 @@ namespace Selnotor
         {
             lastScopeLoaded = MasterSeries = seriesName;
            
-            if (IsSeriesExist(seriesName))
-            {
-                chartScope.Series.Remove(chartScope.Series[seriesName]);
-            }
             foreach (string filename in filenames)
             {
+                if (IsSeriesExist(seriesName))
+                {
+                    chartScope.Series.Remove(chartScope.Series[seriesName]);
+                }
                 chartScope.Series.Add(new Series(seriesName));
                 chartScope.Series[seriesName].ChartArea = "Default";
                 chartScope.Series[seriesName].ChartType = SeriesChartType.Line;
@@ -299,7 +301,7 @@ namespace Selnotor
                 StatusUpdate(string.Format("Loading {0}", filename));
                 ProgressBarAdjuster(filename);
               
-                if (specDisplayType == SpectrumDisplayType.Profile)
+                if (specDisplayType == SpectrumDisplayType.Centroid)
                 {
                     createCVSCentroidChart(filename, seriesName);
                 }
@@ -464,8 +466,8 @@ namespace Selnotor
                 if (csvFile.Exists)
                 {
                     string[] tempfilename = csvFile.Name.Split('.'); //minus off .csv extension
-                    csvFile = new FileInfo(string.Format("{0}_{1}.{2}", tempfilename[0], DateTime.Now.ToString("yyyyMMddhhmmss"),
-                                                                         tempfilename[1]));
+                    csvFile = new FileInfo(Path.Combine(csvFile.DirectoryName, string.Format("{0}_{1}.{2}", tempfilename[0], DateTime.Now.ToString("yyyyMMddhhmmss"),
+                                                                         tempfilename[1])));
                 }
 
                 using (StreamWriter sw = csvFile.CreateText())
@@ -555,18 +557,17 @@ namespace Selnotor
                         {
                             try
                             {
-                                // The text is read from series 1 only when the hit index is past
-                                // the end of series 0. Any exception while reading is ignored, so
-                                // the status text is left unchanged.
+                                // The text is read from the series that was hit. Any exception
+                                // while reading is ignored, so the status text is left unchanged.
                                 if (chartScope.Series[0].Points.Count < (result.PointIndex - 1))
                                 {
-                                    statusScope.Text = chartScope.Series[1].Points[result.PointIndex].XValue.ToString("#,# ns") + ", "
-                                                    + chartScope.Series[1].Points[result.PointIndex].YValues[0].ToString("0.### mV");
+                                    statusScope.Text = result.Series.Points[result.PointIndex].XValue.ToString("#,# ns") + ", "
+                                                    + result.Series.Points[result.PointIndex].YValues[0].ToString("0.### mV");
                                 }
                                 else
                                 {
-                                    statusScope.Text = chartScope.Series[0].Points[result.PointIndex].XValue.ToString("#,# ns") + ", "
-                                            + chartScope.Series[0].Points[result.PointIndex].YValues[0].ToString("0.### mV");
+                                    statusScope.Text = result.Series.Points[result.PointIndex].XValue.ToString("#,# ns") + ", "
+                                            + result.Series.Points[result.PointIndex].YValues[0].ToString("0.### mV");
                                 }
                             }
                             catch (Exception)
@@ -577,13 +578,13 @@ namespace Selnotor
                         {
                             if (chartScope.Series[0].Points.Count < (result.PointIndex - 1))
                             {
-                                statusScope.Text = chartScope.Series[1].Points[result.PointIndex].XValue.ToString("0.### amu") + ", "
-                                              + chartScope.Series[1].Points[result.PointIndex].YValues[0].ToString("0.### mV");
+                                statusScope.Text = result.Series.Points[result.PointIndex].XValue.ToString("0.### amu") + ", "
+                                              + result.Series.Points[result.PointIndex].YValues[0].ToString("0.### mV");
                             }
                             else
                             {
-                                statusScope.Text = "m/z " +chartScope.Series[0].Points[result.PointIndex].XValue.ToString("0.###") + " amu, "
-                                        + chartScope.Series[0].Points[result.PointIndex].YValues[0].ToString("0.### mV");
+                                statusScope.Text = "m/z " +result.Series.Points[result.PointIndex].XValue.ToString("0.###") + " amu, "
+                                        + result.Series.Points[result.PointIndex].YValues[0].ToString("0.### mV");
                             }
                         }
                         
@@ -684,15 +685,16 @@ namespace Selnotor
                 chartScope.Series[MasterSeries].SmartLabelStyle.Enabled = true;
                 string value = "";
               
-                // The window caption picks the units. The temporal scope reports nanoseconds, and
-                // any other caption reports amu.
-                if(this.Text == "TOF Temporal Scope")
+                // The window picks the units. The TOF Time scope reports nanoseconds (its time is
+                // kept for Copy), and any other window reports amu.
+                if(this.Name == "TOF Time")
                 { value=string.Format(" || Time: {0:#,#.#} ns  Height: {1:0.#} mV  Width: {2:#,#} ns  Resolution: {3:0}  Valley: {4:0.##}% || ",
                                                 chartScope.Series[MasterSeries].Points[prevtempcurmaxpos].XValue,
                                                 chartScope.Series[MasterSeries].Points[prevtempcurmaxpos].YValues[0],
                                                 Getwidth(leftPoint, rightPoint, prevtempcurmaxpos, MasterSeries),
                                                 GetResolution(leftPoint, rightPoint, prevtempcurmaxpos, MasterSeries),
                                                 GetValley(prevtempcurmaxpos, rightPoint, MasterSeries));
+                  GlobalClass.GlobalVar = SpliceAnnotationText(value);
                 }
                 else
                 {

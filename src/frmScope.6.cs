@@ -24,16 +24,16 @@ namespace Selnotor
 
                 if (mySeries == ChartElementType.DataPoint)
                 {
-                    // The tooltip format depends on the window caption. A time trace shows
-                    // nanoseconds, and any other caption shows m/z.
-                    if (this.Text == "Temporal Scope")
+                    // The tooltip format depends on the window. The TOF Time trace shows
+                    // nanoseconds, and any other window shows m/z.
+                    if (this.Name == "TOF Time")
                     {
-                        e.Text = chartScope.Series[0].Points[e.HitTestResult.PointIndex].XValue.ToString("#,# ns") + "\n\r" + chartScope.Series[0].Points[e.HitTestResult.PointIndex].YValues[0].ToString("0.### pA");
+                        e.Text = e.HitTestResult.Series.Points[e.HitTestResult.PointIndex].XValue.ToString("#,# ns") + "\n\r" + e.HitTestResult.Series.Points[e.HitTestResult.PointIndex].YValues[0].ToString("0.### pA");
                         return;
                     }
                     else
                     {
-                        e.Text = "m/z " + chartScope.Series[0].Points[e.HitTestResult.PointIndex].XValue.ToString("0.###") + "\n\r" + chartScope.Series[0].Points[e.HitTestResult.PointIndex].YValues[0].ToString("0.### pA");
+                        e.Text = "m/z " + e.HitTestResult.Series.Points[e.HitTestResult.PointIndex].XValue.ToString("0.###") + "\n\r" + e.HitTestResult.Series.Points[e.HitTestResult.PointIndex].YValues[0].ToString("0.### pA");
                         return;
                     }
                 }
@@ -161,17 +161,17 @@ namespace Selnotor
             double[] coeff = new double[3];
             XmlNode xmlnTOF;
             // The calibration document is locked while the three coefficients are read, so they
-            // come from one consistent state of the shared document. A missing CalCoef node or
-            // Value child causes a NullReferenceException, and text that is not a number causes a
+            // come from one consistent state of the shared document. A missing CalCoef node
+            // causes a NullReferenceException, and text that is not a number causes a
             // FormatException.
             lock (GlobalClass.XmlCalTOFDoc)
             {
-                xmlnTOF = GlobalClass.XmlCalTOFDoc.SelectSingleNode("//TOFScan/CalCoef1");
-                coeff[0] = double.Parse(xmlnTOF.SelectSingleNode("Value").InnerText);
-                xmlnTOF = GlobalClass.XmlCalTOFDoc.SelectSingleNode("//TOFScan/CalCoef2");
-                coeff[1] = double.Parse(xmlnTOF.SelectSingleNode("Value").InnerText);
-                xmlnTOF = GlobalClass.XmlCalTOFDoc.SelectSingleNode("//TOFScan/CalCoef3");
-                coeff[2] = double.Parse(xmlnTOF.SelectSingleNode("Value").InnerText);
+                xmlnTOF = GlobalClass.XmlCalTOFDoc.SelectSingleNode("//TOFCal/CalCoef1");
+                coeff[0] = double.Parse(xmlnTOF.InnerText);
+                xmlnTOF = GlobalClass.XmlCalTOFDoc.SelectSingleNode("//TOFCal/CalCoef2");
+                coeff[1] = double.Parse(xmlnTOF.InnerText);
+                xmlnTOF = GlobalClass.XmlCalTOFDoc.SelectSingleNode("//TOFCal/CalCoef3");
+                coeff[2] = double.Parse(xmlnTOF.InnerText);
             }    
             
             // Mass is the square of a linear function of time, plus an offset: m = (a*t/1000 +
@@ -191,12 +191,12 @@ namespace Selnotor
             XmlNode xmlnTOF;
             lock (GlobalClass.XmlCalTOFDoc)
             {
-                xmlnTOF = GlobalClass.XmlCalTOFDoc.SelectSingleNode("//TOFScan/CalCoef1");
-                coeff[0] = double.Parse(xmlnTOF.SelectSingleNode("Value").InnerText);
-                xmlnTOF = GlobalClass.XmlCalTOFDoc.SelectSingleNode("//TOFScan/CalCoef2");
-                coeff[1] = double.Parse(xmlnTOF.SelectSingleNode("Value").InnerText);
-                xmlnTOF = GlobalClass.XmlCalTOFDoc.SelectSingleNode("//TOFScan/CalCoef3");
-                coeff[2] = double.Parse(xmlnTOF.SelectSingleNode("Value").InnerText);
+                xmlnTOF = GlobalClass.XmlCalTOFDoc.SelectSingleNode("//TOFCal/CalCoef1");
+                coeff[0] = double.Parse(xmlnTOF.InnerText);
+                xmlnTOF = GlobalClass.XmlCalTOFDoc.SelectSingleNode("//TOFCal/CalCoef2");
+                coeff[1] = double.Parse(xmlnTOF.InnerText);
+                xmlnTOF = GlobalClass.XmlCalTOFDoc.SelectSingleNode("//TOFCal/CalCoef3");
+                coeff[2] = double.Parse(xmlnTOF.InnerText);
             }    
             
             // This undoes TimetoMass only in part, because it leaves out the /1000 time scaling.

@@ -138,9 +138,7 @@ namespace Selnotor
                 MethodInvoker dataSeriesRunner = delegate
                 {
                     Series realtimeseries = chartScope.Series.FindByName("RealTime");
-                    // Any older RealTime series is removed only while another series would still
-                    // remain, so the chart never drops to zero series during a redraw.
-                    while (realtimeseries != null && chartScope.Series.Count > 1)
+                    while (realtimeseries != null)
                     {
                         chartScope.Series.Remove(realtimeseries);
                         realtimeseries = chartScope.Series.FindByName("RealTime");
@@ -165,8 +163,7 @@ namespace Selnotor
                                 List<xyPt> xyPts = new List<xyPt>();
                                 for (int i = 0; i < TOFSpec.NumPoints; i++)
                                 {
-                                    // Time axis: column 0 is plotted as x against column 2 as y.
-                                    xyPts.Add(new xyPt(TOFSpec.Data[i][0], TOFSpec.Data[i][2]));
+                                    xyPts.Add(new xyPt(TOFSpec.Data[i][0], TOFSpec.Data[i][1]));
                                 }
                                 CreateGenericCentroidChart(xyPts, "RealTime");
                                 break;
@@ -174,8 +171,8 @@ namespace Selnotor
                                 var results = new double[TOFSpec.NumPoints];
                                 for (int i = 0; i < TOFSpec.NumPoints; i++)
                                 {
-                                    results[i] = TOFSpec.Data[i][2];
-                                    chartScope.Series["RealTime"].Points.AddXY(TOFSpec.Data[i][0], TOFSpec.Data[i][2]);
+                                    results[i] = TOFSpec.Data[i][1];
+                                    chartScope.Series["RealTime"].Points.AddXY(TOFSpec.Data[i][0], TOFSpec.Data[i][1]);
                                 }
                                 break;
                         }
@@ -227,8 +224,6 @@ namespace Selnotor
                                 List<xyPt> xyPts = new List<xyPt>();
                                 for (int i = 0; i < TOFSpec.NumPoints; i++)
                                 {
-                                    // Mass axis: column 2 is plotted as x against column 1 as y,
-                                    // unlike the time axis.
                                     xyPts.Add(new xyPt(TOFSpec.Data[i][2], TOFSpec.Data[i][1]));
                                 }
                                 // Spectra holding more than one raw TOF spectrum are drawn as a
@@ -296,7 +291,8 @@ namespace Selnotor
                         GlobalClass.TOFScan.SPECTRUM_COUNTER++;
                     }
 
-                    lblScanNum.Text = "Scan " + GlobalClass.TOFScan.SPECTRUM_COUNTER + "\n\n" + "Buffer #1";
+                    lblScanNum.Text = GlobalClass.TOFScan.SPECTRUM_COUNTER + "\n\n" + "(Buffer #1)";
+                    EnableCtrls(true);
 
                     // The acquisition-delay check runs only once more than three spectra are
                     // queued.
@@ -420,6 +416,9 @@ namespace Selnotor
                 double[] results = new double[2];
                 results[1] = QuadSpec.MaxIntensity;
                 results[0] = QuadSpec.MinIntensity;
+                // The average is taken over the spectra of this scan: a scan restarted meanwhile
+                // refills the list.
+                List<Spectrum> specList = new List<Spectrum>(GlobalClass.QuadScan.QuadSpecList);
 
                 MethodInvoker dataSeriesRunner = delegate
                 {
@@ -427,7 +426,7 @@ namespace Selnotor
                     const System.Windows.Forms.DataVisualization.Charting.MarkerStyle markerstyle = MarkerStyle.None;
 
                     Series realtimeseries = chartScope.Series.FindByName("RealTime");
-                    while (realtimeseries != null && chartScope.Series.Count > 1)
+                    while (realtimeseries != null)
                     {
                         chartScope.Series.Remove(realtimeseries);
                         realtimeseries = chartScope.Series.FindByName("RealTime");
@@ -442,8 +441,8 @@ namespace Selnotor
 
                     // The x axis is padded by 2 units on each side of the first and last points;
                     // data from 10 to 100 gives an axis from 8 to 102.
-                    var adjStart = QuadSpec.Data[0][0] - 2;
-                    var adjEnd = QuadSpec.Data[QuadSpec.Data.Length - 1][0] + 2;
+                    var adjStart = QuadSpec.Data[0][2] - 2;
+                    var adjEnd = QuadSpec.Data[QuadSpec.Data.Length - 1][2] + 2;
 
                     chartScope.ChartAreas[buffernumber].AxisX.Minimum = adjStart;
                     chartScope.ChartAreas[buffernumber].AxisX.Maximum = adjEnd;
@@ -453,7 +452,7 @@ namespace Selnotor
                         List<xyPt> xyPts = new List<xyPt>();
                         for (int ch = 0; ch < datapoints; ch++)
                         {
-                            xyPts.Add(new xyPt(QuadSpec.Data[ch][0], QuadSpec.Data[ch][1]));
+                            xyPts.Add(new xyPt(QuadSpec.Data[ch][2], QuadSpec.Data[ch][1]));
                         }
                         CreateGenericCentroidChart(xyPts, seriesName);
                     }
@@ -461,12 +460,16 @@ namespace Selnotor
                     {
                         for (int ch = 0; ch < datapoints; ch++)
                         {
-                            chartScope.Series[seriesName].Points.AddXY(QuadSpec.Data[ch][0], QuadSpec.Data[ch][1]);
+                            chartScope.Series[seriesName].Points.AddXY(QuadSpec.Data[ch][2], QuadSpec.Data[ch][1]);
                         }
                     }
 
                     NormalizeYAxis();
                     Format_Chart_Norm();
+                    lblScanNum.Text = String.Format("{0:0}", GlobalClass.QuadScan.SpecCount);
+                    EnableCtrls(true);
+                    if (Averaging)
+                        PlotAverageData(specList);
 
                     // Calibration statistics are shown only while no QGA scan is running.
                     if (GlobalClass.QGAScan == null || GlobalClass.QGAScan.IsScanning == false)
@@ -570,9 +573,9 @@ namespace Selnotor
 
                     data[i][2] = SpecList[0].Data[i][2];
                     
-                    // The x axis is chosen by the window title: the temporal scope uses column 0,
-                    // every other title uses column 2.
-                    if (this.Text == "TOF Temporal Scope")
+                    // The x axis is chosen by the window: the TOF Time scope uses column 0,
+                    // every other window uses column 2.
+                    if (this.Name == "TOF Time")
                     {
                         if (specDisplayType == SpectrumDisplayType.Profile)
                         {
@@ -1102,13 +1105,15 @@ namespace Selnotor
                 Location = new Point(workingArea.Right - chartScope.Width, 0);
                 // Refresh forces a repaint at the new size before the pixels are copied. Without
                 // it the capture could show the old layout.
+                BringToFront();             // the capture copies the screen: no other window over the chart
                 this.Refresh();
+                Application.DoEvents();     // Mono: the new size and place show before the capture
 
                 Size chartSize = chartScope.Size;
-                scopeImage = new Bitmap(chartSize.Width, chartSize.Height, PixelFormat.Format48bppRgb);
+                scopeImage = new Bitmap(chartSize.Width, chartSize.Height, PixelFormat.Format24bppRgb);
                 Graphics graphics = Graphics.FromImage(scopeImage);
-                // This copies screen pixels, not a chart render, so any window over the chart ends
-                // up in the image.
+                // This copies screen pixels, not a chart render, so the form is brought to the
+                // front above.
                 graphics.CopyFromScreen(this.PointToScreen(chartScope.Location), new Point(0, 0), chartSize);
 
                 // The original size or maximized state is put back after the capture. If anything

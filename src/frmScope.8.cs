@@ -47,7 +47,7 @@ public partial class frmScope : System.Windows.Forms.Form
 
 	private void AddSpecToChart()
 	{
-		int seriesCount = 1;
+		int seriesCount = QGAlineColors == null ? 1 : QGAlineColors.Count;	// one colour per series
 		int j;
 		double num;
 		
@@ -86,9 +86,8 @@ public partial class frmScope : System.Windows.Forms.Form
 						blue = selectedMasses.Item(i).SelectSingleNode("./Color/B").InnerText;
 						green = selectedMasses.Item(i).SelectSingleNode("./Color/G").InnerText;
 						// Color.FromArgb takes alpha, red, green, blue in that order, although the
-						// XML fields are read as A, R, B, G. Each value must parse as a byte from
-						// 0 to 255 or Convert.ToByte throws.
-						color = Color.FromArgb(Convert.ToByte(alpha), Convert.ToByte(red), Convert.ToByte(green), Convert.ToByte(blue));
+						// XML fields are read as A, R, B, G. A mass with no picked colour is drawn black.
+						color = alpha.Length == 0 ? Color.Black : Color.FromArgb(Convert.ToByte(alpha), Convert.ToByte(red), Convert.ToByte(green), Convert.ToByte(blue));
 						QGAlineColors.Add(i, color);
 						QGAmasses[i] = Convert.ToDouble(selectedMasses.Item(i).SelectSingleNode("./Number").InnerText);
 						
@@ -394,7 +393,7 @@ public partial class frmScope : System.Windows.Forms.Form
 
 
 	// Entry for RgaWindow's newest spectrum: trend lines (and a fresh setup) go through AddSpecToChart, a mass scan redraws through UpdateQGALineGraph.
-	public void PlotQGASpectrum() { if (QGAlineColors == null || GlobalClass.QGAScan.QGADisplayMode == RgaWindow.QGAModes.Trend) AddSpecToChart(); else UpdateQGALineGraph(); }
+	public void PlotQGASpectrum() { if (QGAlineColors == null || GlobalClass.QGAScan.QGADisplayMode == RgaWindow.QGAModes.Trend) AddSpecToChart(); else UpdateQGALineGraph(); EnableCtrls(true); }
 
     private void UpdateQGALineGraph()
 	{

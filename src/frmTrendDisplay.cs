@@ -58,7 +58,7 @@ namespace Selnotor
 
         // The x-axis choice is shown only when the caller says a time axis is available.
         groupXAxis.Visible = isTofWithTm;
-        groupBoxSpecDisplayType.Visible = true;
+        groupBoxSpecDisplayType.Visible = radioButtonCentroid.Enabled = true;
       }
       catch (Exception errMsg)
       {
@@ -711,15 +711,15 @@ namespace Selnotor
       // disable apply button
       buttonApply.Enabled = false;
 
-      // now, just close the dialog
-      Visible = false;
+      // now, just close the dialog (closing a modal dialog only hides it)
+      Close();
     }
 
     private void buttonCancel_Click(object sender, EventArgs e)
     {
       try
       {
-        Visible = false;
+        Close();
         // Reload the axis text boxes from the chart so any unapplied edits are dropped.
         initControls();
 

@@ -468,8 +468,8 @@ namespace Selnotor
         {
             try
             {
-                // In scan mode the point count comes from the spectrum before the start scan,
-                // which treats start as 1-based. In time mode it always comes from spectrum 1, so
+                // In scan mode the point count comes from the start scan (start and end are
+                // 1-based). In time mode it always comes from spectrum 1, so
                 // at least two spectra must be loaded.
                 int specNumPts = 0;
                 if (XAxisDisplay == XAxis.Scan)
@@ -485,9 +485,7 @@ namespace Selnotor
                 // values stay the same.
                 if (start == end)
                 {
-                    // A start equal to the list count would index one past the end, so it is
-                    // clamped to the last spectrum.
-                    int scanIndx = ((int)start == msdFl.ListSpectrum.Count) ? (msdFl.ListSpectrum.Count - 1) : (int)start;
+                    int scanIndx = (int)start - 1;
                     aveData = msdFl.ListSpectrum[scanIndx].Data;
                 }
                 else
@@ -501,8 +499,8 @@ namespace Selnotor
                         aveData[i][0] = aveData[i][1] = aveData[i][2] = 0;
                     }
 
-                    // Note: since end is exclusive we are not allowed to use the data at index end index: data[end]
-                    for (int i = (int)start; i < (int)end; ++i)
+                    // Scans start to end (1-based, both included) are list entries start - 1 to end - 1.
+                    for (int i = (int)start - 1; i < (int)end; ++i)
                     {
                         data = msdFl.ListSpectrum[i].Data;
                         for (int j = 0; j < specNumPts; ++j)
@@ -522,7 +520,6 @@ namespace Selnotor
                 // Compute average and get max and min.
                 for (int j = 0; j < aveData.Length; ++j)
                 {
-                    // "+1" is because "end" is exclusive 
                     for (int k = 0; k < aveData[j].Length; ++k)
                     {
                         aveData[j][k] /= (end - start + 1.0);
@@ -562,7 +559,7 @@ namespace Selnotor
                     || spec is SpectrumTOF_MT
                     || spec is SpectrumQGA)
                 {
-                    xAxis = (XAxisDisplay == XAxis.Time) ? XAxis.Time : XAxis.Scan;
+                    xAxis = (XAxisDisplay == XAxis.Time) ? XAxis.Time : XAxis.Mass;
                 }
                 // The first and last values of column 2 give the x extent of the averaged
                 // spectrum. An empty aveData throws here.
@@ -605,11 +602,10 @@ namespace Selnotor
                     // first-point path and this path.
                     ts = spec.RelativeTimeStamp.Subtract(this.LastTm);
 
-                    // For QGA the step is the Seconds component of the difference; for the others
-                    // it is the total in milliseconds. For example, a 250 ms gap added to a last x
-                    // of 1 gives 251.
+                    // For QGA the step is the difference in seconds; for the others it is in
+                    // milliseconds. For example, a 250 ms gap added to a last x of 1 gives 251.
                     if (realTmSel == realTmSelected.qga)
-                        ret = ts.Seconds;
+                        ret = ts.TotalSeconds;
                     else
                         ret = ts.TotalMilliseconds; // time between frames computed by subtracting last relative timestamp
                 }
@@ -775,16 +771,20 @@ namespace Selnotor
         {
             try
             {
-                // Only QGA is told to stop saving data here; the other instruments are not
-                // signalled from this form.
+                // The instrument shown is told to stop saving data and sending spectra here.
                 if (realTmSel == realTmSelected.qga)
                 {
                     GlobalClass.QGAScan.StopSavingData();
                 }
+                else if (realTmSel == realTmSelected.quad)
+                    GlobalClass.QuadScan.StopSavingData();
+                else if (realTmSel == realTmSelected.tof)
+                    GlobalClass.TOFScan.StopSavingData();
                 RealTmDisplayMode = false;
                 realTmScanNum = 0;
                 realTmSel = realTmSelected.none;
-                saveMenu.Enabled = saveAsMenu.Enabled = false;
+                // The spectra kept from a counted or timed run can be saved again.
+                saveMenu.Enabled = saveAsMenu.Enabled = msdFl != null && msdFl.ListSpectrum.Count > 0;
                 buttonStopRlTm.Visible = false;
             } catch (Exception e)
             {
@@ -851,8 +851,8 @@ namespace Selnotor
 
                         if (XAxisDisplay == XAxis.Scan)
                         {
-                            // Only TOF assigns a scan x here. For other instruments in scan mode,
-                            // x stays 0.
+                            // TOF counts averaged scans; the other instruments number their
+                            // points 1, 2, 3, ...
                             if (realTmSel == realTmSelected.tof)
                             {
                                 // The counter runs 1, then 1 + SpecNumAve, and so on. With
@@ -864,12 +864,13 @@ namespace Selnotor
                                     hackScanNumCnt += (int)GlobalClass.TOFScan.SpecNumAve;
                                 x = hackScanNumCnt;
                             }
+                            else
+                                x = chartScope.Series[newSeriesName].Points.Count + 1;
                         } else if (XAxisDisplay == XAxis.Time)
                         {
-                            // The first mass range always passes a default date, so in time mode
-                            // its x advances by exactly 1 per spectrum. Later ranges measure from
-                            // the time stamp that the first range just stored in LastTm.
-                            x = x + (x_axis_time = calcXAxisForTime(spec, newSeriesName, (m == 0) ? new DateTime() : spec.RelativeTimeStamp));
+                            // The first mass range measures the time since the last spectrum
+                            // (the first spectrum lands on 1); the later ranges share its x.
+                            x = (m == 0) ? (x_axis_time = calcXAxisForTime(spec, newSeriesName, this.LastTm)) : x_axis_time;
                         }
                         chartScope.Series[newSeriesName].Points.AddXY(x, temp_intensity);
                     }
@@ -901,24 +902,9 @@ namespace Selnotor
                     {
                         if (finite)
                         {
-                            // timeMult scales the ten-scan threshold by the instrument's averaging
-                            // count, in line with how hackScanNumCnt steps. It stays 1 when no
-                            // instrument is selected.
-                            uint timeMult = 1;
-                            if (realTmSel == realTmSelected.qga)
-                            {
-                                timeMult = GlobalClass.QGAScan.SpecNumAve;
-                            }
-                            else if (realTmSel == realTmSelected.quad)
-                            {
-                                timeMult = GlobalClass.QuadScan.SpecNumAve;
-                            }
-                            else if (realTmSel == realTmSelected.tof)
-                            {
-                                timeMult = GlobalClass.TOFScan.SpecNumAve;
-                            }
-                            if (hackScanNumCnt >= 10 * timeMult)
-                                chartScope.ChartAreas["Default"].AxisX.Maximum += x_axis_time;
+                            // The axis end follows the latest x once it passes the first ten.
+                            if (x_axis_time > chartScope.ChartAreas["Default"].AxisX.Maximum)
+                                chartScope.ChartAreas["Default"].AxisX.Maximum = x_axis_time;
                             msdFl.ListSpectrum.Add(spec);
                         }
                         else
@@ -1938,13 +1924,11 @@ namespace Selnotor
                         string strRColor = massesNodeList.Item(j).SelectSingleNode("./Color/R").InnerText;
                         string strGColor = massesNodeList.Item(j).SelectSingleNode("./Color/G").InnerText;
                         string strBColor = massesNodeList.Item(j).SelectSingleNode("./Color/B").InnerText;
-                        // Each colour part must parse as a byte from 0 to 255. Anything else
-                        // throws out of this handler, which has no catch.
-                        Color c = Color.FromArgb(Convert.ToByte(strAColor), Convert.ToByte(strRColor), Convert.ToByte(strGColor), Convert.ToByte(strBColor));
-                        // Colour keys start at 0 for the first configured mass, while that mass
-                        // sits in row 1 of massRanges.
-                        lineColors.Add(j, c);
-                        massRanges[j + 1, 0] = massRanges[j + 1, 1] = Convert.ToInt32(massesNodeList.Item(j).SelectSingleNode("./Number").InnerText);
+                        // Each colour part is a byte from 0 to 255; a mass with no picked colour is drawn black.
+                        Color c = strAColor.Length == 0 ? Color.Black : Color.FromArgb(Convert.ToByte(strAColor), Convert.ToByte(strRColor), Convert.ToByte(strGColor), Convert.ToByte(strBColor));
+                        // The colour key is the mass's row in massRanges (row 0 is the total).
+                        lineColors.Add(j + 1, c);
+                        massRanges[j + 1, 0] = massRanges[j + 1, 1] = Convert.ToDouble(massesNodeList.Item(j).SelectSingleNode("./Number").InnerText);
                     }
                 }
                 else

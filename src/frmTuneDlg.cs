@@ -51,7 +51,7 @@ namespace Selnotor
         public int optAve = 1;
         bool tuneChanged;
         frmEditTuneCfg dlgEditTuneCfg;
-        frmOptimize dlgOptimizeTune;
+        public frmOptimize dlgOptimizeTune;
         public frmScope dlgScopeOpt;
 
         public bool optimizing;
@@ -91,8 +91,7 @@ namespace Selnotor
         /// </summary>
         public frmTuneDlg(frmOptimize dlgOptIn, frmScope dlgScopeIn)
         {
-            dlgOptimizeTune = dlgOptIn;
-            dlgOptimizeTune = new frmOptimize(this);
+            dlgOptimizeTune = dlgOptIn ?? new frmOptimize(this);
 
             dlgScopeOpt = dlgScopeIn;
 
@@ -810,7 +809,7 @@ namespace Selnotor
                     string instType = selnotorElm.SelectSingleNode("./InstType").InnerText;
 
 
-                    string status = GlobalClass.RS232Read(elmID, 10);
+                    string status;
 
                     if (instType == "RS232")
                         status = GlobalClass.RS232Read(elmID, 10);
@@ -1448,6 +1447,9 @@ namespace Selnotor
                                             XmlNode thevalue = analogOut.SelectSingleNode("./IOType/AnalogOut/State/" + curStateNode.InnerText);
 
                                             ((TreeBranch)item2.RowObject).Value = thevalue.InnerText;
+                                            treeListViewTune.RefreshObject(item2.RowObject);
+                                            foreach (OLVListItem slave in getSlaves(item2rmp) ?? new List<OLVListItem>())
+                                                treeListViewTune.RefreshObject(slave.RowObject);
                                             break;
                                         }
                                     }
@@ -1540,7 +1542,7 @@ namespace Selnotor
             // split at the last one.
             int lastSlash = GlobalClass.caTunePathName.LastIndexOf('\\');
             tuneFileDialog.InitialDirectory = GlobalClass.caTunePathName.Substring(0, lastSlash);
-            tuneFileDialog.FileName = GlobalClass.caTunePathName.Substring(lastSlash + 1);  // fisrt char filename
+            tuneFileDialog.FileName = GlobalClass.caTunePathName.Substring(lastSlash + 1).TrimEnd('\0');  // fisrt char filename
 
             if (tuneFileDialog.ShowDialog() == DialogResult.OK)
             {
@@ -1614,6 +1616,7 @@ namespace Selnotor
                     if (result == DialogResult.Yes)
                     {
                         saveTuneFile(GlobalClass.caTunePathName.TrimEnd('\0'));
+                        tuneChanged = false;
                     }
                 }
 
@@ -1624,7 +1627,6 @@ namespace Selnotor
                 showDisabled = showDisabledIn;
                 showInvis = showInvisIn;
                 createTuneTree();
-                tuneChanged = false;
             }
 
             catch (Exception ex)
@@ -1808,6 +1810,8 @@ namespace Selnotor
                     {
                         ((TreeBranch)item.RowObject).Value = selnotorElm.InnerText;
                         this.treeListViewTune.RefreshObject(item.RowObject);
+                        foreach (OLVListItem slave in getSlaves(elmId) ?? new List<OLVListItem>())
+                            this.treeListViewTune.RefreshObject(slave.RowObject);
 
                         break;
                     }
@@ -1906,6 +1910,8 @@ namespace Selnotor
                     File.Delete(fileName);
 
                 GlobalClass.XmlWrkTuneDoc.Save(fileName);
+                // The saved file is the current tune from now on, so a later Save writes it.
+                GlobalClass.caTunePathName = fileName;
             }
 
             catch (Exception ex)
@@ -2063,7 +2069,7 @@ namespace Selnotor
                 {
                     int lastSlash = GlobalClass.caTunePathName.LastIndexOf('\\');
                     saveTune.InitialDirectory = GlobalClass.caTunePathName.Substring(0, lastSlash);
-                    saveTune.FileName = GlobalClass.caTunePathName.Substring(lastSlash + 1);  // fisrt char filename
+                    saveTune.FileName = GlobalClass.caTunePathName.Substring(lastSlash + 1).TrimEnd('\0');  // fisrt char filename
 
                     if (saveTune.ShowDialog() != DialogResult.OK)
                         return;

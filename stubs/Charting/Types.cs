@@ -69,7 +69,8 @@ namespace System.Windows.Forms.DataVisualization.Charting
         }
 
         public void PageSetup() { using (PageSetupDialog d = new PageSetupDialog { Document = Document }) d.ShowDialog(chart.FindForm()); }
-        public void PrintPreview() { using (PrintPreviewDialog d = new PrintPreviewDialog { Document = Document }) d.ShowDialog(chart.FindForm()); }
+        // Mono's preview leaves its own print controller on the document, which would keep later prints off the printer.
+        public void PrintPreview() { PrintController pc = Document.PrintController; using (PrintPreviewDialog d = new PrintPreviewDialog { Document = Document }) d.ShowDialog(chart.FindForm()); Document.PrintController = pc; }
 
         public void Print(bool showPrintDialog)
         {
