@@ -897,7 +897,7 @@ namespace Selnotor
                 // is closed here on the next scan.
                 if (IsSaving)
                 {
-                    StartDataSaving();
+                    StartDataSaving(rQuadScanSpectrum);
                 }
                 else if (QuadWriter.WriteInProgress)
                 {
@@ -1123,7 +1123,7 @@ namespace Selnotor
 
         // HELPERS ========================================
 
-        private void StartDataSaving()
+        private void StartDataSaving(SpectrumQ spectrum)
         {
 
             // We want to check to save data first thing after a fresh trigger because
@@ -1133,16 +1133,16 @@ namespace Selnotor
             // (a save asked for with new parameters starts on the first scan after the restart)
             if (!(saveRequest && (SpecCount != 1 || HasNewPara)))
             {
-                Thread procDataThread = new Thread(SavingSpectratoTrend);
+                Thread procDataThread = new Thread(() => SavingSpectratoTrend(spectrum));
                 procDataThread.Start();
             }
         }
 
         /// <summary>
-        /// Runs on its own thread for each spectrum. It reads the newest entry of the shared list,
-        /// which the acquisition thread may already have trimmed or added to.
+        /// Runs on its own thread for each spectrum and saves the spectrum it was started for, not
+        /// the newest entry of the shared list, which a restart (HasNewPara) empties meanwhile.
         /// </summary>
-        private void SavingSpectratoTrend()
+        private void SavingSpectratoTrend(SpectrumQ spectrum)
         {
             if (!IsSaving)
                 return;
@@ -1160,8 +1160,8 @@ namespace Selnotor
                     }
 
 
-                    double peakIntensity = QuadSpecList[QuadSpecList.Count - 1].MaxIntensity;
-                    double peakMass = QuadSpecList[QuadSpecList.Count - 1].MinIntensity;
+                    double peakIntensity = spectrum.MaxIntensity;
+                    double peakMass = spectrum.MinIntensity;
 
 
                     #region Trend Real Time Deploy
@@ -1187,14 +1187,14 @@ namespace Selnotor
 
                 if (writeDataToFile)
                 {
-                    QuadWriter.Write(QuadSpecList[QuadSpecList.Count - 1]);
+                    QuadWriter.Write(spectrum);
                     QuadWriter.ListSpectrum = QuadSpecList;
                 }
 
 
                 if (dlgMain.dlgTrend != null)
                 {
-                    SpectrumQ spec = (SpectrumQ)QuadSpecList[QuadSpecList.Count - 1].Clone();
+                    SpectrumQ spec = (SpectrumQ)spectrum.Clone();
                     dlgMain.Invoke((MethodInvoker)(() => dlgMain.dlgTrend.UpdateDisplayRealTm(spec, lineColors, !writeForever)));
                 }
 

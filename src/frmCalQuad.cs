@@ -114,8 +114,8 @@ namespace Selnotor
 
                 selnotorMain.dlgScanQuadSetup.OnSomeOneChangedGlobalCal();
                 // The quad test window is told only when the Calibration array is showing, and
-                // only if that window exists.
-                if (comboxMassPos.Text == "Calibration" && selnotorMain.dlgQuadTest != null)
+                // only while that window is shown: it sets the scan to its mass window.
+                if (comboxMassPos.Text == "Calibration" && selnotorMain.dlgQuadTest != null && selnotorMain.dlgQuadTest.Visible)
                 {
                     selnotorMain.dlgQuadTest.OnSomeoneChangedQuadMassValues();
                 }

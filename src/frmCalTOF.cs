@@ -84,9 +84,9 @@ namespace Selnotor
                     if (answer == System.Windows.Forms.DialogResult.Yes)
                     {
                         SaveFileDialog sfd = new SaveFileDialog();
-                        // This is the folder part of the current path. A path with no backslash
-                        // makes Substring throw, and the catch below reports that.
-                        String _directory = tmpCalFile.Substring(0, tmpCalFile.LastIndexOf('\\'));
+                        // This is the folder part of the current path, up to its last backslash or '/'
+                        // (Mono's file dialogs give '/').
+                        String _directory = tmpCalFile.Substring(0, tmpCalFile.LastIndexOfAny(new[] { '\\', '/' }));
                         sfd.InitialDirectory = _directory;
                         sfd.DefaultExt = ".caltof";
                         sfd.FileName = tmpCalFile;
@@ -266,7 +266,7 @@ namespace Selnotor
                 OpenFileDialog ofd = new OpenFileDialog();
                 ofd.DefaultExt = ".caltof";
                 ofd.FileName = tmpCalFile;
-                String _directory = tmpCalFile.Substring(0, tmpCalFile.LastIndexOf('\\'));
+                String _directory = tmpCalFile.Substring(0, tmpCalFile.LastIndexOfAny(new[] { '\\', '/' }));
                 ofd.InitialDirectory = _directory;
                 ofd.Filter = "TOF calibration files (*.caltof)|*.caltof|All files (*.*)|*.*";
                 if (ofd.ShowDialog() == DialogResult.OK)
@@ -299,7 +299,7 @@ namespace Selnotor
         //---------------------------------------------------------------------------
         {
             SaveFileDialog sfd = new SaveFileDialog();
-            String _directory = tmpCalFile.Substring(0, tmpCalFile.LastIndexOf('\\'));
+            String _directory = tmpCalFile.Substring(0, tmpCalFile.LastIndexOfAny(new[] { '\\', '/' }));
             sfd.InitialDirectory = _directory;
             sfd.DefaultExt = ".caltof";
             // The suggested name comes from the applied global path rather than tmpCalFile.

@@ -1147,10 +1147,9 @@ namespace Selnotor
                 SaveFileDialog saveDlog = new SaveFileDialog();
                 saveDlog.DefaultExt = ".cfg";
                 saveDlog.FileName = GlobalClass.caConfigFilePathName.TrimEnd('\0');
-                // The initial directory is everything before the last backslash. A path with no
-                // backslash gives -1 here and Substring throws, which the catch below reports as
-                // an error.
-                int pnLastSlash = GlobalClass.caConfigFilePathName.LastIndexOf('\\');
+                // The initial directory is everything before the last backslash or '/' (Mono's
+                // file dialogs give '/').
+                int pnLastSlash = GlobalClass.caConfigFilePathName.LastIndexOfAny(new[] { '\\', '/' });
                 saveDlog.InitialDirectory = GlobalClass.caConfigFilePathName.Substring(0, pnLastSlash);
                 saveDlog.Filter = "Configuration files (*.cfg)|*.cfg|All files (*.*)|*.*";
                 // A cancelled save dialog returns false before anything is copied, so XmlConfigDoc

@@ -988,8 +988,9 @@ namespace Selnotor
 
         /// <summary>
         /// Aborting works by changing the run's state so the scan code ends the run; an RT run is
-        /// pushed to its last resolution step and a decade run to its last mass. Only the first
-        /// active run is handled. The button stays disabled until resetButtons enables it again.
+        /// pushed to its last resolution step and a decade run ends with its current mass. Only the first
+        /// active run is handled. The button stays disabled until resetButtons enables it again,
+        /// at once when no run is going.
         /// </summary>
         public void AbortRuns()
         {
@@ -1006,9 +1007,9 @@ namespace Selnotor
                 }
                 if (GlobalClass.QuadScan.DecadeRun)
                 {
-                    // Moving MassIndex to the last entry makes the decade run stop after the
-                    // current mass.
-                    GlobalClass.QuadScan.MassIndex = GlobalClass.QuadScan.MassList.Length - 1;
+                    // Ending the mass list at the current mass makes the decade run stop after it,
+                    // charted under its own mass.
+                    Array.Resize(ref GlobalClass.QuadScan.MassList, GlobalClass.QuadScan.MassIndex + 1);
                     buttonStopRun.Enabled = false;
                     buttonStopRun.Text = "Aborting Run";
                     return;
@@ -1034,6 +1035,8 @@ namespace Selnotor
                     buttonStopRun.Text = "Aborting Precursor Run...";
                     return;
                 }
+                // No run is going (one whose start failed with an error box): the buttons come back.
+                resetButtons();
             }
             catch (Exception ex)
             {
@@ -1048,9 +1051,6 @@ namespace Selnotor
                 bool continueProcess = CheckForQuadScanning();
                 if (continueProcess)
                 {
-                    buttonRtCurve.Enabled = buttonDecRun.Enabled = buttonResRun.Enabled = groupBoxOptimize.Enabled = buttonPrecursor.Enabled = buttonSetBaseline.Enabled = false;
-                    buttonStopRun.Enabled = true;
-
                     Boolean optRes = radioButtonRes.Checked;
                     Boolean optCal = radioButtonCal.Checked;
                     if (radioButtonBoth.Checked )
@@ -1064,6 +1064,9 @@ namespace Selnotor
                         double.Parse(dropBoxPeakWidth.Text), double.Parse(textBoxRes.Text), double.Parse(textBoxCal.Text), 
                         middleMass - range / 2, middleMass + range / 2, 
                         textBoxPointsperMZ.Text, textBoxScanTime.Text);
+                    // Disabled once the typed values have parsed, so a mistyped one leaves them usable.
+                    buttonRtCurve.Enabled = buttonDecRun.Enabled = buttonResRun.Enabled = groupBoxOptimize.Enabled = buttonPrecursor.Enabled = buttonSetBaseline.Enabled = false;
+                    buttonStopRun.Enabled = true;
                 }
                 else
                 {
@@ -1087,14 +1090,14 @@ namespace Selnotor
                     selnotorMain.dlgQuadDecadeRun.Show();
                     selnotorMain.dlgQuadDecadeRun.Text = "Precursor Run: Quadrupole #: " + textBoxQuadNum.Text + "                    " + System.DateTime.Now.ToString();
                     selnotorMain.dlgQuadDecadeRun.ChangeHeader("Precursor Run at m/z " + dropBoxMass.Text + ": #.###M  Resolution = ####");
-                    buttonRtCurve.Enabled = buttonDecRun.Enabled = buttonResRun.Enabled = groupBoxOptimize.Enabled = buttonPrecursor.Enabled = buttonSetBaseline.Enabled = false;
-                    buttonStopRun.Enabled = true;
                     selnotorMain.dlgQuadDecadeRun.ClearSeries("All");
                     double middleMass = double.Parse(dropBoxMass.Text);
                     double range = double.Parse(dropBoxScanWidth.Text);
                     // The precursor run is always passed "50" for points per m/z, not the value
                     // typed in the box.
                     GlobalClass.QuadScan.PrecursorRun(middleMass, double.Parse(textBoxRes.Text), middleMass - range / 2, middleMass + range / 2, "50", textBoxScanTime.Text);
+                    buttonRtCurve.Enabled = buttonDecRun.Enabled = buttonResRun.Enabled = groupBoxOptimize.Enabled = buttonPrecursor.Enabled = buttonSetBaseline.Enabled = false;
+                    buttonStopRun.Enabled = true;
                 }
                 else
                 {
@@ -1133,7 +1136,8 @@ namespace Selnotor
 
         /// <summary>
         /// Returns true if the quad is scanning, checking a second time after 250 ms because a
-        /// stop/start from Scan Setup leaves IsScanning false only briefly.
+        /// stop/start from Scan Setup leaves IsScanning false only briefly. The Quad Profile scope
+        /// is then shown: the runs read their peak from its average, drawn only while it is shown.
         /// </summary>
         private bool CheckForQuadScanning()
         {
@@ -1151,6 +1155,8 @@ namespace Selnotor
                     continueProcess = true;
                 }
             }
+            if (continueProcess)
+                selnotorMain.dlgScopeQuad.Show();
             return continueProcess;
         }
     }

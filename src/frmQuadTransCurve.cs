@@ -124,12 +124,17 @@ p_PicPoint, new StringFormat());
                         p_PicPoint.Y += (int)p_Font.GetHeight(ev.Graphics) *
 9;
                         p_PicPoint.X = 50;
-                        m_curBmp =
+                        // The profile is captured only once the run reaches a width of 0.70; a run
+                        // ended before that has none, and the page keeps its heading only.
+                        if (mainform.dlgScopeQuad.scopeImage != null)
+                        {
+                            m_curBmp =
 (System.Drawing.Image)mainform.dlgScopeQuad.scopeImage.Clone();
 
-                        ev.Graphics.DrawImage(m_curBmp, new
+                            ev.Graphics.DrawImage(m_curBmp, new
 Rectangle(p_PicPoint.X, p_PicPoint.Y, ev.PageBounds.Width - 100,
 ev.PageBounds.Height - (int)p_Font.GetHeight(ev.Graphics) * 20));
+                        }
                         ev.HasMorePages = true;
                         break;
 
@@ -280,8 +285,8 @@ p_PicPoint);
                 string shortConfigDirectory =
 GlobalClass.caConfigFilePathName.Substring(0, startSubstring);
                 shortConfigDirectory += @"Data\";
-                string savelocationtemp = System.IO.Directory.GetCurrentDirectory() +
-"Resolution Transmission Curve.pdf";
+                string savelocationtemp = System.IO.Path.Combine(System.IO.Directory.GetCurrentDirectory(),
+"Resolution Transmission Curve.pdf");
                 document.Save(savelocationtemp);
                 // '/' and ':' cannot appear in Windows file names, so the date separators are
                 // replaced. For example, 3/4/2020 10:15:00 becomes 3-4-2020 10-15-00.

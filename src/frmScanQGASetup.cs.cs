@@ -245,9 +245,9 @@ namespace Selnotor
                         SaveFileDialog saveFileDialog = new SaveFileDialog();
                         saveFileDialog.DefaultExt = ".scnqga";
                         saveFileDialog.FileName = tmpQgaScanFl;
-                        // Keeps the trailing backslash. For example, C:\a\b.scnqga gives C:\a\. A
-                        // path with no backslash gives an empty folder.
-                        string insFolder = tmpQgaScanFl.Substring(0, tmpQgaScanFl.LastIndexOf('\\') + 1);
+                        // Keeps the trailing backslash or '/' (Mono's file dialogs give '/'). For
+                        // example, C:\a\b.scnqga gives C:\a\.
+                        string insFolder = tmpQgaScanFl.Substring(0, tmpQgaScanFl.LastIndexOfAny(new[] { '\\', '/' }) + 1);
                         saveFileDialog.InitialDirectory = insFolder;
                         saveFileDialog.Filter = "Scan QGA files (*.scnqga)|*.scnqga|All files (*.*)|*.*";
                         if (saveFileDialog.ShowDialog() != DialogResult.OK)
@@ -291,7 +291,7 @@ namespace Selnotor
             try
             {
                 OpenFileDialog openFileDialog = new OpenFileDialog();
-                int lastBwSlh = tmpQgaScanFl.LastIndexOf('\\');
+                int lastBwSlh = tmpQgaScanFl.LastIndexOfAny(new[] { '\\', '/' });
                 openFileDialog.InitialDirectory = tmpQgaScanFl.Substring(0, lastBwSlh);
                 openFileDialog.DefaultExt = ".scnqga";
                 openFileDialog.FileName = tmpQgaScanFl;
@@ -334,13 +334,13 @@ namespace Selnotor
             try
             {
                 SaveFileDialog saveFileDialog = new SaveFileDialog();
-                int lastBwSlh = tmpQgaScanFl.LastIndexOf('\\');
+                int lastBwSlh = tmpQgaScanFl.LastIndexOfAny(new[] { '\\', '/' });
                 saveFileDialog.InitialDirectory = tmpQgaScanFl.Substring(0, lastBwSlh);
                 saveFileDialog.DefaultExt = ".scnqga";
                 // The suggested name and folder come from the applied global path, not from the
                 // file being edited.
                 saveFileDialog.FileName = GlobalClass.caScanQGASetupPathName.TrimEnd('\0');
-                string fileDir = saveFileDialog.FileName.Substring(0, saveFileDialog.FileName.LastIndexOf('\\'));
+                string fileDir = saveFileDialog.FileName.Substring(0, saveFileDialog.FileName.LastIndexOfAny(new[] { '\\', '/' }));
                 saveFileDialog.InitialDirectory = fileDir;
                 saveFileDialog.Filter = "Scan QGA files (*.scnqga)|*.scnqga|All files (*.*)|*.*";
                 if (saveFileDialog.ShowDialog() != DialogResult.OK)

@@ -902,7 +902,10 @@ namespace Selnotor
                             }
 
                             dlgMain.BeginInvoke((MethodInvoker)(() => dlgMain.dlgTrend.StopRealTmDisplay()));
+                            // Either TOF scope ("TOF Time" or "TOF Mass") may have started the save from its
+                            // Acquire dialog, so both are told it has ended.
                             dlgScope.DoneSaving(saveModeNum.ToString() + " minutes of data have been saved.");
+                            dlgMain.dlgScopeProf.DoneSaving(saveModeNum.ToString() + " minutes of data have been saved.");
                         }
                     }
                     else if (saveMode == SaveModeType.Count)
@@ -922,7 +925,10 @@ namespace Selnotor
                             }
 
                             dlgMain.BeginInvoke((MethodInvoker)(() => dlgMain.dlgTrend.StopRealTmDisplay()));
+                            // Either TOF scope ("TOF Time" or "TOF Mass") may have started the save from its
+                            // Acquire dialog, so both are told it has ended.
                             dlgScope.DoneSaving(saveModeNum.ToString() + " scans of data have been saved.");
+                            dlgMain.dlgScopeProf.DoneSaving(saveModeNum.ToString() + " scans of data have been saved.");
                         }
                     }
                 }

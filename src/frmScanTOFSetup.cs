@@ -436,9 +436,9 @@ namespace Selnotor
                         saveFileDlg.DefaultExt = ".scntof";
                         saveFileDlg.FileName = tmpScanTofFl;
 
-                        // The path must contain a backslash, because Substring throws when
-                        // LastIndexOf returns -1.
-                        string folderName = tmpScanTofFl.Substring(0, tmpScanTofFl.LastIndexOf('\\'));
+                        // The folder is split at the last backslash or '/' (Mono's file dialogs
+                        // give '/').
+                        string folderName = tmpScanTofFl.Substring(0, tmpScanTofFl.LastIndexOfAny(new[] { '\\', '/' }));
                         saveFileDlg.InitialDirectory = @folderName;
                         saveFileDlg.Filter = "Scan TOF files (*.scntof)|*.scntof|All files (*.*)|*.*";
                         // Cancelling the dialog leaves the shared document and the path unchanged.
@@ -521,8 +521,8 @@ namespace Selnotor
                 // Open saved file dialog box
                 OpenFileDialog openFileDlg = new OpenFileDialog();
 
-                // The same backslash precondition applies to the current file name here.
-                int lastBackSlashIdx = tmpScanTofFl.LastIndexOf('\\');
+                // The current file name is split the same way.
+                int lastBackSlashIdx = tmpScanTofFl.LastIndexOfAny(new[] { '\\', '/' });
                 string folderName = tmpScanTofFl.Substring(0, lastBackSlashIdx);
 
                 openFileDlg.InitialDirectory = @folderName;
@@ -564,7 +564,7 @@ namespace Selnotor
                 // Open saved file dialog box
                 SaveFileDialog saveFileDlg = new SaveFileDialog();
 
-                int lastBackSlashIdx = tmpScanTofFl.LastIndexOf('\\');
+                int lastBackSlashIdx = tmpScanTofFl.LastIndexOfAny(new[] { '\\', '/' });
                 string folderName = tmpScanTofFl.Substring(0, lastBackSlashIdx);
 
                 saveFileDlg.InitialDirectory = @folderName;
@@ -573,7 +573,7 @@ namespace Selnotor
 
                 // This keeps the trailing backslash and overrides the folder set a few lines
                 // above.
-                folderName = saveFileDlg.FileName.Substring(0, saveFileDlg.FileName.LastIndexOf('\\') + 1);
+                folderName = saveFileDlg.FileName.Substring(0, saveFileDlg.FileName.LastIndexOfAny(new[] { '\\', '/' }) + 1);
                 saveFileDlg.InitialDirectory = @folderName;
 
                 saveFileDlg.Filter = "Scan TOF files (*.scntof)|*.scntof|All files (*.*)|*.*";

@@ -431,9 +431,8 @@ namespace Selnotor
                     MessageBox.Show(this, "Load a file in Buffer A", "Selnotor", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     return;
                 }
-                // Only one "TOF Mass" form is kept. The existing one is found by its Name and
-                // reused, and a new one is created only if none is open.
-                frmScope timeMass = (frmScope)Application.OpenForms["TOF Mass"];
+                // The result goes to the main window's "TOF Mass" scope, shown or not yet shown.
+                frmScope timeMass = DlgMain.dlgScopeProf;
                 if (timeMass == null)
                 {
 

@@ -851,17 +851,16 @@ namespace Selnotor
 
                         if (XAxisDisplay == XAxis.Scan)
                         {
-                            // TOF counts averaged scans; the other instruments number their
+                            // TOF keeps its own counter; the other instruments number their
                             // points 1, 2, 3, ...
                             if (realTmSel == realTmSelected.tof)
                             {
-                                // The counter runs 1, then 1 + SpecNumAve, and so on. With
-                                // SpecNumAve at 10 the points land at 1, 11, 21. Each frame seems
-                                // to stand for that many averaged scans.
+                                // The counter runs 1, 2, 3, one per spectrum, as the axis grows
+                                // by one per spectrum.
                                 if (hackScanNumCnt == 0)
                                     hackScanNumCnt = 1;
                                 else
-                                    hackScanNumCnt += (int)GlobalClass.TOFScan.SpecNumAve;
+                                    hackScanNumCnt++;
                                 x = hackScanNumCnt;
                             }
                             else

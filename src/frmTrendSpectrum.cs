@@ -18,7 +18,7 @@ namespace Selnotor
         private frmTrendReview dlgParent = null;
         private frmTrendDisplay dlgTrendDisplay;
         private IContainer components;
-        private string seriesName = "MSD Spectrum";
+        private string seriesName = "Review";
         public frmTrendSpectrum(frmTrendReview dlgParentIn)
         {
             this.InitializeComponent();

@@ -1538,9 +1538,9 @@ namespace Selnotor
                 }
             }
 
-            // This assumes the current tune path holds a backslash. The folder and file name are
-            // split at the last one.
-            int lastSlash = GlobalClass.caTunePathName.LastIndexOf('\\');
+            // The folder and file name are split at the last backslash or '/' of the current tune
+            // path (Mono's file dialogs give '/').
+            int lastSlash = GlobalClass.caTunePathName.LastIndexOfAny(new[] { '\\', '/' });
             tuneFileDialog.InitialDirectory = GlobalClass.caTunePathName.Substring(0, lastSlash);
             tuneFileDialog.FileName = GlobalClass.caTunePathName.Substring(lastSlash + 1).TrimEnd('\0');  // fisrt char filename
 
@@ -1589,7 +1589,7 @@ namespace Selnotor
         /// <param name="e">event args</param>
         private void saveTuneFileAsToolStripMenuItem_Click( object sender, System.EventArgs e )
         {
-            int lastSlash = GlobalClass.caTunePathName.LastIndexOf('\\');
+            int lastSlash = GlobalClass.caTunePathName.LastIndexOfAny(new[] { '\\', '/' });
             saveTune.InitialDirectory = GlobalClass.caTunePathName.Substring(0, lastSlash);
 
 
@@ -2067,7 +2067,7 @@ namespace Selnotor
                 DialogResult result = MessageBox.Show(this, "The Tune file has changed. Would you like to save it?", "Selnotor", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                 if (result == DialogResult.Yes)
                 {
-                    int lastSlash = GlobalClass.caTunePathName.LastIndexOf('\\');
+                    int lastSlash = GlobalClass.caTunePathName.LastIndexOfAny(new[] { '\\', '/' });
                     saveTune.InitialDirectory = GlobalClass.caTunePathName.Substring(0, lastSlash);
                     saveTune.FileName = GlobalClass.caTunePathName.Substring(lastSlash + 1).TrimEnd('\0');  // fisrt char filename
 

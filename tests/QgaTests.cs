@@ -220,6 +220,20 @@ namespace Selnotor.Tests
             Assert.Empty(p.TakeBoxes());
         }
 
+        // Job: the setup's File > Save As, then Load through the file dialogs (which give '/' paths under Mono) brings the saved mode back.
+        [Fact]
+        public void SetupSaveAsThenLoadThroughTheFileDialogs()
+        {
+            string file = Path.Combine(temp, "Mine.scnqga");
+            Menu("QGA Scan Setup...");
+            frmScanQGASetup setup = p.Main.dlgScanQGASetup;
+            Ui.ChooseFile(p, () => Field<ToolStripMenuItem>(setup, "saveAsToolStripMenuItem").PerformClick(), file);
+            p.Ui(() => Field<RadioButton>(setup, "radioButtonTrend").Checked = true);
+            Ui.ChooseFile(p, () => Field<ToolStripMenuItem>(setup, "loadToolStripMenuItem").PerformClick(), file);
+            Assert.True(p.Ui(() => Field<RadioButton>(setup, "radioButtonScanning").Checked));
+            Assert.Empty(p.TakeBoxes());
+        }
+
         // Job: the scope's Acquire saves a number of QGA scans, counted from the start of the save, to an .msd file
         // that reads back as QGA spectra.
         [Fact]

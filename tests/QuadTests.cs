@@ -81,6 +81,34 @@ namespace Selnotor.Tests
             using (var pr = System.Diagnostics.Process.Start(psi)) { string o = pr.StandardOutput.ReadToEnd(); pr.WaitForExit(); return o; }
         }
 
+        static object F(object o, string name)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+                if (t.GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance) is System.Reflection.FieldInfo f) return f.GetValue(o);
+            throw new MissingFieldException(name);
+        }
+
+        // A dialog's File menu entry that opens a file dialog: the path is typed into it and Open/Save pressed.
+        void FileMenu(Form dlg, string item, string path)
+        {
+            IAsyncResult r = p.Main.BeginInvoke((Action)(() => ((ToolStripMenuItem)F(dlg, item)).PerformClick()));
+            FileDialog d = null;
+            Assert.True(p.WaitFor(() => (d = Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().Name == "DialogForm")
+                .Select(f => F(f, "owner")).OfType<FileDialog>().FirstOrDefault()) != null, 10000), item);
+            p.Ui(() => { ((ComboBox)F(d, "fileNameComboBox")).Text = path; ((Button)F(d, "openSaveButton")).PerformClick(); });
+            Assert.True(r.AsyncWaitHandle.WaitOne(30000));
+        }
+
+        // Types a value into the calibration grid's value cell for a mass, as the user editing that cell would.
+        void Edit(frmCalQuad cal, string mass, string value) => p.Ui(() =>
+        {
+            DataGridView grid = Find<DataGridView>(cal, "dataGridViewMassCal");
+            grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().First(r => Convert.ToString(r.Cells[0].Value) == mass).Cells[1];
+            grid.BeginEdit(true);
+            grid.EditingControl.Text = value;
+            grid.EndEdit();
+        });
+
         // Quad Test open, scan on at 0.1 s per scan so a run of ten spectra per mass takes a second.
         void QuadTestScanning()
         {
@@ -171,28 +199,75 @@ namespace Selnotor.Tests
             ScanOn();
             Menu("Quad Calibration");
             frmCalQuad cal = p.Main.dlgCalQuad;
-            DataGridView grid = Find<DataGridView>(cal, "dataGridViewMassCal");
-            void Edit(string mass, string value) => p.Ui(() =>
-            {
-                grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().First(r => Convert.ToString(r.Cells[0].Value) == mass).Cells[1];
-                grid.BeginEdit(true);
-                grid.EditingControl.Text = value;
-                grid.EndEdit();
-            });
             string Res(string mass) => GlobalClass.XmlCalQuadDoc.SelectNodes("//QRes_Cal/Cal_Res").Cast<System.Xml.XmlNode>().Select(n => n.InnerText).Single(t => t.StartsWith(mass + ","));
             p.Ui(() => Find<ComboBox>(cal, "comboxMassPos").SelectedIndex = 1);
 
-            Edit("69", "300");
+            Edit(cal, "69", "300");
             p.Ui(() => Find<Button>(cal, "buttonApplyCal").PerformClick());
             Assert.Equal("69,300", Res("69").Replace(" ", ""));
             Assert.Equal(7, GlobalClass.XmlCalQuadDoc.SelectNodes("//QMass_Cal/Cal_Mass").Count);   // the other arrays are kept whole
             Assert.Contains("69,300", File.ReadAllText(Path.Combine("Config", "Default.calq")));
             Assert.True(p.WaitFor(() => GlobalClass.QuadScan.dmassArray is double[,] a && Math.Abs(Enumerable.Range(0, a.GetLength(1)).Max(k => a[1, k]) - 3.0) < 0.01));
 
-            Edit("131", "500");
+            Edit(cal, "131", "500");
             p.Ui(() => Find<Button>(cal, "buttonCancel").PerformClick());
             Assert.Equal(120.0, double.Parse(Res("131").Split(',')[1]));
             Assert.False(p.Ui(() => cal.Visible));
+            Assert.Empty(p.TakeBoxes());
+        }
+
+        // Quad > Quad Scan On before the "Quad Profile" scope was ever opened (the scan still reaches the scope, for its
+        // meter): no error box, and the scope opened then draws the live spectrum.
+        [Fact]
+        public void QuadScanOnBeforeTheScopeIsOpenedShowsInTheScope()
+        {
+            Series old = p.Ui(() => { Scope.Hide(); return Scope.chartScope.Series.FindByName("RealTime"); });
+            if (!GlobalClass.QuadScan.IsConnected) Menu("Quad Scan On");
+            Assert.True(p.WaitFor(() => GlobalClass.QuadScan.IsScanning && GlobalClass.QuadScan.SpecCount >= 2));
+            Menu("Quad Profile Scope");
+            Assert.True(p.WaitFor(() => Scope.chartScope.Series.FindByName("RealTime") is Series s && s != old && s.Points.Count > 0));
+            Assert.Empty(p.TakeBoxes());
+        }
+
+        // Setup > Quad Scan Setup: File > Save As writes the edited setup to a file; after another edit, File > Load of
+        // that file (Mono's file dialog gives paths with '/') brings the saved value back.
+        [Fact]
+        public void ScanSetupSaveAsThenLoadReadsTheFileBack()
+        {
+            Menu("Quad Scan Setup");
+            frmScanQuadSetup setup = p.Main.dlgScanQuadSetup;
+            string file = Path.Combine(dir, "mine.scnq");
+            p.Ui(() => Type(setup, "textBoxStartMass", "30"));
+            FileMenu(setup, "saveAsToolStripMenuItem", file);
+            p.Ui(() => Type(setup, "textBoxStartMass", "40"));
+            FileMenu(setup, "loadToolStripMenuItem", file);
+            Assert.Equal("30", p.Ui(() => Find<TextBox>(setup, "textBoxStartMass").Text));
+            Assert.Contains("<StartMass>30</StartMass>", File.ReadAllText(file));
+            p.Ui(() => Find<Button>(setup, "buttonCancel").PerformClick());
+            Assert.Empty(p.TakeBoxes());
+        }
+
+        // Setup > Quad Calibration, Calibration array: an edit saved with File > Save As comes back with File > Load after
+        // another edit; applied with Quad Test closed, it reaches the calibration and leaves the scan range as set up.
+        [Fact]
+        public void CalibrationSaveAsThenLoadReadsTheFileBack()
+        {
+            string oldPath = GlobalClass.caCalQuadPathName, file = Path.Combine(dir, "mine.calq");
+            Menu("Quad Calibration");
+            frmCalQuad cal = p.Main.dlgCalQuad;
+            p.Ui(() => { QuadTest.Hide(); Find<ComboBox>(cal, "comboxMassPos").SelectedIndex = 0; });
+            try
+            {
+                Edit(cal, "69", "0.5");
+                FileMenu(cal, "saveAsToolStripMenuItem", file);
+                Edit(cal, "69", "0.9");
+                FileMenu(cal, "loadToolStripMenuItem", file);
+                p.Ui(() => Find<Button>(cal, "buttonApplyCal").PerformClick());
+                Assert.Contains("<Cal_Mass>69,0.5</Cal_Mass>", File.ReadAllText(file));
+                Assert.Contains("69,0.5", GlobalClass.XmlCalQuadDoc.SelectSingleNode("//QMass_Cal").InnerXml);
+                Assert.Equal("10", GlobalClass.XmlScanQuadDoc.SelectSingleNode("//QScan/StartMass").InnerText);
+            }
+            finally { GlobalClass.caCalQuadPathName = oldPath; p.Ui(() => { GlobalClass.XmlCalQuadDoc.LoadXml(saved["Default.calq"]); Find<Button>(cal, "buttonCancel").PerformClick(); }); }
             Assert.Empty(p.TakeBoxes());
         }
 

@@ -61,6 +61,9 @@ namespace Selnotor.Tests
             p.WaitFor(() => Tof.SpecCount != n, 12000);
         }
 
+        // Clicks a File menu item of the form and answers its file dialog with path, as Mono's dialogs give it ('/').
+        void ChooseFile(Form f, string item, string path) => Ui.ChooseFile(p, () => ((ToolStripMenuItem)F(f, item).GetValue(f)).PerformClick(), path);
+
         static DataPoint Peak(frmScope s) => s.chartScope.Series["RealTime"].Points.OrderBy(pt => pt.YValues[0]).Last();
 
         static double[] Coefs(XmlDocument d) => new[] { 1, 2, 3 }.Select(i => double.Parse(d.SelectSingleNode("//TOFCal/CalCoef" + i).InnerText)).ToArray();
@@ -175,7 +178,47 @@ namespace Selnotor.Tests
             Assert.Empty(p.TakeBoxes());
         }
 
-        // The TOF Mass scope's Acquire, by count: the .msd file holds the spectra asked for, read back as TOF_MT spectra.
+        // TOF Calibration's File > Save As, then Load through the file dialogs: the saved values come back.
+        [Fact]
+        public void CalibrationSaveAsThenLoadThroughTheFileDialogs()
+        {
+            string file = Path.Combine(dir, "mine.caltof");
+            Menu("TOF Calibration...");
+            frmCalTOF cal = p.Main.dlgCalTOF;
+            try
+            {
+                string mass = p.Ui(() => Find<TextBox>(cal, "textBoxIonMass3").Text);
+                ChooseFile(cal, "saveTOFCalibrationFileAsToolStripMenuItem", file);
+                p.Ui(() => Edit(cal, "textBoxIonMass3", "40"));
+                ChooseFile(cal, "loadTOFCalibrationFileToolStripMenuItem", file);
+                Assert.Equal(mass, p.Ui(() => Find<TextBox>(cal, "textBoxIonMass3").Text));
+                Assert.Equal("Editing: " + file, p.Ui(() => Find<Label>(cal, "labelFileName").Text));
+            }
+            finally { p.Ui(() => Find<Button>(cal, "buttonCancel").PerformClick()); }
+            Assert.Empty(p.TakeBoxes());
+        }
+
+        // TOF Scan Setup's File > Save As, then Load through the file dialogs: the saved values come back.
+        [Fact]
+        public void SetupSaveAsThenLoadThroughTheFileDialogs()
+        {
+            string file = Path.Combine(dir, "mine.scntof");
+            Menu("TOF Scan Setup...");
+            frmScanTOFSetup setup = p.Main.dlgScanTOFSetup;
+            try
+            {
+                p.Ui(() => Edit(setup, "textBoxEndMass", "150"));
+                ChooseFile(setup, "saveAsToolStripMenuItem", file);
+                p.Ui(() => Edit(setup, "textBoxEndMass", "120"));
+                ChooseFile(setup, "loadToolStripMenuItem", file);
+                Assert.Equal("150.000", p.Ui(() => Find<TextBox>(setup, "textBoxEndMass").Text));
+            }
+            finally { p.Ui(() => Find<Button>(setup, "buttonCancel").PerformClick()); }
+            Assert.Empty(p.TakeBoxes());
+        }
+
+        // The TOF Mass scope's Acquire, by count: the .msd file holds the spectra asked for, read back as TOF_MT spectra,
+        // and the dialog is told the save has ended.
         [Fact]
         public void AcquireSavesTheCountAskedToAnMsdFileThatReadsBackAsTofSpectra()
         {
@@ -197,7 +240,9 @@ namespace Selnotor.Tests
                     Find<Button>(acq, "buttonStart").PerformClick();
                 });
                 Assert.True(p.WaitFor(() => Tof.IsSaving, 5000));
-                Assert.True(p.WaitFor(() => !Tof.IsSaving && !((MsdFileIO)F(Tof, "TOFWriter").GetValue(Tof)).WriteInProgress, 40000));
+                // the dialog is told that the save has ended
+                Assert.True(p.WaitFor(() => Find<Button>(acq, "buttonStart").Enabled, 40000));
+                Assert.False(Tof.IsSaving || ((MsdFileIO)F(Tof, "TOFWriter").GetValue(Tof)).WriteInProgress);
                 p.Ui(() => Find<Button>(acq, "buttonClose").PerformClick());
                 Assert.True(dialog.AsyncWaitHandle.WaitOne(10000));
             }
@@ -268,12 +313,11 @@ namespace Selnotor.Tests
             Assert.Empty(p.TakeBoxes());
         }
 
-        // Time to Mass in the TOF Time scope's menu shows Buffer A's flight times as m/z in the TOF Mass scope, by the
-        // TOF calibration.
+        // Time to Mass in the TOF Time scope's menu shows Buffer A's flight times as m/z in the TOF Mass scope (opened for
+        // it if need be, no other window), by the TOF calibration.
         [Fact]
         public void TimeToMassConvertsBufferAWithTheTofCalibration()
         {
-            Menu("TOF Mass Scope");
             Menu("TOF Time Scope");
             try
             {
@@ -285,6 +329,8 @@ namespace Selnotor.Tests
                     Time.chartScope.Series.Add(a);
                     ((ToolStripMenuItem)F(Time, "timeToMassToolStripMenuItem").GetValue(Time)).PerformClick();
                 });
+                Assert.True(p.Ui(() => Mass.Visible));
+                Assert.DoesNotContain(p.Ui(() => Application.OpenForms.OfType<frmScope>().Select(f => f.Text).ToArray()), t => t == "Scope");
                 double[] m = p.Ui(() => Mass.chartScope.Series["BufferA"].Points.Select(pt => pt.XValue).ToArray());
                 Assert.Equal(new[] { 18.0, 28.0, 44.0 }, m.Select(x => Math.Round(x, 1)));
             }

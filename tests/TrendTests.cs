@@ -114,7 +114,7 @@ namespace Selnotor.Tests
 
         frmTrendSpectrum SpectrumWindow => Application.OpenForms.OfType<frmTrendSpectrum>().Single();
 
-        static double[] SpectrumYs(frmTrendSpectrum w) => Ys(w.chartScope.Series["MSD Spectrum"]);
+        static double[] SpectrumYs(frmTrendSpectrum w) => Ys(w.chartScope.Series["Review"]);
 
         // A left click on the trend at the pixel that the window maps to point k of the lines, or a drag from there to point k2.
         void ClickPoint(int k, int k2 = -1)
@@ -237,7 +237,7 @@ namespace Selnotor.Tests
             Assert.Empty(p.TakeBoxes());
             p.Ui(() =>
             {
-                Series shown = SpectrumWindow.chartScope.Series["MSD Spectrum"];
+                Series shown = SpectrumWindow.chartScope.Series["Review"];
                 Assert.Equal(specs[0].Data.Select(d => d[2]), Xs(shown));
                 Assert.Equal(Enumerable.Range(0, 60).Select(i => Enumerable.Range(1, 3).Average(s => specs[s].Data[i][1])), Ys(shown), new DoubleTol());
                 Assert.Equal("Mass", SpectrumWindow.chartScope.ChartAreas[0].AxisX.Title);
@@ -255,7 +255,7 @@ namespace Selnotor.Tests
             p.Ui(() =>
             {
                 Assert.Equal("Trend Review Spectrum 4", SpectrumWindow.Text);
-                Assert.Equal(specs[3].Data.Select(d => d[2]), Xs(SpectrumWindow.chartScope.Series["MSD Spectrum"]));
+                Assert.Equal(specs[3].Data.Select(d => d[2]), Xs(SpectrumWindow.chartScope.Series["Review"]));
                 Assert.Equal(specs[3].Data.Select(d => d[1]), SpectrumYs(SpectrumWindow));
             });
             RunModal(() => Find<Button>(SpectrumWindow, "buttonDisplay").PerformClick(), (f => f is frmTrendDisplay, f =>
@@ -270,12 +270,25 @@ namespace Selnotor.Tests
             p.Ui(() =>
             {
                 Assert.Equal(frmScope.SpectrumDisplayType.Centroid, SpectrumWindow.SpecDisplayType);
-                Assert.Equal(2, SpectrumWindow.chartScope.Series["MSD Spectrum"].BorderWidth);
-                Assert.NotEqual(60, SpectrumWindow.chartScope.Series["MSD Spectrum"].Points.Count);
+                Assert.Equal(2, SpectrumWindow.chartScope.Series["Review"].BorderWidth);
+                Assert.NotEqual(60, SpectrumWindow.chartScope.Series["Review"].Points.Count);
                 Assert.Equal(10, SpectrumWindow.chartScope.ChartAreas[0].AxisX.Minimum);
                 Assert.Equal(20, SpectrumWindow.chartScope.ChartAreas[0].AxisX.Maximum);
                 SpectrumWindow.SpecDisplayType = frmScope.SpectrumDisplayType.Profile;
             });
+        }
+
+        // The spectrum window's File > Save CSV File > Review writes the clicked scan, mass against intensity.
+        [Fact]
+        public void SaveCsvReviewWritesTheClickedSpectrum()
+        {
+            string path = WriteMsd("csv.msd", InstrumentType.Quad, 6, s => T0), csv = Path.Combine(dir, "review.csv");
+            Open(path);
+            ClickPoint(2);
+            RunModal(() => Items(Find<MenuStrip>(SpectrumWindow, "menuScope").Items).First(i => i.Text == "Save CSV File")
+                .DropDownItems.OfType<ToolStripMenuItem>().First(i => i.Text == "Review").PerformClick(), FileDialog(csv));
+            Assert.Empty(p.TakeBoxes());
+            Assert.Equal(Read(path)[2].Data.Select(d => d[2] + "," + d[1]), File.ReadAllLines(csv));
         }
 
         // Display settings of the trend: the checked lines with their colours, the axis limits, then the time axis.
@@ -523,6 +536,23 @@ namespace Selnotor.Tests
             Assert.Equal(8, Read(saved).Count);
             Assert.Empty(p.TakeBoxes());
             p.Ui(() => Trend.XAxisDisplay = frmScope.XAxis.Scan);
+        }
+
+        // The TOF scan's real-time trend, fed as frmScanTOF feeds it: each spectrum lands at the next scan number.
+        [Fact]
+        public void TofRealTimeTrendPutsEachSpectrumAtTheNextScanNumber()
+        {
+            MainMenu("Trend Review");
+            p.Ui(() =>
+            {
+                var colors = new Dictionary<int, Color> { { 1, Color.Red } };
+                Trend.StartRealTmDisplay("", new double[,] { { 0, 0 } }, colors, InstrumentType.NIcRIO, "scan");
+                for (int s = 1; s <= 3; s++)
+                    Trend.UpdateDisplayRealTm(MakeSpectrum(InstrumentType.NIcRIO, s, T0.AddSeconds(5 * s)), colors, false);
+                Assert.Equal(new double[] { 1, 2, 3 }, Xs(Line(Trend, 0)));
+                Trend.StopRealTmDisplay();
+            });
+            Assert.Empty(p.TakeBoxes());
         }
 
         class DoubleTol : IEqualityComparer<double>

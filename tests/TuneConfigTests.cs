@@ -72,6 +72,21 @@ namespace Selnotor.Tests
             Call(bar, "OnScroll", new ScrollEventArgs(ScrollEventType.EndScroll, 0, 0));
         }
 
+        /// <summary>Runs open on the UI thread and answers the file dialog it shows with path, typed into the name box.</summary>
+        public static void ChooseFile(ProgramFixture p, Action open, string path)
+        {
+            IAsyncResult done = p.Main.BeginInvoke(open);
+            FileDialog dialog = null;
+            Assert.True(p.WaitFor(() => (dialog = Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().Name == "DialogForm")
+                .Select(f => Get<FileDialog>(f, "owner")).FirstOrDefault()) != null, 10000), "no file dialog shown");
+            p.Ui(() =>
+            {
+                Get<ComboBox>(dialog, "fileNameComboBox").Text = path;
+                Get<Button>(dialog, "openSaveButton").PerformClick();
+            });
+            Assert.True(done.AsyncWaitHandle.WaitOne(10000));
+        }
+
         public static string Value(XmlDocument doc, string id, string field = "Value")
         {
             return doc.SelectSingleNode("//SelnotorElement[ElementID=\"" + id + "\"]/" + field).InnerText;
@@ -280,6 +295,58 @@ namespace Selnotor.Tests
             finally
             {
                 if (before != null && File.ReadAllText(sample) != before) File.WriteAllText(sample, before);
+                Directory.Delete(dir, true);
+            }
+        }
+
+        // File > Save Tune File As, then Load Tune File, through their dialogs, which give '/' paths under Mono.
+        [Fact]
+        public void SaveAsThenLoadThroughTheFileDialogs()
+        {
+            string mine = Path.Combine(Path.GetTempPath(), "htune-" + Guid.NewGuid().ToString("N") + ".tun");
+            try
+            {
+                using (new SavedState(p))
+                {
+                    p.TakeBoxes();
+                    p.Ui(() => Ui.Menu(p.Main, "Tune"));
+                    frmTuneDlg tune = p.Main.dlgTune;
+                    Ui.ChooseFile(p, () => Ui.Get<ToolStripMenuItem>(tune, "saveTuneFileAsToolStripMenuItem").PerformClick(), mine);
+                    Ui.ChooseFile(p, () => Ui.Get<ToolStripMenuItem>(tune, "loadToolStripMenuItem").PerformClick(), mine);
+                    Assert.Equal(mine, GlobalClass.caTunePathName.TrimEnd('\0'));
+                    Assert.Contains(mine, p.Ui(() => tune.Text));
+                    Assert.Empty(p.TakeBoxes());
+                }
+            }
+            finally { File.Delete(mine); }
+        }
+
+        // The configuration's Apply saves through its dialog; a second Apply starts from the '/' path the first one gave.
+        [Fact]
+        public void ConfigApplySavesAgainAfterSavingThroughTheFileDialog()
+        {
+            string saved = GlobalClass.caConfigFilePathName, dir = Path.Combine(Path.GetTempPath(), "hcfg-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                using (new SavedState(p))
+                {
+                    p.TakeBoxes();
+                    p.Ui(() => Ui.Menu(p.Main, "Configuration"));
+                    foreach (string comment in new[] { "a", "b" })
+                    {
+                        p.Ui(() => { ((TextBox)Ui.EditCell(ConfigList, "RS232 Parity", 4)).Text = comment; Ui.Enter(ConfigList); });
+                        Ui.ChooseFile(p, () => Ui.Get<Button>(p.Main.dlgConfig, "buttonApply").PerformClick(), Path.Combine(dir, comment + ".cfg"));
+                    }
+                    Assert.Equal("b", Ui.Value(GlobalClass.XmlConfigDoc, "1202", "Comment"));
+                    Assert.Equal(Path.Combine(dir, "b.cfg"), GlobalClass.caConfigFilePathName.TrimEnd('\0'));
+                    Assert.True(File.Exists(Path.Combine(dir, "b.cfg")));
+                    Assert.Empty(p.TakeBoxes());
+                }
+            }
+            finally
+            {
+                GlobalClass.caConfigFilePathName = saved.TrimEnd('\0');
                 Directory.Delete(dir, true);
             }
         }
