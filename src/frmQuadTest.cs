@@ -989,8 +989,7 @@ namespace Selnotor
         /// <summary>
         /// Aborting works by changing the run's state so the scan code ends the run; an RT run is
         /// pushed to its last resolution step and a decade run ends with its current mass. Only the first
-        /// active run is handled. The button stays disabled until resetButtons enables it again,
-        /// at once when no run is going.
+        /// active run is handled. The button stays disabled until resetButtons enables it again.
         /// </summary>
         public void AbortRuns()
         {
@@ -1035,8 +1034,6 @@ namespace Selnotor
                     buttonStopRun.Text = "Aborting Precursor Run...";
                     return;
                 }
-                // No run is going (one whose start failed with an error box): the buttons come back.
-                resetButtons();
             }
             catch (Exception ex)
             {

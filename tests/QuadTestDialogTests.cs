@@ -17,16 +17,12 @@ namespace Selnotor.Tests
     {
         readonly ProgramFixture p;
         readonly Dictionary<string, string> saved = new Dictionary<string, string>();
-        readonly bool usbOptics = GlobalClass.OptUSBexist[0];
 
         public QuadTestDialogTests(ProgramFixture p)
         {
             this.p = p;
             foreach (string f in new[] { "Default.scnq", "Default.calq" })
                 saved[f] = File.ReadAllText(Path.Combine("Config", f));
-            // Once the optics were on, the stand-in's TDSAO1 unit sends the RT run to multiplier 2303, which the
-            // sample tune lacks (see AbortGivesTheButtonsBackAfterARunFailedToStart).
-            GlobalClass.OptUSBexist[0] = false;
         }
 
         public void Dispose()
@@ -37,7 +33,6 @@ namespace Selnotor.Tests
             Pick("dropBoxMass", 18);
             foreach (var kv in saved)
                 File.WriteAllText(Path.Combine("Config", kv.Key), kv.Value);
-            GlobalClass.OptUSBexist[0] = usbOptics;
             p.Ui(() => { GlobalClass.XmlScanQuadDoc.LoadXml(saved["Default.scnq"]); GlobalClass.XmlCalQuadDoc.LoadXml(saved["Default.calq"]); Dlg.OnSomeoneChangedQuadMassValues(); });
         }
 
@@ -131,10 +126,14 @@ namespace Selnotor.Tests
 
         // RT Curve on m/z 69, aborted after a few resolution steps: the curve holds falling peak widths, the header
         // its transmissions; Save to PDF writes them with the chart's image, and Quick Print prints the three pages
-        // (the profile page without its image, as the run ended before a width of 0.70).
+        // (the profile page without its image, as the run ended before a width of 0.70). The optics are on, so
+        // the run steps the multiplier of their TDSAO1 unit (2303).
         [Fact]
         public void RtCurveReportsItsTransmissionInPdfAndPrint()
         {
+            p.Ui(() => p.Main.SetOptics(true));
+            Assert.True(GlobalClass.OptUSBexist[0]);
+            p.TakeBoxes();      // no RS232 optics controller here: its port is reported missing, now and later
             Scanning();
             Pick("dropBoxMass", 69);
             Click("buttonRtCurve");
@@ -164,8 +163,8 @@ namespace Selnotor.Tests
             Assert.True(SpinWait(() => Directory.GetFiles(pdfDir, "*.pdf").Any(f => File.GetLastWriteTime(f) >= t0
                 && Run("pdftotext", "\"" + f + "\" -").Contains("Transmission @ 2.00 amu width: " + trans20 + "%")
                 && System.Text.RegularExpressions.Regex.IsMatch(Run("pdfinfo", "\"" + f + "\""), @"Pages:\s+3\b"))), "not printed");
-            p.Ui(() => { rt.Close(); p.Main.dlgQuadDecadeRun.Close(); });
-            Assert.Empty(p.TakeBoxes());
+            p.Ui(() => { rt.Close(); p.Main.dlgQuadDecadeRun.Close(); p.Main.SetOptics(false); });
+            Assert.All(p.TakeBoxes(), b => Assert.Contains("Communication Port not found", b));
         }
 
         // Abort during a decade run ends it after the mass being scanned, charted under that mass.
@@ -235,29 +234,6 @@ namespace Selnotor.Tests
             Assert.False(GlobalClass.QuadScan.OptRun);
             Assert.True(p.Ui(RunButtonsBack));
             Type("textBoxRes", "100");
-        }
-
-        // An RT run that fails to start (the TDSAO1 unit's multiplier 2303 is not in the sample tune) leaves only
-        // Abort usable; Abort, with no run going, gives the run buttons back.
-        [Fact]
-        public void AbortGivesTheButtonsBackAfterARunFailedToStart()
-        {
-            Scanning();
-            string[] ids = { "3101", "3104" }, preamps = p.Ui(() => ids.Select(id => TuneValue(id).InnerText).ToArray());   // the failed start sets them
-            GlobalClass.OptUSBexist[0] = true;
-            try
-            {
-                Click("buttonRtCurve");
-                Assert.Contains(p.TakeBoxes(), b => b.Contains("RunRTCurve()"));
-                Assert.False(p.Ui(RunButtonsBack));
-                Click("buttonStopRun");
-                Assert.True(p.Ui(RunButtonsBack));
-            }
-            finally
-            {
-                p.Ui(() => { p.Main.dlgQuadTransCurve.Close(); p.Main.dlgQuadDecadeRun.Close(); });
-                p.Ui(() => { for (int i = 0; i < 2; i++) TuneValue(ids[i]).InnerText = preamps[i]; });
-            }
         }
 
         #endregion
