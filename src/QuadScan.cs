@@ -1507,9 +1507,9 @@ namespace Selnotor
                         double residual = compositesum;   // the spectra are relative to the old baseline
                         compositesum += double.Parse(BLNode.InnerText);
                         BLNode.InnerText = String.Format("{0:0.000}", compositesum);
-                        // The backup is taken again after the update, so the new baseline survives
-                        // when the backup is restored at the end of the run.
-                        xmlBackupScanDoc = (XmlDocument)GlobalClass.XmlScanQuadDoc.Clone();
+                        // The new baseline is written into the backup too, so it survives when the
+                        // backup (the scan range from before the run) is restored at the end of the run.
+                        xmlBackupScanDoc.SelectSingleNode("//QScan/Baseline").InnerText = BLNode.InnerText;
                         double ssum = 0;
                         int cquarter = 0;
                         for (int i = 0; i < 5; i++)

@@ -126,7 +126,14 @@ namespace Selnotor
                 if (tuneIds.Contains(n.SelectSingleNode("ElementID").InnerText.Trim()))
                     n.ParentNode.RemoveChild(n);
 
-            labelFiles.Text = "Configuration: " + cfgDir + "Selnotor.cfg\nTune: " + cfgDir + "Selnotor.tun\nData: " + GlobalClass.DataDir;
+            Activated += (s, e) => ShowFiles();
+            ShowFiles();
+        }
+
+        // The files in use, again each time the window is activated: the tune and config dialogs may have loaded others.
+        private void ShowFiles()
+        {
+            labelFiles.Text = "Configuration: " + GlobalClass.caConfigFilePathName.TrimEnd('\0') + "\nTune: " + GlobalClass.caTunePathName.TrimEnd('\0') + "\nData: " + GlobalClass.DataDir;
         }
 
         private static XmlDocument LoadDoc(string path)

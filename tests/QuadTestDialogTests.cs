@@ -136,11 +136,13 @@ namespace Selnotor.Tests
             p.TakeBoxes();      // no RS232 optics controller here: its port is reported missing, now and later
             Scanning();
             Pick("dropBoxMass", 69);
+            string range = p.Ui(() => GlobalClass.XmlScanQuadDoc.SelectSingleNode("//QScan/StartMass").InnerText + "-" + GlobalClass.XmlScanQuadDoc.SelectSingleNode("//QScan/EndMass").InnerText);
             Click("buttonRtCurve");
             frmQuadTransCurve rt = p.Main.dlgQuadTransCurve;
             Assert.True(p.WaitFor(() => rt.chartScope.Series.FindByName("RTCurve") is Series s && s.Points.Count >= 3, 30000));
             Click("buttonStopRun");
             Assert.True(p.WaitFor(() => RunButtonsBack() && GlobalClass.QuadScan.IsScanning, 30000));
+            Assert.Equal(range, p.Ui(() => GlobalClass.XmlScanQuadDoc.SelectSingleNode("//QScan/StartMass").InnerText + "-" + GlobalClass.XmlScanQuadDoc.SelectSingleNode("//QScan/EndMass").InnerText));   // the scan's range from before the run
             double[] widths = p.Ui(() => rt.chartScope.Series["RTCurve"].Points.Select(d => -d.XValue).ToArray());
             Assert.True(widths.Last() < widths.First(), string.Join(" ", widths));
             string header = p.Ui(() => Find<TextBox>(rt, "textBoxHeader2").Text);
