@@ -219,7 +219,7 @@ namespace Selnotor
                 this.Enabled = true;
                 if (loadAll)
                 {
-                    frmScope form = (frmScope)(Application.OpenForms["TOF Mass"]);
+                    frmScope form = GlobalClass.DlgMain.dlgScopeProf;
                     
                     if (form == null)
                     {

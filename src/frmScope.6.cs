@@ -755,7 +755,7 @@ namespace Selnotor
                 this.Enabled = true;
                 if (isMASS)
                 {
-                    frmScope timeMass = (frmScope)Application.OpenForms["TOF Mass"];
+                    frmScope timeMass = GlobalClass.DlgMain.dlgScopeProf;
                     if (timeMass == null)
                     {
 
