@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
+using static Selnotor.Tests.ProgramFixture;
 
 namespace Selnotor.Tests
 {
@@ -10,15 +11,6 @@ namespace Selnotor.Tests
     {
         readonly ProgramFixture p;
         public MainWindowTests(ProgramFixture p) { this.p = p; }
-
-        static IEnumerable<ToolStripMenuItem> Items(ToolStripItemCollection items)
-        {
-            foreach (ToolStripMenuItem i in items.OfType<ToolStripMenuItem>())
-            {
-                yield return i;
-                foreach (ToolStripMenuItem c in Items(i.DropDownItems)) yield return c;
-            }
-        }
 
         // Start-up loads the sample files, and every window entry of the menu opens its window without an error box.
         [Fact]

@@ -13,6 +13,7 @@ using BrightIdeasSoftware;
 using DoubleSpin;
 using NationalInstruments.DAQmx;
 using Xunit;
+using static Selnotor.Tests.ProgramFixture;
 
 namespace Selnotor.Tests
 {
@@ -107,15 +108,6 @@ namespace Selnotor.Tests
         static object Raise(Control c, string method, object args)
         {
             return typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { args.GetType() }, null).Invoke(c, new[] { args });
-        }
-
-        static IEnumerable<ToolStripMenuItem> Items(ToolStripItemCollection items)
-        {
-            foreach (ToolStripMenuItem i in items.OfType<ToolStripMenuItem>())
-            {
-                yield return i;
-                foreach (ToolStripMenuItem c in Items(i.DropDownItems)) yield return c;
-            }
         }
 
         void Menu(string text) { p.Ui(() => Items(p.Main.MainMenuStrip.Items).First(i => i.Text.Replace("&", "") == text).PerformClick()); }

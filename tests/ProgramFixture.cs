@@ -92,6 +92,35 @@ namespace Selnotor.Tests
             return false;
         }
 
+        /// <summary>Every menu item under the given items, each before its own drop-down items.</summary>
+        public static IEnumerable<ToolStripMenuItem> Items(ToolStripItemCollection items)
+        {
+            foreach (ToolStripMenuItem i in items.OfType<ToolStripMenuItem>())
+            {
+                yield return i;
+                foreach (ToolStripMenuItem c in Items(i.DropDownItems)) yield return c;
+            }
+        }
+
+        public static T Find<T>(Control c, string name) where T : Control => (T)c.Controls.Find(name, true).Single();
+
+        /// <summary>
+        /// Starts a UI action that shows modal dialogs and answers each, in turn, with the first matching form;
+        /// the action must end within endMs.
+        /// </summary>
+        public void RunModal(int endMs, Action start, params (Func<Form, bool> Is, Action<Form> Act)[] answers)
+        {
+            IAsyncResult r = Main.BeginInvoke(start);
+            foreach (var a in answers)
+            {
+                Form f = null;
+                Assert.True(WaitFor(() => (f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Visible && a.Is(x))) != null, 10000));
+                Ui(() => a.Act(f));
+            }
+            Assert.True(r.AsyncWaitHandle.WaitOne(endMs));
+            Main.EndInvoke(r);
+        }
+
         /// <summary>The boxes shown since the last call.</summary>
         public string[] TakeBoxes()
         {

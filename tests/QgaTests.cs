@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Xml;
 using Xunit;
+using static Selnotor.Tests.ProgramFixture;
 
 namespace Selnotor.Tests
 {
@@ -103,15 +104,6 @@ namespace Selnotor.Tests
         void Menu(string text)
         {
             p.Ui(() => Items(p.Main.MainMenuStrip.Items).First(i => i.Text.Replace("&", "") == text).PerformClick());
-        }
-
-        static IEnumerable<ToolStripMenuItem> Items(ToolStripItemCollection items)
-        {
-            foreach (ToolStripMenuItem i in items.OfType<ToolStripMenuItem>())
-            {
-                yield return i;
-                foreach (ToolStripMenuItem c in Items(i.DropDownItems)) yield return c;
-            }
         }
 
         static Series Line(frmScope scope, string name) { return scope.chartScope.Series.FindByName(name); }

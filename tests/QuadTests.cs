@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using Xunit;
+using static Selnotor.Tests.ProgramFixture;
 
 namespace Selnotor.Tests
 {
@@ -40,18 +41,7 @@ namespace Selnotor.Tests
 
         #region Helpers
 
-        static IEnumerable<ToolStripMenuItem> Items(ToolStripItemCollection items)
-        {
-            foreach (ToolStripMenuItem i in items.OfType<ToolStripMenuItem>())
-            {
-                yield return i;
-                foreach (ToolStripMenuItem c in Items(i.DropDownItems)) yield return c;
-            }
-        }
-
         void Menu(string text) => p.Ui(() => Items(p.Main.MainMenuStrip.Items).First(i => i.Text.Replace("&", "").StartsWith(text)).PerformClick());
-
-        static T Find<T>(Control c, string name) where T : Control => (T)c.Controls.Find(name, true).Single();
 
         frmScope Scope => p.Main.dlgScopeQuad;
 

@@ -10,6 +10,7 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using Xunit;
+using static Selnotor.Tests.ProgramFixture;
 
 namespace Selnotor.Tests
 {
@@ -61,15 +62,6 @@ namespace Selnotor.Tests
         static object Call(object o, string name, params object[] args) =>
             typeof(frmScope).GetMethods(Any).First(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(o, args);
 
-        static IEnumerable<ToolStripMenuItem> Items(ToolStripItemCollection items)
-        {
-            foreach (ToolStripMenuItem i in items.OfType<ToolStripMenuItem>())
-            {
-                yield return i;
-                foreach (ToolStripMenuItem c in Items(i.DropDownItems)) yield return c;
-            }
-        }
-
         void Menu(string text) => p.Ui(() => Items(p.Main.MainMenuStrip.Items).First(i => i.Text.Replace("&", "") == text).PerformClick());
 
         // The scope from its menu entry, emptied by its File > Unload > All Files.
@@ -100,19 +92,7 @@ namespace Selnotor.Tests
             Item(s, item).PerformClick();
         };
 
-        // Starts a UI action that shows modal dialogs and answers each, in turn, with the first matching form.
-        void RunModal(Action start, params (Func<Form, bool> Is, Action<Form> Act)[] answers)
-        {
-            IAsyncResult r = p.Main.BeginInvoke(start);
-            foreach (var a in answers)
-            {
-                Form f = null;
-                Assert.True(p.WaitFor(() => (f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Visible && a.Is(x))) != null, 10000));
-                p.Ui(() => a.Act(f));
-            }
-            Assert.True(r.AsyncWaitHandle.WaitOne(30000));
-            p.Main.EndInvoke(r);
-        }
+        void RunModal(Action start, params (Func<Form, bool> Is, Action<Form> Act)[] answers) => p.RunModal(30000, start, answers);
 
         static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
 

@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Xml;
 using Xunit;
+using static Selnotor.Tests.ProgramFixture;
 
 namespace Selnotor.Tests
 {
@@ -36,12 +37,8 @@ namespace Selnotor.Tests
         frmScope Mass => p.Main.dlgScopeProf;
         frmScope Time => p.Main.dlgScopeTOFTime;
 
-        static T Find<T>(Control c, string name) where T : Control => (T)c.Controls.Find(name, true).Single();
         static FieldInfo F(object o, string name) => o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
         static object Call(object o, string name, params object[] args) => o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
-
-        static IEnumerable<ToolStripMenuItem> Items(ToolStripItemCollection items) =>
-            items.OfType<ToolStripMenuItem>().SelectMany(i => new[] { i }.Concat(Items(i.DropDownItems)));
 
         void Click(string text) => Items(p.Main.MainMenuStrip.Items).First(i => i.Text.Replace("&", "") == text).PerformClick();
         void Menu(string text) => p.Ui(() => Click(text));

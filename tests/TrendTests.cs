@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using Xunit;
+using static Selnotor.Tests.ProgramFixture;
 
 namespace Selnotor.Tests
 {
@@ -63,8 +64,6 @@ namespace Selnotor.Tests
 
         frmTrendReview Trend => p.Main.dlgTrend;
 
-        static T Find<T>(Control c, string name) where T : Control => (T)c.Controls.Find(name, true).Single();
-
         static object Field(object o, string name) =>
             o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance) is FieldInfo f ? f.GetValue(o)
             : o.GetType().BaseType.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
@@ -72,19 +71,7 @@ namespace Selnotor.Tests
         static ToolStripMenuItem FileItem(frmScope scope, string text) =>
             Find<MenuStrip>(scope, "menuScope").Items.OfType<ToolStripMenuItem>().SelectMany(i => i.DropDownItems.OfType<ToolStripMenuItem>()).First(i => i.Text == text);
 
-        // Starts a UI action that shows modal dialogs and answers each, in turn, with the first matching form.
-        void RunModal(Action start, params (Func<Form, bool> Is, Action<Form> Act)[] answers)
-        {
-            IAsyncResult r = p.Main.BeginInvoke(start);
-            foreach (var a in answers)
-            {
-                Form f = null;
-                Assert.True(p.WaitFor(() => (f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Visible && a.Is(x))) != null, 10000));
-                p.Ui(() => a.Act(f));
-            }
-            Assert.True(r.AsyncWaitHandle.WaitOne(20000));
-            p.Main.EndInvoke(r);
-        }
+        void RunModal(Action start, params (Func<Form, bool> Is, Action<Form> Act)[] answers) => p.RunModal(20000, start, answers);
 
         // The file dialog: the name is typed into its name box and Open/Save is pressed.
         static (Func<Form, bool>, Action<Form>) FileDialog(string path) =>
@@ -394,15 +381,6 @@ namespace Selnotor.Tests
             p.TakeBoxes();   // the replace question
             Assert.Equal(2, Read(big).Count);
             Assert.Empty(p.TakeBoxes());
-        }
-
-        static IEnumerable<ToolStripMenuItem> Items(ToolStripItemCollection items)
-        {
-            foreach (ToolStripMenuItem i in items.OfType<ToolStripMenuItem>())
-            {
-                yield return i;
-                foreach (ToolStripMenuItem c in Items(i.DropDownItems)) yield return c;
-            }
         }
 
         void MainMenu(string text) => p.Ui(() => Items(p.Main.MainMenuStrip.Items).First(i => i.Text.Replace("&", "").StartsWith(text)).PerformClick());

@@ -9,6 +9,7 @@ using System.ServiceModel;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
+using static Selnotor.Tests.ProgramFixture;
 
 namespace Selnotor.Tests
 {
@@ -139,15 +140,6 @@ namespace Selnotor.Tests
     {
         readonly ProgramFixture p;
         public WcfQuadScanTests(ProgramFixture p) { this.p = p; }
-
-        static IEnumerable<ToolStripMenuItem> Items(ToolStripItemCollection items)
-        {
-            foreach (ToolStripMenuItem i in items.OfType<ToolStripMenuItem>())
-            {
-                yield return i;
-                foreach (ToolStripMenuItem c in Items(i.DropDownItems)) yield return c;
-            }
-        }
 
         void Menu(string text) => p.Ui(() => Items(p.Main.MainMenuStrip.Items).First(i => i.Text.Replace("&", "").StartsWith(text)).PerformClick());
 
