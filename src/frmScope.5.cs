@@ -220,12 +220,6 @@ namespace Selnotor
                 if (loadAll)
                 {
                     frmScope form = GlobalClass.DlgMain.dlgScopeProf;
-                    
-                    if (form == null)
-                    {
-                        form = new frmScope();
-                        form.Name = "TOF Mass";
-                    }
                     form.Show();
 
                     form.Focus();

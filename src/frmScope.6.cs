@@ -432,13 +432,7 @@ namespace Selnotor
                     return;
                 }
                 // The result goes to the main window's "TOF Mass" scope, shown or not yet shown.
-                frmScope timeMass = DlgMain.dlgScopeProf;
-                if (timeMass == null)
-                {
-
-                    timeMass = new frmScope();
-                    timeMass.Name = "TOF Mass";
-                }
+                frmScope timeMass = GlobalClass.DlgMain.dlgScopeProf;
                 timeMass.Show();
                 timeMass.openFileDialog1.FileName = openFileDialog1.FileName;
 
@@ -756,12 +750,6 @@ namespace Selnotor
                 if (isMASS)
                 {
                     frmScope timeMass = GlobalClass.DlgMain.dlgScopeProf;
-                    if (timeMass == null)
-                    {
-
-                        timeMass = new frmScope();
-                        timeMass.Name = "TOF Mass";
-                    }
                     timeMass.Show();
                     timeMass.Focus();
                     timeMass.LoadCSVFile(openFileDialog1.FileNames, tempSeries);
