@@ -122,41 +122,51 @@ namespace Selnotor.Tests
         public void RtCurveReportsItsTransmissionInPdfAndPrint()
         {
             p.Ui(() => p.Main.SetOptics(true));
-            Assert.True(GlobalClass.OptUSBexist[0]);
-            p.TakeBoxes();      // no RS232 optics controller here: its port is reported missing, now and later
-            Scanning();
-            Pick("dropBoxMass", 69);
-            string range = p.Ui(() => GlobalClass.XmlScanQuadDoc.SelectSingleNode("//QScan/StartMass").InnerText + "-" + GlobalClass.XmlScanQuadDoc.SelectSingleNode("//QScan/EndMass").InnerText);
-            Click("buttonRtCurve");
-            frmQuadTransCurve rt = p.Main.dlgQuadTransCurve;
-            Assert.True(p.WaitFor(() => rt.chartScope.Series.FindByName("RTCurve") is Series s && s.Points.Count >= 3, 30000));
-            Click("buttonStopRun");
-            Assert.True(p.WaitFor(() => RunButtonsBack() && GlobalClass.QuadScan.IsScanning, 30000));
-            Assert.Equal(range, p.Ui(() => GlobalClass.XmlScanQuadDoc.SelectSingleNode("//QScan/StartMass").InnerText + "-" + GlobalClass.XmlScanQuadDoc.SelectSingleNode("//QScan/EndMass").InnerText));   // the scan's range from before the run
-            double[] widths = p.Ui(() => rt.chartScope.Series["RTCurve"].Points.Select(d => -d.XValue).ToArray());
-            Assert.True(widths.Last() < widths.First(), string.Join(" ", widths));
-            string header = p.Ui(() => Find<TextBox>(rt, "textBoxHeader2").Text);
-            string trans20 = System.Text.RegularExpressions.Regex.Match(header, @"^Transmission at 2\.00 amu width = (-?[\d.]+)%").Groups[1].Value;
-            Assert.NotEmpty(trans20);
-
-            string[] before = Directory.GetFiles("Data", "*.pdf");
-            p.Ui(() => ScopeItem(rt, "saveToPdfToolStripMenuItem").PerformClick());
-            string pdf = Directory.GetFiles("Data", "Resolution Transmission Curve *.pdf").Except(before).Single();
+            string[] boxes;
             try
             {
-                Assert.Contains("Transmission @ 2.00 amu width: " + trans20 + "%", Run("pdftotext", "\"" + pdf + "\" -"));
-                Assert.True(Run("pdfimages", "-list \"" + pdf + "\"").Split('\n').Length > 3);
-            }
-            finally { File.Delete(pdf); }
+                Assert.True(GlobalClass.OptUSBexist[0]);
+                p.TakeBoxes();      // no RS232 optics controller here: its port is reported missing, now and later
+                Scanning();
+                Pick("dropBoxMass", 69);
+                string range = p.Ui(() => GlobalClass.XmlScanQuadDoc.SelectSingleNode("//QScan/StartMass").InnerText + "-" + GlobalClass.XmlScanQuadDoc.SelectSingleNode("//QScan/EndMass").InnerText);
+                Click("buttonRtCurve");
+                frmQuadTransCurve rt = p.Main.dlgQuadTransCurve;
+                Assert.True(p.WaitFor(() => rt.chartScope.Series.FindByName("RTCurve") is Series s && s.Points.Count >= 3, 30000));
+                Click("buttonStopRun");
+                Assert.True(p.WaitFor(() => RunButtonsBack() && GlobalClass.QuadScan.IsScanning, 30000));
+                Assert.Equal(range, p.Ui(() => GlobalClass.XmlScanQuadDoc.SelectSingleNode("//QScan/StartMass").InnerText + "-" + GlobalClass.XmlScanQuadDoc.SelectSingleNode("//QScan/EndMass").InnerText));   // the scan's range from before the run
+                double[] widths = p.Ui(() => rt.chartScope.Series["RTCurve"].Points.Select(d => -d.XValue).ToArray());
+                Assert.True(widths.Last() < widths.First(), string.Join(" ", widths));
+                string header = p.Ui(() => Find<TextBox>(rt, "textBoxHeader2").Text);
+                string trans20 = System.Text.RegularExpressions.Regex.Match(header, @"^Transmission at 2\.00 amu width = (-?[\d.]+)%").Groups[1].Value;
+                Assert.NotEmpty(trans20);
 
-            string pdfDir = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
-            DateTime t0 = DateTime.Now.AddSeconds(-1);
-            p.Ui(() => ScopeItem(rt, "quickPrintToolStripMenuItem").PerformClick());
-            Assert.True(SpinWait(() => Directory.GetFiles(pdfDir, "*.pdf").Any(f => File.GetLastWriteTime(f) >= t0
-                && Run("pdftotext", "\"" + f + "\" -").Contains("Transmission @ 2.00 amu width: " + trans20 + "%")
-                && System.Text.RegularExpressions.Regex.IsMatch(Run("pdfinfo", "\"" + f + "\""), @"Pages:\s+3\b"))), "not printed");
-            p.Ui(() => { rt.Close(); p.Main.dlgQuadDecadeRun.Close(); p.Main.SetOptics(false); });
-            Assert.All(p.TakeBoxes(), b => Assert.Contains("Communication Port not found", b));
+                string[] before = Directory.GetFiles("Data", "*.pdf");
+                p.Ui(() => ScopeItem(rt, "saveToPdfToolStripMenuItem").PerformClick());
+                string pdf = Directory.GetFiles("Data", "Resolution Transmission Curve *.pdf").Except(before).Single();
+                try
+                {
+                    Assert.Contains("Transmission @ 2.00 amu width: " + trans20 + "%", Run("pdftotext", "\"" + pdf + "\" -"));
+                    Assert.True(Run("pdfimages", "-list \"" + pdf + "\"").Split('\n').Length > 3);
+                }
+                finally { File.Delete(pdf); }
+
+                // CUPS's PDF printer makes the folder with its first page
+                string pdfDir = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
+                DateTime t0 = DateTime.Now.AddSeconds(-1);
+                p.Ui(() => ScopeItem(rt, "quickPrintToolStripMenuItem").PerformClick());
+                Assert.True(SpinWait(() => Directory.Exists(pdfDir) && Directory.GetFiles(pdfDir, "*.pdf").Any(f => File.GetLastWriteTime(f) >= t0
+                    && Run("pdftotext", "\"" + f + "\" -").Contains("Transmission @ 2.00 amu width: " + trans20 + "%")
+                    && System.Text.RegularExpressions.Regex.IsMatch(Run("pdfinfo", "\"" + f + "\""), @"Pages:\s+3\b"))), "not printed");
+            }
+            finally
+            {
+                // also when the test fails part-way: the optics off and the boxes taken, so the tests after it start clean
+                p.Ui(() => { p.Main.dlgQuadTransCurve?.Close(); p.Main.dlgQuadDecadeRun?.Close(); p.Main.SetOptics(false); });
+                boxes = p.TakeBoxes();
+            }
+            Assert.All(boxes, b => Assert.Contains("Communication Port not found", b));
         }
 
         // Abort during a decade run ends it after the mass being scanned, charted under that mass.
