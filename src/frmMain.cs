@@ -81,6 +81,10 @@ namespace Selnotor
                 dlgScanQGASetup = new frmScanQGASetup(this);
                 dlgCalTOF = new frmCalTOF();
                 dlgTrend = new frmTrendReview(this);
+                // Loaded now, hidden: its first Load formats the chart, which must not come after a scan has
+                // started its real-time display there.
+                dlgTrend.Show();
+                dlgTrend.Hide();
 
                 quadToolStripMenuItem.Enabled = GlobalClass.Devices.Quad_enabled;
                 tofToolStripMenuItem.Enabled = GlobalClass.Devices.TOF_enabled;

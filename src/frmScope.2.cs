@@ -121,8 +121,8 @@ namespace Selnotor
                         int posLeftQuarter = posLeft + 2;
                         double slopeLeft = (profilePnts[posLeftQuarter].Y - profilePnts[posLeft].Y) /
                             (profilePnts[posLeftQuarter].X - profilePnts[posLeft].X);
-                        double yIntercept = profilePnts[i].Y - slopeLeft * profilePnts[1].X;
-                        double xInterceptLeft = (profilePnts[i].Y - yIntercept) / slopeLeft;
+                        double yIntercept = profilePnts[i].Y - slopeLeft * profilePnts[i].X;
+                        double xInterceptLeft = -yIntercept / slopeLeft;
 
                         int posRight = i + (halfRange/2 + 2);
                         int posRightQuarter = posRight + 2;
@@ -134,11 +134,11 @@ namespace Selnotor
                             
                             double slopeRight = (profilePnts[posRight].Y - profilePnts[posRightQuarter].Y) /
                                 (profilePnts[posRight].X - profilePnts[posRightQuarter].X);
-                            double yIntercept1 = profilePnts[i].Y - slopeLeft * profilePnts[i].X;
-                            xInterceptRight = (profilePnts[i].Y - yIntercept1) / slopeRight;
+                            double yIntercept1 = profilePnts[i].Y - slopeRight * profilePnts[i].X;
+                            xInterceptRight = -yIntercept1 / slopeRight;
                         }
 
-                        // Height times the width between the left and right intercepts, so the
+                        // Height times the width between the flank lines' crossings of zero, so the
                         // stick length scales with an area-like measure, not with the raw peak
                         // height.
                         double centroidWidth = peakY * (xInterceptRight - xInterceptLeft);

@@ -380,7 +380,7 @@ namespace Selnotor
             this.SetButton(this.clearButton, "clearButton", "Clear", 660, 167, 85, 14, "Clear the chart", this.clearButton_Click);
             this.clearButton.Visible = false;
             this.SetButton(this.buttonDisplay, "buttonDisplay", "Display", 660, 191, 85, 15, "Display settings", this.buttonDisplay_Click);
-            this.SetButton(this.buttonAcquire, "buttonAcquire", "Acquire", 660, 215, 85, 16, "Save spectra to an .msd file", this.buttonAcquire_Click);
+            this.SetButton(this.buttonAcquire, "buttonAcquire", "Acquire", 660, 215, 85, 16, "Save spectra to a trend file", this.buttonAcquire_Click);
             this.SetButton(this.testAcquire, "testAcquire", "Test", 660, 322, 41, 17, "Plot a test trace", this.testAcquire_Click);
             this.testAcquire.Visible = false;
             this.SetButton(this.button3, "button3", "T0", 704, 322, 41, 18, "Restart the acquisition clock", this.button3_Click);

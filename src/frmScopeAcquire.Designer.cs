@@ -131,8 +131,8 @@ namespace Selnotor
             // 
             // saveFileDialogMsd
             // 
-            this.saveFileDialogMsd.DefaultExt = "msd";
-            this.saveFileDialogMsd.Filter = "MSD files (*.msd)|*.msd|All files (*.*)|*.*";
+            this.saveFileDialogMsd.DefaultExt = "trend";
+            this.saveFileDialogMsd.Filter = "Trend Files(*.trend)|*.trend|All Files(*.*)|*.*";
             // 
             // frmScopeAcquire
             // 

@@ -7,7 +7,8 @@ namespace Selnotor
 {
     /// <summary>
     /// The scope's Acquire dialog: saves the spectra of the instrument behind the scope (chosen by
-    /// the scope's Name) to an .msd file, for a number of minutes or a number of scans.
+    /// the scope's Name) to a trend file (*.trend, as Trend Review lists it), for a number of minutes
+    /// or a number of scans.
     /// </summary>
     public partial class frmScopeAcquire : Form
     {
@@ -43,7 +44,7 @@ namespace Selnotor
             {
                 string file = textBoxFile.Text.Trim();
                 if (file == "")
-                    throw new ArgumentException("Choose the .msd file to save to.");
+                    throw new ArgumentException("Choose the trend file to save to.");
                 double num = (double)numericUpDownNum.Value;
                 bool byTime = radioButtonTime.Checked;
                 // the total over all masses, one trend line

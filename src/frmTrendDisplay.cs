@@ -103,11 +103,17 @@ namespace Selnotor
       }
     }
 
+    // A ticked check cell holds the column's TrueValue "1", or true where the grid stores a bool (Mono).
+    private bool isTicked(int row)
+    {
+      object value = dataGridViewSIC.Rows[row].Cells[0].Value;
+      return value is bool ? (bool)value : (string)value == "1";
+    }
+
     //helper function to quickly validate a DataGridView row.
     private bool rowFilled(int row)
     {
-      // Checkbox values are the strings "1" and "0" (see ColChk), not bools.
-      return ((string)dataGridViewSIC.Rows[row].Cells[0].Value == "1" 
+      return (isTicked(row)
        && dataGridViewSIC.Rows[row].Cells[1].Value != null && dataGridViewSIC.Rows[row].Cells[2].Value != null);
     }
 
@@ -138,7 +144,7 @@ namespace Selnotor
           else
           {
             //is/not checked?
-            item.check = (string)dataGridViewSIC.Rows[r].Cells[0].Value == "1";
+            item.check = isTicked(r);
 
             //start masses
             if (dataGridViewSIC.Rows[r].Cells[1].Value != null)
@@ -652,9 +658,7 @@ namespace Selnotor
         //Cannot apply just yet if these are not checked.
         if (dataGridViewSIC.Rows[e.RowIndex].Cells[1].Value != null && dataGridViewSIC.Rows[e.RowIndex].Cells[2].Value != null)
         {
-          // The check cell holds the strings "1"/"0", set as the column's TrueValue and
-          // FalseValue, so it is compared as a string.
-          if ((string)dataGridViewSIC.Rows[e.RowIndex].Cells[0].Value == "1")
+          if (isTicked(e.RowIndex))
             buttonApply.Enabled = true;
         }
       }
@@ -866,7 +870,7 @@ namespace Selnotor
             if (rowFilled(n))
             {
               // rowFilled has already checked this, so the test here always passes.
-              if ((string)dataGridViewSIC.Rows[n].Cells[0].Value == "1")
+              if (isTicked(n))
               {
                 LineColors.Add(r, dataGridViewSIC.Rows[n].Cells[1].Style.ForeColor);
                 massRangesToPass[r, 0] = Convert.ToDouble(dataGridViewSIC.Rows[n].Cells[1].Value.ToString());

@@ -297,19 +297,25 @@ namespace Selnotor.Tests
             return false;
         }
 
-        // The "Quad Profile" scope's Acquire dialog saves three scans to an .msd file, showing them in trend review;
-        // the file reads back through MsdFileIO as quad spectra with the m/z 28 peak.
+        // The "Quad Profile" scope's Acquire dialog saves three scans to a trend file, showing them in trend review; its
+        // Browse gives a name typed without extension the .trend that Trend Review lists. The file reads back through
+        // MsdFileIO as quad spectra with the m/z 28 peak.
         [Fact]
-        public void AcquireSavesQuadSpectraThatReadBackFromTheMsdFile()
+        public void AcquireSavesQuadSpectraThatReadBackFromTheTrendFile()
         {
             ScanOn();
-            string path = Path.Combine(dir, "quad.msd");
+            string path = Path.Combine(dir, "quad.trend");
             IAsyncResult modal = p.Main.BeginInvoke((Action)(() => Find<Button>(Scope, "buttonAcquire").PerformClick()));
             Assert.True(p.WaitFor(() => Application.OpenForms.OfType<frmScopeAcquire>().Any(f => f.Visible)));
             frmScopeAcquire acq = p.Ui(() => Application.OpenForms.OfType<frmScopeAcquire>().Single());
+            p.RunModal(10000, () => Find<Button>(acq, "buttonBrowse").PerformClick(), (f => f.GetType().Name == "DialogForm", f =>
+            {
+                ((ComboBox)F(F(f, "owner"), "fileNameComboBox")).Text = Path.Combine(dir, "quad");
+                ((Button)F(F(f, "owner"), "openSaveButton")).PerformClick();
+            }));
+            Assert.Equal(path, p.Ui(() => Find<TextBox>(acq, "textBoxFile").Text));
             p.Ui(() =>
             {
-                Find<TextBox>(acq, "textBoxFile").Text = path;
                 Find<RadioButton>(acq, "radioButtonCount").Checked = true;
                 Find<NumericUpDown>(acq, "numericUpDownNum").Value = 3;
                 Find<Button>(acq, "buttonStart").PerformClick();

@@ -46,13 +46,19 @@ namespace Selnotor.Tests
             return s;
         }
 
-        string WriteMsd(string name, InstrumentType type, int scans, Func<int, DateTime> stamp)
+        // intensity, where given, replaces the intensity of point i of every scan.
+        string WriteMsd(string name, InstrumentType type, int scans, Func<int, DateTime> stamp, Func<int, double> intensity = null)
         {
             string path = Path.Combine(dir, name);
             MsdFileIO w = new MsdFileIO();
             w.InitializeWriting(path, type, Ranges, "cfg", "tun", "cal", "scan");
             for (int s = 1; s <= scans; s++)
-                w.Write(MakeSpectrum(type, s, stamp(s)));
+            {
+                Spectrum spec = MakeSpectrum(type, s, stamp(s));
+                for (int i = 0; intensity != null && i < spec.NumPoints; i++)
+                    spec.Data[i][1] = intensity(i);
+                w.Write(spec);
+            }
             w.EndWriting();
             return path;
         }
@@ -90,6 +96,15 @@ namespace Selnotor.Tests
         {
             p.Ui(() => p.Main.MainMenuStrip.Items.OfType<ToolStripMenuItem>().SelectMany(i => i.DropDownItems.OfType<ToolStripMenuItem>()).First(i => i.Text.Replace("&", "") == "Trend Review").PerformClick());
             RunModal(() => FileItem(Trend, "Trend Review").PerformClick(), new[] { FileDialog(path) }.Concat(more).ToArray());
+        }
+
+        // Ticks a line's check box as the user does, with the space bar on its cell, and leaves the cell.
+        static void Tick(DataGridView grid, int row)
+        {
+            grid.CurrentCell = grid.Rows[row].Cells[0];
+            foreach (string m in new[] { "OnKeyDown", "OnKeyUp" })
+                typeof(Control).GetMethod(m, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { new KeyEventArgs(Keys.Space) });
+            grid.EndEdit();
         }
 
         Series Line(frmScope f, int n) => f.chartScope.Series["MSD" + n];
@@ -231,11 +246,12 @@ namespace Selnotor.Tests
             });
         }
 
-        // A click on the trend shows that scan's spectrum; its own display settings set the mass axis and draw centroids.
+        // A click on the trend shows that scan's spectrum; its own display settings set the mass axis and draw centroids:
+        // the symmetric peak at m/z 16, 300 high, whose flanks reach zero at m/z 1 and 31, is one upward stick of 300 * 30.
         [Fact]
         public void ClickingTheTrendShowsThatScansSpectrumWithItsOwnDisplaySettings()
         {
-            string path = WriteMsd("click.msd", InstrumentType.Quad, 6, s => T0);
+            string path = WriteMsd("click.msd", InstrumentType.Quad, 6, s => T0, i => 300 - 10 * Math.Abs(i - 30));
             Open(path);
             List<Spectrum> specs = Read(path);
             ClickPoint(3);
@@ -258,7 +274,9 @@ namespace Selnotor.Tests
             {
                 Assert.Equal(frmScope.SpectrumDisplayType.Centroid, SpectrumWindow.SpecDisplayType);
                 Assert.Equal(2, SpectrumWindow.chartScope.Series["Review"].BorderWidth);
-                Assert.NotEqual(60, SpectrumWindow.chartScope.Series["Review"].Points.Count);
+                double[] sticks = Ys(SpectrumWindow.chartScope.Series["Review"]);
+                Assert.Equal(300 * 30, Assert.Single(sticks, y => y != 0), 6);
+                Assert.Equal(16, Xs(SpectrumWindow.chartScope.Series["Review"])[Array.IndexOf(sticks, sticks.Max())]);
                 Assert.Equal(10, SpectrumWindow.chartScope.ChartAreas[0].AxisX.Minimum);
                 Assert.Equal(20, SpectrumWindow.chartScope.ChartAreas[0].AxisX.Maximum);
                 SpectrumWindow.SpecDisplayType = frmScope.SpectrumDisplayType.Profile;
@@ -294,7 +312,7 @@ namespace Selnotor.Tests
             display(f =>
             {
                 DataGridView grid = Find<DataGridView>(f, "dataGridViewSIC");
-                grid.Rows[2].Cells[0].Value = "1";
+                Tick(grid, 2);
                 grid.Rows[2].Cells[1].Style.ForeColor = grid.Rows[2].Cells[2].Style.ForeColor = Color.Green;
                 Find<TextBox>(f, "textBoxMinMass").Text = "2";
                 Find<TextBox>(f, "textBoxMaxMass").Text = "5";
@@ -326,7 +344,7 @@ namespace Selnotor.Tests
             Open(path);
             RunModal(() => Find<Button>(Trend, "buttonDisplay").PerformClick(), (f => f is frmTrendDisplay, f =>
             {
-                Find<DataGridView>(f, "dataGridViewSIC").Rows[1].Cells[0].Value = "1";
+                Tick(Find<DataGridView>(f, "dataGridViewSIC"), 1);
                 Find<Button>(f, "buttonApply").PerformClick();
                 f.Close();
             }));
@@ -356,7 +374,7 @@ namespace Selnotor.Tests
             Open(copy);
             RunModal(() => Find<Button>(Trend, "buttonDisplay").PerformClick(), (f => f is frmTrendDisplay, f =>
             {
-                Find<DataGridView>(f, "dataGridViewSIC").Rows[2].Cells[0].Value = "1";
+                Tick(Find<DataGridView>(f, "dataGridViewSIC"), 2);
                 Find<Button>(f, "buttonApply").PerformClick();
                 f.Close();
             }));
