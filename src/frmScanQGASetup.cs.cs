@@ -639,11 +639,17 @@ namespace Selnotor
         {
             try
             {
+                // Under Mono a row typed into the new-row line joins the grid only after this event, and
+                // its cells read empty until then: the edit is taken up once, when it has joined.
+                if (sender != null && e.RowIndex == dataGridViewTrend.NewRowIndex)
+                {
+                    BeginInvoke((MethodInvoker)(() => dataGridViewTrend_CellEndEdit(null, e)));
+                    return;
+                }
                 XmlElement xmlRoot = xmlEditingScanQGA.DocumentElement;
                 XmlNodeList xmlMasses = xmlRoot.SelectNodes("Masses/Mass");
-                // The threshold leaves out the new-row line. Nodes are added only once an edited
-                // row is missing one.
-                if (xmlMasses.Count < dataGridViewTrend.Rows.Count - 1)
+                // Nodes are added only once the edited row is missing one.
+                if (xmlMasses.Count <= e.RowIndex)
                 {
                     makeNewXmlMassNodes();
                     xmlMasses = xmlRoot.SelectNodes("Masses/Mass");

@@ -170,20 +170,21 @@ namespace Selnotor.Tests
         {
             Menu("QGA Scan Setup...");
             p.Ui(ApplyTrendMode);
-            p.Ui(() =>
-            {
-                frmScanQGASetup setup = p.Main.dlgScanQGASetup;
-                DataGridView grid = Field<DataGridView>(setup, "dataGridViewTrend");
-                Assert.False(Field<Button>(setup, "buttonApply").Enabled);
-                int row = grid.Rows.Add();      // the row that typing into the new-row line commits
-                foreach (var cell in new[] { Tuple.Create(0, "28.5"), Tuple.Create(1, "50"), Tuple.Create(2, "N2 side") })
+            frmScanQGASetup setup = p.Main.dlgScanQGASetup;
+            DataGridView grid = Field<DataGridView>(setup, "dataGridViewTrend");
+            int row = p.Ui(() => grid.NewRowIndex);     // typed into the grid's new-row line, a cell at a time
+            Assert.False(p.Ui(() => Field<Button>(setup, "buttonApply").Enabled));
+            foreach (var cell in new[] { Tuple.Create(0, "28.5"), Tuple.Create(1, "50"), Tuple.Create(2, "N2 side") })
+                p.Ui(() =>
                 {
                     grid.CurrentCell = grid.Rows[row].Cells[cell.Item1];
                     grid.BeginEdit(true);
                     grid.EditingControl.Text = cell.Item2;
                     grid.NotifyCurrentCellDirty(true);      // as a keystroke does
                     grid.EndEdit();
-                }
+                });
+            p.Ui(() =>
+            {
                 Assert.True(Field<Button>(setup, "buttonApply").Enabled);
                 Field<ToolStripMenuItem>(setup, "saveToolStripMenuItem").PerformClick();
                 XmlDocument saved = new XmlDocument();
