@@ -308,11 +308,7 @@ namespace Selnotor.Tests
             IAsyncResult modal = p.Main.BeginInvoke((Action)(() => Find<Button>(Scope, "buttonAcquire").PerformClick()));
             Assert.True(p.WaitFor(() => Application.OpenForms.OfType<frmScopeAcquire>().Any(f => f.Visible)));
             frmScopeAcquire acq = p.Ui(() => Application.OpenForms.OfType<frmScopeAcquire>().Single());
-            p.RunModal(10000, () => Find<Button>(acq, "buttonBrowse").PerformClick(), (f => f.GetType().Name == "DialogForm", f =>
-            {
-                ((ComboBox)F(F(f, "owner"), "fileNameComboBox")).Text = Path.Combine(dir, "quad");
-                ((Button)F(F(f, "owner"), "openSaveButton")).PerformClick();
-            }));
+            Ui.ChooseFile(p, () => Find<Button>(acq, "buttonBrowse").PerformClick(), Path.Combine(dir, "quad"));
             Assert.Equal(path, p.Ui(() => Find<TextBox>(acq, "textBoxFile").Text));
             p.Ui(() =>
             {
