@@ -863,9 +863,8 @@ namespace Selnotor
                 XmlNode newNode = GlobalClass.XmlConfigDoc.ImportNode(cloneOfxmlMod, true);
                 parent.ReplaceChild(newNode, oldNode);
 
-                // This only raises a flag. Whether the configuration gets saved to disk is left to
-                // whoever reads ConfigChanged.
-                GlobalClass.ConfigChanged = true;
+                // Marked as the remote Set marks it: the Configuration dialog's Apply saves it, and closing offers to.
+                GlobalClass.DlgMain.dlgConfig.OnSomeOneChangedGlobalCfg();
 
             }
             catch (Exception ex)

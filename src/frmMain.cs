@@ -81,10 +81,13 @@ namespace Selnotor
                 dlgScanQGASetup = new frmScanQGASetup(this);
                 dlgCalTOF = new frmCalTOF();
                 dlgTrend = new frmTrendReview(this);
-                // Loaded now, hidden: its first Load formats the chart, which must not come after a scan has
-                // started its real-time display there.
-                dlgTrend.Show();
-                dlgTrend.Hide();
+                // Loaded now, hidden: a window's first Load formats its chart (axes, legend), which must not come
+                // after a scan has started drawing there.
+                foreach (Form chartWindow in new Form[] { dlgScopeOpt, dlgScopeQuad, dlgScopeTOFTime, dlgScopeProf, dlgScopeQGA, dlgTrend })
+                {
+                    chartWindow.Show();
+                    chartWindow.Hide();
+                }
 
                 quadToolStripMenuItem.Enabled = GlobalClass.Devices.Quad_enabled;
                 tofToolStripMenuItem.Enabled = GlobalClass.Devices.TOF_enabled;
@@ -463,9 +466,9 @@ namespace Selnotor
         {
             try
             {
-                if (openedDlgs.Contains(dlgTune))
-                    dlgTune.CheckForTuneSave();
-                if (openedDlgs.Contains(dlgConfig) && dlgConfig.CfgOnlyChanged() &&
+                // The tune and the configuration change from outside their dialogs too (consoles, remote control).
+                dlgTune.CheckForTuneSave();
+                if (dlgConfig.CfgOnlyChanged() &&
                     MessageBox.Show(this, "The Configuration has changed. Would you like to save it?", "Selnotor", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                     dlgConfig.SaveConfig();
                 if (openedDlgs.Contains(dlgScanQuadSetup))

@@ -138,7 +138,8 @@ namespace Selnotor.Tests
             Assert.Empty(p.TakeBoxes());
         }
 
-        // Job: the setup's Apply switches to Trend mode; the scan then reads the listed masses, one time line each in the scope.
+        // Job: the setup's Apply switches to Trend mode; the scan then reads the listed masses, one time line each in the scope,
+        // and the scope first opened after the scan started names them in its legend (this test runs before the others open it).
         [Fact]
         public void TrendModeAppliedInTheSetupScansTheListedMassesAsTimeLines()
         {
@@ -160,6 +161,9 @@ namespace Selnotor.Tests
                 // the time axis follows the newest scan
                 Assert.Equal(water.Points.Max(pt => pt.XValue), area.AxisX.Maximum);
             });
+            Menu("QGA Scope");
+            p.Ui(() => Assert.Equal(new[] { "Mass 18", "Mass 28", "Mass 32" },
+                p.Main.dlgScopeQGA.chartScope.Legends[0].CustomItems.Where(i => i.Enabled).Select(i => i.Name).ToArray()));
             Assert.Empty(p.TakeBoxes());
         }
 

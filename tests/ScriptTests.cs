@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -82,6 +83,26 @@ namespace Selnotor.Tests
                     lua.Visible = false;
                 });
                 Assert.Empty(p.TakeBoxes());
+            }
+        }
+
+        // A Set from a console, with the tune dialog not opened since start, is offered for saving when the program closes.
+        [Fact]
+        public void ClosingAfterALuaSetAsksToSaveTheTune()
+        {
+            using (new SavedState(p))
+            {
+                p.TakeBoxes();
+                p.Ui(() =>
+                {
+                    Ui.Get<HashSet<Form>>(p.Main, "openedDlgs").Remove(p.Main.dlgTune);   // as after a new start
+                    Ui.Menu(p.Main, "Lua");
+                    Form lua = Ui.Get<Form>(p.Main, "dlgLua");
+                    Assert.Equal("Success", Lua(lua, "Set(2101, \"12.5\")"));
+                    lua.Visible = false;
+                });
+                p.Ui(() => Ui.Call(p.Main, "frmMain_FormClosing", p.Main, new FormClosingEventArgs(CloseReason.UserClosing, false)));
+                Assert.Contains("Selnotor: The Tune file has changed. Would you like to save it?", p.TakeBoxes());
             }
         }
 

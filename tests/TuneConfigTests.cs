@@ -352,7 +352,7 @@ namespace Selnotor.Tests
         }
 
         // frmEditTuneCfg on Lens 1: Apply writes alias, comment and increment into the tune, Update Config into the
-        // configuration, Restore Defaults reads the configuration back into the form, OK closes it.
+        // configuration, Restore Defaults reads the configuration back into the form, OK closes it; the configuration's Apply saves it.
         [Fact]
         public void EditTuneConfigAppliesUpdatesConfigAndRestoresDefaults()
         {
@@ -396,6 +396,21 @@ namespace Selnotor.Tests
                     Assert.Equal("Lens One", Ui.Value(GlobalClass.XmlWrkTuneDoc, "2101", "Alias"));
                 });
                 Assert.Empty(p.TakeBoxes());
+
+                // Update Config marked the configuration changed: the Configuration dialog's Apply saves the new alias.
+                string saved = GlobalClass.caConfigFilePathName, file = Path.Combine(Path.GetTempPath(), "upd-" + Guid.NewGuid().ToString("N") + ".cfg");
+                try
+                {
+                    p.Ui(() => Ui.Menu(p.Main, "Configuration"));
+                    Assert.True(p.Ui(() => Ui.Get<Button>(p.Main.dlgConfig, "buttonApply").Enabled));
+                    Ui.ChooseFile(p, () => Ui.Get<Button>(p.Main.dlgConfig, "buttonApply").PerformClick(), file);
+                    Assert.Contains("<Alias>Lens One</Alias>", File.ReadAllText(file));
+                }
+                finally
+                {
+                    GlobalClass.caConfigFilePathName = saved.TrimEnd('\0');
+                    File.Delete(file);
+                }
             }
         }
 
