@@ -93,16 +93,16 @@ namespace Selnotor.Tests
         }
     }
 
-    /// <summary>Keeps the documents, the tune path and the dialogs' trees, and puts them back.</summary>
+    /// <summary>Keeps the documents, the tune and configuration paths and the dialogs' trees, and puts them back.</summary>
     sealed class SavedState : IDisposable
     {
         readonly ProgramFixture p;
-        string tune, cfgOnly, cfg, tunePath;
+        string tune, cfgOnly, cfg, tunePath, cfgPath;
 
         public SavedState(ProgramFixture p)
         {
             this.p = p;
-            p.Ui(() => { tune = GlobalClass.XmlWrkTuneDoc.OuterXml; cfgOnly = GlobalClass.XmlWrkCfgOnlyDoc.OuterXml; cfg = GlobalClass.XmlConfigDoc.OuterXml; tunePath = GlobalClass.caTunePathName; });
+            p.Ui(() => { tune = GlobalClass.XmlWrkTuneDoc.OuterXml; cfgOnly = GlobalClass.XmlWrkCfgOnlyDoc.OuterXml; cfg = GlobalClass.XmlConfigDoc.OuterXml; tunePath = GlobalClass.caTunePathName; cfgPath = GlobalClass.caConfigFilePathName; });
         }
 
         public void Dispose()
@@ -116,6 +116,7 @@ namespace Selnotor.Tests
                 GlobalClass.XmlWrkCfgOnlyDoc.LoadXml(cfgOnly);
                 GlobalClass.XmlConfigDoc.LoadXml(cfg);
                 GlobalClass.caTunePathName = tunePath.TrimEnd('\0');
+                GlobalClass.caConfigFilePathName = cfgPath.TrimEnd('\0');
                 Ui.Set(tuneDlg, "showDisabled", false);
                 Ui.Set(tuneDlg, "showInvis", false);
                 tuneDlg.RedrawTreeNoSaving();
@@ -325,7 +326,7 @@ namespace Selnotor.Tests
         [Fact]
         public void ConfigApplySavesAgainAfterSavingThroughTheFileDialog()
         {
-            string saved = GlobalClass.caConfigFilePathName, dir = Path.Combine(Path.GetTempPath(), "hcfg-" + Guid.NewGuid().ToString("N"));
+            string dir = Path.Combine(Path.GetTempPath(), "hcfg-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             try
             {
@@ -344,11 +345,7 @@ namespace Selnotor.Tests
                     Assert.Empty(p.TakeBoxes());
                 }
             }
-            finally
-            {
-                GlobalClass.caConfigFilePathName = saved.TrimEnd('\0');
-                Directory.Delete(dir, true);
-            }
+            finally { Directory.Delete(dir, true); }
         }
 
         // frmEditTuneCfg on Lens 1: Apply writes alias, comment and increment into the tune, Update Config into the
@@ -398,7 +395,7 @@ namespace Selnotor.Tests
                 Assert.Empty(p.TakeBoxes());
 
                 // Update Config marked the configuration changed: the Configuration dialog's Apply saves the new alias.
-                string saved = GlobalClass.caConfigFilePathName, file = Path.Combine(Path.GetTempPath(), "upd-" + Guid.NewGuid().ToString("N") + ".cfg");
+                string file = Path.Combine(Path.GetTempPath(), "upd-" + Guid.NewGuid().ToString("N") + ".cfg");
                 try
                 {
                     p.Ui(() => Ui.Menu(p.Main, "Configuration"));
@@ -406,11 +403,7 @@ namespace Selnotor.Tests
                     Ui.ChooseFile(p, () => Ui.Get<Button>(p.Main.dlgConfig, "buttonApply").PerformClick(), file);
                     Assert.Contains("<Alias>Lens One</Alias>", File.ReadAllText(file));
                 }
-                finally
-                {
-                    GlobalClass.caConfigFilePathName = saved.TrimEnd('\0');
-                    File.Delete(file);
-                }
+                finally { File.Delete(file); }
             }
         }
 
