@@ -1039,9 +1039,8 @@ namespace Selnotor
 
                             NationalInstruments.DAQmx.DigitalSingleChannelWriter writer =
                                 new NationalInstruments.DAQmx.DigitalSingleChannelWriter(writeTask.Stream);
-                            // This is an asynchronous begin write inside a using block that
-                            // disposes the task right after.
-                            writer.BeginWriteSingleSampleSingleLine(true, enableOpt, null, null);
+                            // The write completes before the using block disposes the task.
+                            writer.WriteSingleSampleSingleLine(true, enableOpt);
                         }
                     }
                 }
@@ -1230,7 +1229,7 @@ namespace Selnotor
         /// </summary>
         public static ulong SetMinSpecLenfromMassinScan(double mass)
         {
-            string minSampRate = GlobalClass.XmlScanTOFDoc.SelectSingleNode("SampleRate").InnerText;
+            string minSampRate = GlobalClass.XmlScanTOFDoc.SelectSingleNode("//TOFScan/MinSampRate").InnerText;
             double iSampRate = Convert.ToDouble(minSampRate) * 1e6;
             double time = (GlobalClass.MasstoTime(mass));
             ulong lenval = (ulong)((time - Convert.ToDouble(GlobalClass.XmlScanTOFDoc.SelectSingleNode("//DataCollectDelay").InnerText)) / 1e9 * iSampRate);

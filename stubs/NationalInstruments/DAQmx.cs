@@ -260,15 +260,6 @@ namespace NationalInstruments.DAQmx
             string[] l = s.Lines(0);
             for (int i = 0; i < data.Length && i < l.Length; i++) SimulatedDevices.Write(l[i], data[i] ? 1 : 0);
         }
-
-        public IAsyncResult BeginWriteSingleSampleSingleLine(bool autoStart, bool data, AsyncCallback callback, object state)
-        {
-            WriteSingleSampleSingleLine(autoStart, data);
-            var ar = new DaqAsyncResult(state);
-            ar.Complete(null);
-            if (callback != null) ThreadPool.QueueUserWorkItem(_ => callback(ar));
-            return ar;
-        }
     }
 
     public sealed class AnalogMultiChannelReader
