@@ -50,8 +50,10 @@ namespace Selnotor
                 }
                 else if (Serialstate == "Close")
                 {
-                    // Only sets the stop flag for doReadLoop; the port itself is left open.
+                    // Sets the stop flag for doReadLoop and closes the port.
                     stopSerialReadThread();
+                    if (serial != null)
+                        serial.Close();
                     return true;
                 }
 
