@@ -3,6 +3,7 @@ using System.Xml;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using System.IO;
+using System.Globalization;
 
 namespace Selnotor
 {
@@ -49,9 +50,10 @@ namespace Selnotor
 	        
 	              // Convert the text of the Value XmlNode to a decimal number
 	              double dblVal;
-	              // Text that does not parse under the current culture is replaced by zero, not
+	              // Text that does not parse under the invariant culture is replaced by zero, not
 	              // kept.
-	              if (!Double.TryParse(strVal, out dblVal))
+	              if (!Double.TryParse(strVal, NumberStyles.Float | NumberStyles.AllowThousands,
+	                                   CultureInfo.InvariantCulture, out dblVal))
 			  				{
 			  				  dblVal = 0.0;
 			  				}
@@ -106,7 +108,7 @@ namespace Selnotor
 			  					
 			  				  // Values whose text already has the right number of decimals are
 			  				  // never rewritten, so their exact text is kept.
-			  				  valueNode.InnerText = String.Format(formatStr, dblVal);
+			  				  valueNode.InnerText = String.Format(CultureInfo.InvariantCulture, formatStr, dblVal);
 			  					
 			  				} // End of "if (valuePresicion != displayDec_Int)"
 	              
