@@ -820,9 +820,8 @@ namespace Selnotor
         {
             try
             {
-                // The duplicate-mass branch sets this flag before it writes cell.Value. The next
-                // CellEndEdit is then skipped once so the restored value is not processed as a new
-                // edit.
+                // The duplicate-mass branch sets this flag while it writes cell.Value and clears it
+                // afterwards, so the restored value is not processed as a new edit.
                 if (cellValProcessed)
                 {
                     cellValProcessed = false;
@@ -891,6 +890,7 @@ namespace Selnotor
                                     // the grid's null value instead.
                                     cell.Value = lastMassValBeforeEdit != 0 && lastMassValBeforeEdit!= null ?
                                                                           lastMassValBeforeEdit : cell.Style.DataSourceNullValue;
+                                    cellValProcessed = false;
 
                                     if ((cell.Value is System.DBNull) || (cell.Value == null)) curCel.mass = 0;
                                     else                                         curCel.mass = Convert.ToInt32(cell.Value);
