@@ -94,6 +94,7 @@ namespace Selnotor
                         if (sfd.ShowDialog() == DialogResult.OK)
                         {
                             GlobalClass.caCalTOFPathName = sfd.FileName;
+                            calcCalibration();
                             lock (GlobalClass.XmlCalTOFDoc)
                             {
                                 GlobalClass.XmlCalTOFDoc.LoadXml(xmlEditingTOFCal.InnerXml);
@@ -271,8 +272,10 @@ namespace Selnotor
                 ofd.Filter = "TOF calibration files (*.caltof)|*.caltof|All files (*.*)|*.*";
                 if (ofd.ShowDialog() == DialogResult.OK)
                 {
+                    XmlDocument loadedTOFCal = new XmlDocument();
+                    loadedTOFCal.Load(ofd.FileName);
                     tmpCalFile = ofd.FileName;
-                    xmlEditingTOFCal.Load(tmpCalFile);
+                    xmlEditingTOFCal = loadedTOFCal;
                     // A freshly loaded file is marked as changed, so that Apply or OK will publish
                     // it to the global document.
                     buttonApply.Enabled = true;
