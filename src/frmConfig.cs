@@ -921,11 +921,9 @@ namespace Selnotor
                 ((CTreeBranch)doubSpin.Tag).Value = string.Format(this.currentAnalogOutFormat,
                     System.Convert.ToDouble(textBox.Text));
                 ///update XML table
-                string sAlias = ((CTreeBranch)doubSpin.Tag).Alias;
-                // The XML element is found by Alias, while other handlers look it up by
-                // ElementName, so two elements sharing an alias would update whichever comes first
-                // in the document.
-                string xpath = "//SelnotorElement[Alias =\"" + sAlias + "\"]";
+                string sElementName = ((CTreeBranch)doubSpin.Tag).ElementName;
+                // The XML element is found by ElementName, as in the other handlers.
+                string xpath = "//SelnotorElement[ElementName =\"" + sElementName + "\"]";
                 XmlNode node = GlobalClass.XmlWrkCfgOnlyDoc.SelectSingleNode(xpath);
                 string sElementId = node.SelectSingleNode("./ElementID").InnerText;
                 node.SelectSingleNode("./Value").InnerText = string.Format(this.currentAnalogOutFormat,
@@ -1080,7 +1078,7 @@ namespace Selnotor
         {
             // Columns are matched on their header text, so renaming a column header in the
             // designer silently stops Alias or Comment edits from reaching the XML.
-            if (e.Column.Text == "Alias")
+            if (e.Column.Text == "Alias" && !e.Cancel)
             {
                 string sElementName = this.treeListViewConfig.SelectedItem.SubItems[(int)0].Text;
                 string xpath = "//SelnotorElement[ElementName=\"" + sElementName + "\"]" + "/Alias";
@@ -1089,7 +1087,7 @@ namespace Selnotor
                 // left to the list's own write-back since this path does not cancel the edit.
                 node.InnerText = e.Control.Text;
             }
-            else if (e.Column.Text == "Comment")
+            else if (e.Column.Text == "Comment" && !e.Cancel)
             {
                 string sElementName = this.treeListViewConfig.SelectedItem.SubItems[(int)0].Text;
                 string xpath = "//SelnotorElement[ElementName=\"" + sElementName + "\"]" + "/Comment";
@@ -1239,7 +1237,7 @@ namespace Selnotor
                     return;
                 }
                 /// We need to blow out any changes made to the work Document since the config dlg was opened
-                XmlNodeList cfgElements = GlobalClass.XmlWrkCfgOnlyDoc.SelectNodes("//SelnotorElement");
+                List<XmlElement> cfgElements = GlobalClass.XmlWrkCfgOnlyDoc.SelectNodes("//SelnotorElement").Cast<XmlElement>().ToList();
                 lock (GlobalClass.XmlConfigDoc)
                 {
                     foreach (XmlElement cfgElement in cfgElements)
@@ -1251,9 +1249,8 @@ namespace Selnotor
                         XmlNode importOldNodeInCfgwrkDoc = GlobalClass.XmlWrkCfgOnlyDoc.ImportNode(newNodeInCfgDoc, true);
                         // Each working-copy element is swapped for a fresh import of the element
                         // with the same ElementID in the saved configuration, so every edit since
-                        // the last Apply is lost. ReplaceChild mutates the working document while
-                        // cfgElements is still being walked; the list was taken from SelectNodes
-                        // before the loop.
+                        // the last Apply is lost. ReplaceChild mutates the working document, so
+                        // the nodes from SelectNodes were copied into a list before the loop.
                         oldNodeInCfgWrkDoc.ReplaceChild(importOldNodeInCfgwrkDoc, (XmlNode)cfgElement);
                     }
                 }
