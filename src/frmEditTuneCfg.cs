@@ -798,8 +798,9 @@ namespace Selnotor
                     cloneOfxmlMod.SelectSingleNode("./IOType/AnalogOut/MasterCmd").InnerText = comboBoxMasterCmd.SelectedItem.ToString();
 
                     // re-populate the master state combo box.
-                    String txtForMastBox = xmlToModify.SelectSingleNode(
-                        "./IOType/AnalogOut/State/Master").InnerText;
+                    String txtForMastBox = comboBoxMasterState.Text;
+                    cloneOfxmlMod.SelectSingleNode(
+                        "./IOType/AnalogOut/State/Master").InnerText = txtForMastBox;
 
                     // This throws a NullReferenceException into the catch when there is no element
                     // named "Optic State" with StateNames.
