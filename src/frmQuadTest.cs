@@ -131,12 +131,14 @@ namespace Selnotor
                 {
                     int index;                    
                     // The earlier mass is reselected if it is still in the list, otherwise the
-                    // first mass. Only SelectedIndex changes here, so the fields are still those
-                    // loaded for the first mass.
+                    // first mass, and the fields and scan window are loaded again for it.
                     if (massToStore != null)
                     {
                         index = dropBoxMass.FindStringExact(massToStore);
                         dropBoxMass.SelectedIndex = index == -1 ? 0 : index;
+                        frmConstructed = false;
+                        dropBoxMass_SelectionChangeCommitted(null, null);
+                        frmConstructed = true;
                     }                    
                 }
             }
