@@ -300,13 +300,15 @@ namespace Selnotor
                 {
                     return;
                 }
+                // The file is read into a separate document first, so a load failure leaves the
+                // current edits, grid and file name in place.
+                XmlDocument newScanQGA = new XmlDocument();
+                newScanQGA.Load(openFileDialog.FileName);
                 // The document is emptied before the grid is cleared. Clearing fires RowsRemoved,
                 // and with no Masses node there, those removals cannot delete nodes.
                 xmlEditingScanQGA.LoadXml("<QGAScan/>");
                 this.dataGridViewTrend.Rows.Clear();
-                // If the file fails to load, the catch leaves the emptied document and cleared
-                // grid in place, and the previous file name is kept.
-                xmlEditingScanQGA.Load(openFileDialog.FileName);
+                xmlEditingScanQGA.LoadXml(newScanQGA.InnerXml);
                 this.initCtrlsWithNewQGAScan();
                 // Loading a file counts as a change, so Apply can push it live.
                 this.buttonApply.Enabled = true;
