@@ -768,9 +768,11 @@ namespace Selnotor
         /// <param name="newbaseline">The new baseline to use</param>
         public void UpdateBaseline(string newbaseline)
         {
-            // Only the text box and the Apply button change here. The Baseline node in the edit
-            // copy is written by textBoxBaseLine_Leave.
+            // The text box and, once the dialog has loaded it, the Baseline node in the edit copy are
+            // both updated here, and Apply is enabled.
             textBoxBaseLine.Text = newbaseline;
+            if (tmpScanFile != null)   // not opened yet: Load reads the new baseline from the scan
+                xmlEditScanQuadDoc.DocumentElement.SelectSingleNode("//QScan/Baseline").InnerText = newbaseline;
             buttonApplyScan.Enabled = true;
         }
     }
