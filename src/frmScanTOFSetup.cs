@@ -536,7 +536,9 @@ namespace Selnotor
                 // A file that fails to parse throws before the controls, the Apply state or the
                 // file name change. A file with missing nodes loads, and initCtrlsWithNewTOFScan
                 // reports the error.
-                xmlEditScanTOFDoc.Load(openFileDlg.FileName);
+                XmlDocument loadedDoc = new XmlDocument();
+                loadedDoc.Load(openFileDlg.FileName);
+                xmlEditScanTOFDoc = loadedDoc;
                 initCtrlsWithNewTOFScan();
                 // Loading counts as an edit, so Apply pushes the loaded file into the running
                 // setup.
