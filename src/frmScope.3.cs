@@ -17,6 +17,8 @@ namespace Selnotor
         /// </summary>
         private void loadAndSubtract(string seriesName)
         {
+            StreamReader origFile = null;
+            StreamReader subsFile = null;
             try
             {
                  
@@ -61,8 +63,8 @@ namespace Selnotor
                     chartScope.Series[seriesName].BorderWidth = specDisplayType == SpectrumDisplayType.Profile ? 1 : 2;
           
                     
-                    StreamReader origFile = File.OpenText(curCsvFile);
-                    StreamReader subsFile = File.OpenText(openFileDialog1.FileName);
+                    origFile = File.OpenText(curCsvFile);
+                    subsFile = File.OpenText(openFileDialog1.FileName);
                     string origstr;
                     string substr;
                     double valX1,valX2,diff;
@@ -182,9 +184,16 @@ namespace Selnotor
             catch (Exception eX)
             {
                 // Any failure, including a bad number in either file, ends up here. The files are
-                // only closed on the normal path.
+                // closed in the finally block below on every path.
                 MessageBox.Show(this, "Error : loadAndSubtract() - " + eX.Message + "\n" + eX.StackTrace, "Selnotor",
                                     MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            finally
+            {
+                if (origFile != null)
+                    origFile.Close();
+                if (subsFile != null)
+                    subsFile.Close();
             }
         }
 
