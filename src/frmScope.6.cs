@@ -199,9 +199,9 @@ namespace Selnotor
                 coeff[2] = double.Parse(xmlnTOF.InnerText);
             }    
             
-            // This undoes TimetoMass only in part, because it leaves out the /1000 time scaling.
+            // This undoes TimetoMass, including its /1000 time scaling.
             // When mass is below coeff[2], Math.Sqrt returns NaN and no exception is raised.
-            return (Math.Sqrt(mass - coeff[2]) - coeff[1]) / coeff[0];
+            return (Math.Sqrt(mass - coeff[2]) - coeff[1]) / coeff[0] * 1000;
         }
 
         /// <summary>
@@ -484,17 +484,17 @@ namespace Selnotor
                 {
                     saveFileDialog1.FileName = "data.csv";
                 }
-                // The name is split on every '.', so only the first two pieces are used. For
-                // example, "run.1.csv" turns into "run_calibrated.1".
-                string[] parts = saveFileDialog1.FileName.Split('.');
+                // The name is split into the path without its extension and the extension itself,
+                // dot included. For example, "run.1.csv" turns into "run.1_calibrated.csv".
+                string[] parts = { saveFileDialog1.FileName.Substring(0, saveFileDialog1.FileName.Length - Path.GetExtension(saveFileDialog1.FileName).Length), Path.GetExtension(saveFileDialog1.FileName) };
 
-                saveFileDialog1.FileName = string.Format("{0}_calibrated.{1}", parts[0], parts[1]);
+                saveFileDialog1.FileName = string.Format("{0}_calibrated{1}", parts[0], parts[1]);
 
                 if (saveFileDialog1.ShowDialog() != DialogResult.OK)
                 {
                     // On cancel the name without the suffix is put back. This stops "_calibrated"
                     // from being added again on the next attempt.
-                    saveFileDialog1.FileName = string.Format("{0}.{1}", parts[0], parts[1]);
+                    saveFileDialog1.FileName = string.Format("{0}{1}", parts[0], parts[1]);
                     return;
                 }
                 // An existing file is never overwritten. The new name adds a timestamp, and since
@@ -502,7 +502,7 @@ namespace Selnotor
                 // same.
                 if (File.Exists(saveFileDialog1.FileName)) // if __.csv exists, name it __calibrated_DateAdded.csv
                 {
-                    saveFileDialog1.FileName = string.Format("{0}_calibrated_{1}.{2}", parts[0],System.DateTime.Now.ToString("yyyyMMddhhmmss"), parts[1]);
+                    saveFileDialog1.FileName = string.Format("{0}_calibrated_{1}{2}", parts[0],System.DateTime.Now.ToString("yyyyMMddhhmmss"), parts[1]);
 
                 }
                 using (StreamWriter output = File.CreateText(saveFileDialog1.FileName))
