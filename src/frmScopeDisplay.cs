@@ -603,7 +603,7 @@ namespace Selnotor
 
                 // The combo box is filled only when the parent IsQGA, so SelectedIndex is compared
                 // with ScalingFactorType only in that case. The factor steps by 10^3 per unit (mA
-                // 1e-9, µA 1e-6, nA 1e-3, pA 1) except fA, which is 10^2 and not 10^3.
+                // 1e-9, µA 1e-6, nA 1e-3, pA 1, fA 1e3).
                 if (dlgParent.IsQGA)
                 {
                     switch (comboBoxScale.SelectedIndex)
@@ -621,7 +621,7 @@ namespace Selnotor
                             dlgParent.ScalingFactor = Math.Pow(10.0, 0.0);
                             break;
                         case (int)frmScope.ScalingFactorType.fA:
-                            dlgParent.ScalingFactor = Math.Pow(10.0, 2.0);
+                            dlgParent.ScalingFactor = Math.Pow(10.0, 3.0);
                             break;
                     }
                 }
