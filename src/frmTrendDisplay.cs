@@ -176,18 +176,19 @@ namespace Selnotor
     {
       try
       {
-        if (dataGridViewSIC.Rows.Count > 1)
+        if (dataGridViewSIC.Rows.Count > 0)
           dataGridViewSIC.Rows.Clear();
 
         // Users may add SIC rows only when mass ranges were given; with none, the grid holds a
         // single row.
         dataGridViewSIC.AllowUserToAddRows = !(massRanges == null);
 
-        if (massRanges != null)
+        // The TIC row is always built; SIC rows follow only when mass ranges were given.
+        int lastRange = massRanges == null ? 0 : massRanges.GetUpperBound(0);
         {
           // Row 0 of massRanges is the TIC slot, and only rows 1 and up supply start and end
           // masses.
-          for (int r = 0; r <= massRanges.GetUpperBound(0); r++)
+          for (int r = 0; r <= lastRange; r++)
           {
             //start a new row
             dataGridViewSIC.Rows.Add();
