@@ -580,10 +580,12 @@ namespace Selnotor
 
                 if (openFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
-                    tmpCalFile = openFileDialog.FileName;
                     // A loaded file replaces the editor's copy only. Nothing is shared until Apply
-                    // or OK is pressed.
-                    xmlEditCalDoc.Load(tmpCalFile);
+                    // or OK is pressed. A file that fails to load leaves the copy and its name.
+                    XmlDocument loadedCalDoc = new XmlDocument();
+                    loadedCalDoc.Load(openFileDialog.FileName);
+                    tmpCalFile = openFileDialog.FileName;
+                    xmlEditCalDoc = loadedCalDoc;
                     buttonApplyCal.Enabled = true;
                     processCtrlsWithConfInfo();
                     drawCalChart();

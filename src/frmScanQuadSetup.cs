@@ -275,8 +275,11 @@ namespace Selnotor
                 ofd.Filter = "Scan files (*.scnq)|*.scnq|All files (*.*)|*.*";
                 if (ofd.ShowDialog() != DialogResult.OK)
                     return;
+                // A file that fails to load leaves the edit copy and its name as they were.
+                XmlDocument loadedScanDoc = new XmlDocument();
+                loadedScanDoc.Load(ofd.FileName);
                 tmpScanFile = ofd.FileName;
-                xmlEditScanQuadDoc.Load(tmpScanFile);
+                xmlEditScanQuadDoc = loadedScanDoc;
                 initScanCtrlsWithNewScan();
                 // The loaded file replaces only the edit copy, so it differs from the live
                 // settings until Apply is clicked.
