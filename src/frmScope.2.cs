@@ -360,8 +360,8 @@ namespace Selnotor
                 try {
                     String result;
                     List <xyPt> pnts = new List<xyPt>();
-                    StreamReader sr = File.OpenText(this.openFileDialog1.FileName);
                     String[] _pnts = null;
+                    using (StreamReader sr = File.OpenText(this.openFileDialog1.FileName))
                     while ((result = sr.ReadLine()) != null) {
                         _pnts = result.Split(',');
                         pnts.Add(new xyPt(Convert.ToDouble(_pnts[0]), Convert.ToDouble(_pnts[1])));
