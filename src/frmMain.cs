@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 
@@ -129,7 +130,7 @@ namespace Selnotor
             foreach (XmlNode n in GlobalClass.XmlWrkTuneDoc.SelectNodes("//SelnotorElement/ElementID"))
                 tuneIds.Add(n.InnerText.Trim());
             GlobalClass.XmlWrkCfgOnlyDoc.LoadXml(GlobalClass.XmlConfigDoc.OuterXml);
-            foreach (XmlNode n in GlobalClass.XmlWrkCfgOnlyDoc.SelectNodes("//SelnotorElement"))
+            foreach (XmlNode n in GlobalClass.XmlWrkCfgOnlyDoc.SelectNodes("//SelnotorElement").Cast<XmlNode>().ToList())
                 if (tuneIds.Contains(n.SelectSingleNode("ElementID").InnerText.Trim()))
                     n.ParentNode.RemoveChild(n);
 
