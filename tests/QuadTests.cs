@@ -181,8 +181,9 @@ namespace Selnotor.Tests
             Assert.Empty(p.TakeBoxes());
         }
 
-        // Setup > Quad Calibration, Resolution array: a value edited in the grid and applied reaches the calibration,
-        // its file and the running scan's resolution output (ao1 = value / 100); an edit then cancelled reaches nothing.
+        // Setup > Quad Calibration, Resolution array: a duplicate mass is refused; a value edited in the grid and applied
+        // reaches the calibration, its file and the running scan's resolution output (ao1 = value / 100); an edit then
+        // cancelled reaches nothing; a Calibration value applied reaches Quad Test's fields for its selected mass.
         [Fact]
         public void CalibrationApplyReachesTheScanAndCancelDropsTheEdit()
         {
@@ -192,6 +193,16 @@ namespace Selnotor.Tests
             string Res(string mass) => GlobalClass.XmlCalQuadDoc.SelectNodes("//QRes_Cal/Cal_Res").Cast<System.Xml.XmlNode>().Select(n => n.InnerText).Single(t => t.StartsWith(mass + ","));
             p.Ui(() => Find<ComboBox>(cal, "comboxMassPos").SelectedIndex = 1);
 
+            // A mass typed over with one already listed is refused and put back; the next edit is taken as usual.
+            p.Ui(() =>
+            {
+                DataGridView grid = Find<DataGridView>(cal, "dataGridViewMassCal");
+                grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().First(r => Convert.ToString(r.Cells[0].Value) == "131").Cells[0];
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = "69";
+                grid.EndEdit();
+            });
+            Assert.Contains(p.TakeBoxes(), b => b.Contains("Duplicate mass 69"));
             Edit(cal, "69", "300");
             p.Ui(() => Find<Button>(cal, "buttonApplyCal").PerformClick());
             Assert.Equal("69,300", Res("69").Replace(" ", ""));
@@ -203,6 +214,20 @@ namespace Selnotor.Tests
             p.Ui(() => Find<Button>(cal, "buttonCancel").PerformClick());
             Assert.Equal(120.0, double.Parse(Res("131").Split(',')[1]));
             Assert.False(p.Ui(() => cal.Visible));
+
+            // With Quad Test on mass 69, a calibration value applied for it shows in Quad Test's fields for that mass.
+            Menu("Quad Test");
+            Menu("Quad Calibration");
+            p.Ui(() =>
+            {
+                Find<ComboBox>(QuadTest, "dropBoxMass").SelectedItem = 69;
+                Ui.Call(QuadTest, "dropBoxMass_SelectionChangeCommitted", null, EventArgs.Empty);
+                Find<ComboBox>(cal, "comboxMassPos").SelectedIndex = 0;
+            });
+            Edit(cal, "69", "0.5");
+            p.Ui(() => Find<Button>(cal, "buttonApplyCal").PerformClick());
+            Assert.Equal("69", p.Ui(() => Find<ComboBox>(QuadTest, "dropBoxMass").Text));
+            Assert.Equal("0.50", p.Ui(() => Find<TextBox>(QuadTest, "textBoxCal").Text));
             Assert.Empty(p.TakeBoxes());
         }
 
@@ -363,11 +388,12 @@ namespace Selnotor.Tests
         }
 
         // Quad Test > Auto (baseline) twice on the same signal: the baseline is kept and the noise it reports does not
-        // grow with the baseline that was already set.
+        // grow with the baseline that was already set; the scan setup's Apply keeps the baseline.
         [Fact]
         public void BaselineNoiseDoesNotDependOnTheBaselineAlreadySet()
         {
             QuadTestScanning();
+            Menu("Quad Scan Setup");
             double Auto()
             {
                 p.Ui(() => Find<Button>(QuadTest, "buttonSetBaseline").PerformClick());
@@ -380,6 +406,10 @@ namespace Selnotor.Tests
             Assert.True(p.WaitFor(() => Find<TextBox>(QuadTest, "textBoxBaseline").Text == baseline));
             double second = Auto();
             Assert.InRange(second, first * 0.9, first * 1.1);
+            // The scan setup was handed the new baseline as well: its Apply keeps it.
+            baseline = GlobalClass.XmlScanQuadDoc.SelectSingleNode("//QScan/Baseline").InnerText;
+            p.Ui(() => Find<Button>(p.Main.dlgScanQuadSetup, "buttonApplyScan").PerformClick());
+            Assert.Equal(baseline, GlobalClass.XmlScanQuadDoc.SelectSingleNode("//QScan/Baseline").InnerText);
             Assert.Empty(p.TakeBoxes());
         }
 

@@ -195,7 +195,8 @@ namespace Selnotor.Tests
             Assert.Empty(p.TakeBoxes());
         }
 
-        // TOF Scan Setup's File > Save As, then Load through the file dialogs: the saved values come back.
+        // TOF Scan Setup's File > Save As, then Load through the file dialogs: the saved values come back; a broken
+        // file's Load leaves them.
         [Fact]
         public void SetupSaveAsThenLoadThroughTheFileDialogs()
         {
@@ -209,6 +210,12 @@ namespace Selnotor.Tests
                 p.Ui(() => Edit(setup, "textBoxEndMass", "120"));
                 ChooseFile(setup, "loadToolStripMenuItem", file);
                 Assert.Equal("150.000", p.Ui(() => Find<TextBox>(setup, "textBoxEndMass").Text));
+
+                // A file that is not a setup is refused, and the loaded setup stays the one being edited.
+                File.WriteAllText(Path.Combine(dir, "cut.scntof"), "<TOFScan><EndMass>90");
+                ChooseFile(setup, "loadToolStripMenuItem", Path.Combine(dir, "cut.scntof"));
+                Assert.Contains(p.TakeBoxes(), b => b.Contains("loadToolStripMenuItem_Click"));
+                Assert.Equal("150.000", p.Ui(() => ((XmlDocument)F(setup, "xmlEditScanTOFDoc").GetValue(setup)).SelectSingleNode("//EndMass").InnerText));
             }
             finally { p.Ui(() => Find<Button>(setup, "buttonCancel").PerformClick()); }
             Assert.Empty(p.TakeBoxes());

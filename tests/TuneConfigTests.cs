@@ -139,7 +139,7 @@ namespace Selnotor.Tests
         TreeListView ConfigList { get { return Ui.Get<TreeListView>(p.Main.dlgConfig, "treeListViewConfig"); } }
 
         // The configuration editor: a value by the spin control (an out-of-limit one is refused) and by a combo,
-        // then alias and comment; Cancel puts the working configuration back.
+        // then alias and comment (an edit left with Escape is dropped); Cancel puts the working configuration back.
         [Fact]
         public void ConfigEditorEditsValuesAliasAndCommentAndCancelRestores()
         {
@@ -179,6 +179,9 @@ namespace Selnotor.Tests
                     Assert.Equal("Parity", Ui.Value(doc, "1202", "Alias"));
                     Assert.Equal("even for box 2", Ui.Value(doc, "1202", "Comment"));
                     Assert.Equal("Parity", Ui.Cell(list, "RS232 Parity", 1));
+                    ((TextBox)Ui.EditCell(list, "RS232 Parity", 4)).Text = "abandoned";
+                    Ui.Call(list, "ProcessDialogKey", Keys.Escape);
+                    Assert.Equal("even for box 2", Ui.Value(doc, "1202", "Comment"));
                     Assert.True(p.Main.dlgConfig.CfgOnlyChanged());
 
                     Ui.Get<Button>(p.Main.dlgConfig, "buttonCancel").PerformClick();
@@ -349,7 +352,8 @@ namespace Selnotor.Tests
         }
 
         // frmEditTuneCfg on Lens 1: Apply writes alias, comment and increment into the tune, Update Config into the
-        // configuration, Restore Defaults reads the configuration back into the form, OK closes it; the configuration's Apply saves it.
+        // configuration with the master state chosen, Restore Defaults reads the configuration back into the form, OK
+        // closes it; the configuration's Apply saves it.
         [Fact]
         public void EditTuneConfigAppliesUpdatesConfigAndRestoresDefaults()
         {
@@ -378,9 +382,12 @@ namespace Selnotor.Tests
                     Assert.Equal("10.0", Ui.Cell(list, "Lens One", 1));
                     Assert.Equal("Lens 1", Ui.Value(GlobalClass.XmlConfigDoc, "2101", "Alias"));
 
+                    Ui.Get<ComboBox>(edit, "comboBoxMasterState").SelectedIndex = 0;    // from "Optic State" to "None"
                     Ui.Get<Button>(edit, "buttonUpdateCfg").PerformClick();
                     Assert.Equal("Lens One", Ui.Value(GlobalClass.XmlConfigDoc, "2101", "Alias"));
                     Assert.Equal("2", Ui.Value(GlobalClass.XmlConfigDoc, "2101", "IOType/AnalogOut/Increment"));
+                    Assert.Equal("None", Ui.Value(GlobalClass.XmlConfigDoc, "2101", "IOType/AnalogOut/State/Master"));
+                    Assert.Equal("None", Ui.Get<ComboBox>(edit, "comboBoxMasterState").Text);
 
                     Ui.Get<TextBox>(edit, "textBoxAlias").Text = "Lens X";
                     Ui.Get<TextBox>(edit, "textBoxComment").Text = "x";
