@@ -33,9 +33,9 @@ namespace Selnotor
             return this.dlgParent.HasTimeAxis();
         }
         /// <summary>
-        /// Converts the tick difference between two consecutive samples into a running X position.
-        /// Each .NET tick is 100 ns, so multiplying by 0.001 yields tenths of a microsecond rather
-        /// than microseconds; with a 10,000-tick gap, 10 is added to lastX.
+        /// Converts the time difference between two consecutive samples into a running X position.
+        /// The samples' times are in ns, so multiplying by 0.001 yields microseconds; with a
+        /// 10,000 ns gap, 10 is added to lastX.
         /// </summary>
         private double calcXAxisForTime(long lstTime, long curTime, double lastX)
         {
