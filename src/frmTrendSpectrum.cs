@@ -41,19 +41,16 @@ namespace Selnotor
         {
             try
             {
-                double num = 0.0;
-                TimeSpan timeSpan3 = new TimeSpan(curTime);
-                TimeSpan timeSpan2 = new TimeSpan(lstTime);
-                TimeSpan timeSpan1 = timeSpan3.Subtract(timeSpan2);
-                num = timeSpan1.Ticks * 0.001;
-                num += lastX;
-                return num;
+                TimeSpan current = new TimeSpan(curTime);
+                TimeSpan last = new TimeSpan(lstTime);
+                TimeSpan gap = current.Subtract(last);
+                return gap.Ticks * 0.001 + lastX;
             }
             catch (Exception ex)
             {
                 // On failure the error is shown and -1.0 is returned, which the caller plots as an
                 // ordinary X value.
-                MessageBox.Show((IWin32Window)this, "Error: calcXAxisForTime() - " + ex.Message + "\n" + ex.StackTrace, "Selnotor", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(this, "Error: calcXAxisForTime() - " + ex.Message + "\n" + ex.StackTrace, "Selnotor", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 return -1.0;
             }
         }
@@ -101,17 +98,16 @@ namespace Selnotor
                 {
                     if (base.XAxisDisplay == frmScope.XAxis.Mass)
                     {
-                        double[][] specPt = specData;
-                        for (int index = 0; index < specPt.Length; ++index)
+                        for (int index = 0; index < specData.Length; ++index)
                         {
-                            double[] array = specPt[index];
+                            double[] point = specData[index];
                             if (base.SpecDisplayType == frmScope.SpectrumDisplayType.Profile)
                             {
-                                base.chartScope.Series[this.seriesName].Points.AddXY(array[2], array[1] * base.ScalingFactor);
+                                base.chartScope.Series[this.seriesName].Points.AddXY(point[2], point[1] * base.ScalingFactor);
                             }
                             else
                             {
-                                plotData.Add(new frmScope.xyPt(array[2], array[1] * base.ScalingFactor));
+                                plotData.Add(new frmScope.xyPt(point[2], point[1] * base.ScalingFactor));
                             }
                             this.updateStatus_Tick();
                             // Invalidating once per point keeps the chart repainting while large
@@ -121,9 +117,9 @@ namespace Selnotor
                     }
                     else if (base.XAxisDisplay == frmScope.XAxis.Time)
                     {
-                        // num2 stays 0.0 when specData holds a single sample, so the X axis
+                        // time stays 0.0 when specData holds a single sample, so the X axis
                         // maximum becomes 0.
-                        double num2 = 0.0;
+                        double time = 0.0;
                         // The time axis starts at zero at the first sample. This throws when
                         // specData is empty, and the outer catch then reports the error.
                         base.chartScope.Series[this.seriesName].Points.AddXY(0.0, specData[0][1] * base.ScalingFactor);
@@ -134,14 +130,14 @@ namespace Selnotor
                             // because plotData is filled for both profile and centroid display.
                             // The index scanIdx - 1 stays in step only because the first point is
                             // added to plotData before the loop.
-                            num2 = this.calcXAxisForTime((long)specData[scanIdx - 1][0], (long)specData[scanIdx][0], plotData.Count != 0 ? plotData[scanIdx - 1].X : 0.0);
+                            time = this.calcXAxisForTime((long)specData[scanIdx - 1][0], (long)specData[scanIdx][0], plotData.Count != 0 ? plotData[scanIdx - 1].X : 0.0);
                             if (base.SpecDisplayType == frmScope.SpectrumDisplayType.Profile)
                             {
-                                base.chartScope.Series[this.seriesName].Points.AddXY(num2, specData[scanIdx][1] * base.ScalingFactor);
+                                base.chartScope.Series[this.seriesName].Points.AddXY(time, specData[scanIdx][1] * base.ScalingFactor);
                             }
-                            plotData.Add(new frmScope.xyPt(num2, specData[scanIdx][1] * base.ScalingFactor));
+                            plotData.Add(new frmScope.xyPt(time, specData[scanIdx][1] * base.ScalingFactor));
                         }
-                        timeMax = num2;
+                        timeMax = time;
                     }
                     // In centroid mode the points are only collected, and the bar chart is built
                     // from plotData after the loop.
@@ -175,7 +171,7 @@ namespace Selnotor
             }
             catch (Exception ex)
             {
-                MessageBox.Show((IWin32Window)this, "Error: DisplaySpectrum() - " + ex.Message + "\n" + ex.StackTrace, "Selnotor", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(this, "Error: DisplaySpectrum() - " + ex.Message + "\n" + ex.StackTrace, "Selnotor", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
         }
         protected override void buttonDisplay_Click(object sender, EventArgs e)
@@ -200,7 +196,7 @@ namespace Selnotor
             }
             catch (Exception ex)
             {
-                MessageBox.Show((IWin32Window)this, "Error: buttonDisplay_Click() - " + ex.Message + "\n" + ex.StackTrace, "Selnotor", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(this, "Error: buttonDisplay_Click() - " + ex.Message + "\n" + ex.StackTrace, "Selnotor", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
         }
         protected override void Dispose(bool disposing)
