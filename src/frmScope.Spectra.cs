@@ -49,7 +49,7 @@ public partial class frmScope : System.Windows.Forms.Form
 	{
 		int seriesCount = QGAlineColors == null ? 1 : QGAlineColors.Count;	// one colour per series
 		int j;
-		double num;
+		double mass;
 		
 		// Initialize Scope Display Settings
 		if (QGAlineColors == null) {
@@ -153,11 +153,11 @@ public partial class frmScope : System.Windows.Forms.Form
 			// only i advances. An empty SpecList makes the index -1 and throws.
 			for (int n = GlobalClass.QGAScan.SpecList.Count - 1, i = 0; i < GlobalClass.QGAScan.SpecList[n].NumPoints; i++) {
 				if (GlobalClass.QGAScan.QGADisplayMode == RgaWindow.QGAModes.Trend) {
-					num = GlobalClass.QGAScan.SpecList[n].Data[i][2];
+					mass = GlobalClass.QGAScan.SpecList[n].Data[i][2];
 					// In Trend mode each series keeps only the rows whose mass equals its own
 					// selected mass exactly. A row stored as 28.0001 will not match a selected
 					// mass of 28.
-					if (num != QGAmasses[x]) continue;
+					if (mass != QGAmasses[x]) continue;
 				}
 				
 				// Rows with a mass of zero are never plotted or added to lastSetOfPnts, in any
