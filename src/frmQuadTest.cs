@@ -123,24 +123,21 @@ namespace Selnotor
                 {
                     dropBoxMass.SelectedIndex = 0;
                 }
+                {
+                    int index;                    
+                    // The earlier mass is reselected if it is still in the list, otherwise the
+                    // first mass; the fields and scan window below are loaded for it once.
+                    if (massToStore != null)
+                    {
+                        index = dropBoxMass.FindStringExact(massToStore);
+                        dropBoxMass.SelectedIndex = index == -1 ? 0 : index;
+                    }                    
+                }
                 // frmConstructed is cleared for this call so the Scan Setup dialog is not notified
                 // while the list is being rebuilt.
                 frmConstructed = false;
                 dropBoxMass_SelectionChangeCommitted(null, null);
                 frmConstructed = true;
-                {
-                    int index;                    
-                    // The earlier mass is reselected if it is still in the list, otherwise the
-                    // first mass, and the fields and scan window are loaded again for it.
-                    if (massToStore != null)
-                    {
-                        index = dropBoxMass.FindStringExact(massToStore);
-                        dropBoxMass.SelectedIndex = index == -1 ? 0 : index;
-                        frmConstructed = false;
-                        dropBoxMass_SelectionChangeCommitted(null, null);
-                        frmConstructed = true;
-                    }                    
-                }
             }
             catch (Exception ex)
             {
