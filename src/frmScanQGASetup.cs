@@ -308,7 +308,7 @@ namespace Selnotor
                 // and with no Masses node there, those removals cannot delete nodes.
                 xmlEditingScanQGA.LoadXml("<QGAScan/>");
                 this.dataGridViewTrend.Rows.Clear();
-                xmlEditingScanQGA.LoadXml(newScanQGA.InnerXml);
+                xmlEditingScanQGA = newScanQGA;
                 this.initCtrlsWithNewQGAScan();
                 // Loading a file counts as a change, so Apply can push it live.
                 this.buttonApply.Enabled = true;
