@@ -486,7 +486,8 @@ namespace Selnotor
                 }
                 // The name is split into the path without its extension and the extension itself,
                 // dot included. For example, "run.1.csv" turns into "run.1_calibrated.csv".
-                string[] parts = { saveFileDialog1.FileName.Substring(0, saveFileDialog1.FileName.Length - Path.GetExtension(saveFileDialog1.FileName).Length), Path.GetExtension(saveFileDialog1.FileName) };
+                string extension = Path.GetExtension(saveFileDialog1.FileName);
+                string[] parts = { saveFileDialog1.FileName.Substring(0, saveFileDialog1.FileName.Length - extension.Length), extension };
 
                 saveFileDialog1.FileName = string.Format("{0}_calibrated{1}", parts[0], parts[1]);
 
