@@ -89,11 +89,12 @@ namespace Selnotor.Tests
             Assert.True(r.AsyncWaitHandle.WaitOne(30000));
         }
 
-        // Types a value into the calibration grid's value cell for a mass, as the user editing that cell would.
-        void Edit(frmCalQuad cal, string mass, string value) => p.Ui(() =>
+        // Types a value into the calibration grid's value cell (or its mass cell) for a mass, as the user editing that
+        // cell would.
+        void Edit(frmCalQuad cal, string mass, string value, int column = 1) => p.Ui(() =>
         {
             DataGridView grid = Find<DataGridView>(cal, "dataGridViewMassCal");
-            grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().First(r => Convert.ToString(r.Cells[0].Value) == mass).Cells[1];
+            grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().First(r => Convert.ToString(r.Cells[0].Value) == mass).Cells[column];
             grid.BeginEdit(true);
             grid.EditingControl.Text = value;
             grid.EndEdit();
@@ -194,14 +195,7 @@ namespace Selnotor.Tests
             p.Ui(() => Find<ComboBox>(cal, "comboxMassPos").SelectedIndex = 1);
 
             // A mass typed over with one already listed is refused and put back; the next edit is taken as usual.
-            p.Ui(() =>
-            {
-                DataGridView grid = Find<DataGridView>(cal, "dataGridViewMassCal");
-                grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().First(r => Convert.ToString(r.Cells[0].Value) == "131").Cells[0];
-                grid.BeginEdit(true);
-                grid.EditingControl.Text = "69";
-                grid.EndEdit();
-            });
+            Edit(cal, "131", "69", 0);
             Assert.Contains(p.TakeBoxes(), b => b.Contains("Duplicate mass 69"));
             Edit(cal, "69", "300");
             p.Ui(() => Find<Button>(cal, "buttonApplyCal").PerformClick());
