@@ -92,6 +92,17 @@ namespace Selnotor.Tests
             return false;
         }
 
+        /// <summary>
+        /// Turns the quad scan off once a restart under way (new parameters, a run's next step) has built its tasks, as
+        /// a stop in the middle of that build disposes them under it; then waits until it has stopped.
+        /// </summary>
+        public void QuadOff()
+        {
+            WaitFor(() => !GlobalClass.QuadScan.IsConnected || GlobalClass.QuadScan.IsScanning && !GlobalClass.QuadScan.HasNewPara);
+            Ui(() => Main.SetQuad(false));
+            WaitFor(() => !GlobalClass.QuadScan.IsScanning);
+        }
+
         /// <summary>Every menu item under the given items, each before its own drop-down items.</summary>
         public static IEnumerable<ToolStripMenuItem> Items(ToolStripItemCollection items)
         {

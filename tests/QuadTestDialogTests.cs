@@ -28,8 +28,7 @@ namespace Selnotor.Tests
 
         public void Dispose()
         {
-            p.Ui(() => p.Main.SetQuad(false));
-            p.WaitFor(() => !GlobalClass.QuadScan.IsScanning);
+            p.QuadOff();
             Pick("dropBoxScanWidth", 8);
             Pick("dropBoxMass", 18);
             foreach (var kv in saved)

@@ -176,8 +176,7 @@ namespace Selnotor.Tests
             }
             finally
             {
-                p.Ui(() => p.Main.SetQuad(false));
-                p.WaitFor(() => !GlobalClass.QuadScan.IsScanning);
+                p.QuadOff();
                 File.WriteAllText(file, saved);
                 p.Ui(() => { GlobalClass.XmlScanQuadDoc.LoadXml(saved); ((Button)dlg.Controls.Find("buttonCancel", true).Single()).PerformClick(); p.Main.dlgScopeQuad.Hide(); });
             }
