@@ -298,7 +298,12 @@ namespace Selnotor{
                 // The header values of the current MasterHeader are passed in, so the saved file
                 // keeps the instrument type and ranges it was loaded with; the type and scanFile
                 // arguments are not used here.
+                bool otherWriteOpen = writeInitialized;
                 InitializeWriting(fileName, MasterHeader.InstType, MasterHeader.MassRanges, MasterHeader.ConfigFileName, MasterHeader.TuneFileName, MasterHeader.CalFileName, MasterHeader.ScanFileName);
+                // InitializeWriting refuses, with a message, while another write is open; that
+                // file is left to its own writer.
+                if (otherWriteOpen)
+                    return;
 
                 foreach(Spectrum spec in ListSpectrum){
                     Write(spec);
@@ -401,6 +406,8 @@ namespace Selnotor{
                 return ListSpectrum;
             }catch(Exception e){
                 MessageBox.Show("Error: MsdFileIo.ReadAndProcessMsdFile() - " + e.Message + "\n" + e.StackTrace,"Selnotor",MessageBoxButtons.OK,MessageBoxIcon.Error);
+                if (reader != null)
+                    reader.Close();
                 ListSpectrum.Clear();
                 return ListSpectrum;
             }
@@ -458,9 +465,9 @@ namespace Selnotor{
 								spec.Increment = data[1][1] - data[0][1];
 							}
 						}
-						// A spectrum with one or no points skips the intensity block and the
-						// master header ranges.
-						if(spec.NumPoints > 1){
+						// A spectrum with no points skips the intensity block and the master
+						// header ranges.
+						if(spec.NumPoints > 0){
 							spec.StartMass = data[0][1];
 							spec.EndMass = data[spec.NumPoints - 1][1];
 

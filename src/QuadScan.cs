@@ -219,6 +219,7 @@ namespace Selnotor
                     string[] thisCalValue = new string[2];
                     thisCal = CalQ.SelectSingleNode("QMass_Cal");
                     calList = thisCal.SelectNodes("Cal_Mass");
+                    calArray = new double[32, 2];
                     // calArray has 32 rows. A calibration node with more than 32 entries throws
                     // IndexOutOfRangeException and aborts the whole build. Each entry must be
                     // "x,y" text that double.Parse accepts.
@@ -241,9 +242,11 @@ namespace Selnotor
                         // different point for the mass row than for the other three.
                         actualMass = CheckMass(tmpMass, min_mass, startmass, endmass, scanNum);
                         // The previous calcMass is passed in so that ModifyValue can hand it back
-                        // if it fails. Unlike rows 1–3, this row calls ModifyValue without
-                        // checking the table count.
-                        calcMass = ModifyValue(actualMass, calcMass, calList.Count);
+                        // if it fails. As in rows 1–3, an empty table leaves calcMass at 0.
+                        if (calList.Count > 0)
+                        {
+                            calcMass = ModifyValue(actualMass, calcMass, calList.Count);
+                        }
                         calcMass *= 1; //this line allows a manual quadrapole voltage adjustment
                         // Row 0 drives ao0: the scaled mass plus the interpolated mass correction,
                         // shifted by the offset.
@@ -342,10 +345,14 @@ namespace Selnotor
                     {
                         actualMass = CheckMass(tmpMass, min_mass, startmass, max_mass, scanNum);
                         // Interpolation runs only with two or more pole entries. With exactly one,
-                        // the seeded calcMass is used and then divided by 5 again on every sample.
+                        // its value is used for every sample.
                         if (calList.Count > 1)
                         {
                             calcMass = ModifyValue(actualMass, calcMass, calList.Count + 1);
+                        }
+                        else
+                        {
+                            calcMass = calArray[0, 1];
                         }
                         //this line allows a manual quadrapole voltage adjustment
                         calcMass /= 5;
@@ -836,9 +843,11 @@ namespace Selnotor
                 // Bins cover samples FlightDelay + PreScan up to numSamples − PostScan, in groups
                 // of Oversample. For example, 1000 samples with flight delay 20, pre-scan 30,
                 // post-scan 50 and oversample 10 give (950 − 50) / 10 = 90 bins. The count is
-                // rounded, not truncated.
+                // rounded, not truncated, unless a rounded-up last bin would run past the record.
                 double numIntegrations = (kStop - kStart) / numreadings;
                 int NumMassBins = int.Parse(numIntegrations.ToString("0"));
+                if (kStart + NumMassBins * numreadings > record.Length)
+                    NumMassBins--;
                 double[][] ReducedSpectrum = new double[NumMassBins][];
                 int invertValue = +1; if (invert == true) invertValue = -1;
                 // Max and Min are seeded from record[0], the first raw sample, rather than from a
@@ -948,7 +957,7 @@ namespace Selnotor
                if (QuadSpecList[QuadSpecList.Count - 1].Data[i][1] > maxIntensity) 
                {
                    maxIntensity = QuadSpecList[QuadSpecList.Count - 1].Data[i][1];
-                   maxMass = startmass + i * (ovsmplInterval);
+                   maxMass = startmass + i / ovsmplInterval;
                }
            }
            return maxMass;

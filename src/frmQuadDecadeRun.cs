@@ -170,7 +170,10 @@ namespace Selnotor
                     // The chart renders itself to a bitmap stream, so the printout does not depend
                     // on what is on screen.
                     chartScope.SaveImage(stream, ChartImageFormat.Bmp);
-                    img = new Bitmap(stream);
+                    // A bitmap read from a stream needs the stream for its whole life, so a copy
+                    // is kept that outlives it.
+                    using (Bitmap streamed = new Bitmap(stream))
+                        img = new Bitmap(streamed);
                 }
 
                 Font printFont = new Font("Arial", 11);

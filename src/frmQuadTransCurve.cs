@@ -90,7 +90,10 @@ quadNum;
                             // the chart as currently drawn.
                             chartScope.SaveImage(ms,
 System.Windows.Forms.DataVisualization.Charting.ChartImageFormat.Bmp);
-                            Barchart = new Bitmap(ms);
+                            // A copy is kept, as a bitmap read from a stream needs the stream
+                            // for its whole life.
+                            using (Bitmap streamed = new Bitmap(ms))
+                                Barchart = new Bitmap(streamed);
                             m_curBmp = Barchart;
                         }
 

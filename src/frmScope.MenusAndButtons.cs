@@ -441,7 +441,10 @@ namespace Selnotor
                     // The printed image is a bitmap snapshot of the chart at its current size, so
                     // resizing the chart beforehand changes the resolution.
                     chartScope.SaveImage(image_stream, ChartImageFormat.Bmp);
-                    img = new System.Drawing.Bitmap(image_stream);
+                    // A copy is kept, as a bitmap read from a stream needs the stream for its
+                    // whole life.
+                    using (System.Drawing.Bitmap streamed = new System.Drawing.Bitmap(image_stream))
+                        img = new System.Drawing.Bitmap(streamed);
                 }
                 Font printFont = new Font("Arial", 10);
                 Point point1 = new Point(10, 10);

@@ -260,13 +260,14 @@ namespace Selnotor
         {
             try
             {
-                MessageBox.Show("XYNormalize changes the data somehow.  Need to check. -JQD 2011-09-13");
                 if (this.chartScope.ChartAreas[0] == null)
                 {
                     return;
                 }
                 DataPoint point = null;
                 DataPoint point2 = null;
+                double xMax = double.MinValue;
+                double xMin = double.MaxValue;
                 if (this.chartScope.Series.Count == 0)
                 {
                     return;
@@ -285,16 +286,15 @@ namespace Selnotor
                         {
                             point2 = point3;
                         }
-                        // The X extremes are kept by writing into the points already held as the Y
-                        // extremes, so the X range follows the Y extremes' points rather than
-                        // separate variables.
-                        if (point3.XValue > point.XValue)
+                        // The X extremes are kept apart from the Y extreme points, so no chart
+                        // point is changed.
+                        if (point3.XValue > xMax)
                         {
-                            point.XValue = point3.XValue;
+                            xMax = point3.XValue;
                         }
-                        if (point3.XValue < point2.XValue)
+                        if (point3.XValue < xMin)
                         {
-                            point2.XValue = point3.XValue;
+                            xMin = point3.XValue;
                         }
                     }
                 }
@@ -302,8 +302,8 @@ namespace Selnotor
                 // multiple of ten. A lowest X of 47 gives 40, and a highest X of 123 gives 120.
                 // Integer division truncates toward zero, so results can differ for negative
                 // values.
-                int num2 = ((Convert.ToInt32(point2.XValue) - 5) / 10) * 10;
-                int num3 = ((Convert.ToInt32(point.XValue) + 5) / 10) * 10;
+                int num2 = ((Convert.ToInt32(xMin) - 5) / 10) * 10;
+                int num3 = ((Convert.ToInt32(xMax) + 5) / 10) * 10;
                 int num4 = ((Convert.ToInt32(point2.YValues[0]) - 5) / 10) * 10;
                 int num5 = ((Convert.ToInt32(point.YValues[0]) + 5) / 10) * 10;
                 this.chartScope.ChartAreas[0].AxisX.Minimum = num2;
@@ -547,6 +547,11 @@ namespace Selnotor
                             point2 = point3;
                         }
                     }
+                }
+                // With no point in the visible X window there is no peak to follow.
+                if (point == null)
+                {
+                    return;
                 }
                 // Creep mode only raises the Y top, never lowers it, so the view grows to the
                 // highest peak seen and keeps that height when the signal falls.

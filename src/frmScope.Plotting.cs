@@ -195,26 +195,6 @@ namespace Selnotor
                     }
                     else //(XAxisType == "Mass")
                     {
-                        // Labels are anchored to points of the RealTime series by index, so they
-                        // are added before this call's points are plotted. Each index must already
-                        // exist in the series at this moment, or the indexer throws and the catch
-                        // below reports it.
-                        if (GlobalClass.TOFScan.topLabels.Count > 0)
-                            foreach (KeyValuePair<string, double> pair in GlobalClass.TOFScan.topLabels)
-                            {
-                                CalloutAnnotation _callout = new CalloutAnnotation();
-                                _callout.ClipToChartArea = chartScope.ChartAreas[0].Name;
-                                _callout.AnchorOffsetY = 10;
-                                _callout.Text = pair.Key;
-                                _callout.BackColor = Color.Transparent;
-                                _callout.ForeColor = Color.Black;
-                                _callout.Font = new Font("Cambria", 7f, FontStyle.Regular);
-                                _callout.Alignment = ContentAlignment.TopCenter;
-                                // pair.Value is a double holding a point index; the cast truncates
-                                // it toward zero.
-                                _callout.AnchorDataPoint = chartScope.Series["RealTime"].Points[(int)pair.Value];
-                                chartScope.Annotations.Add(_callout);
-                            }
                         double[] results = new double[2];
                         results[1] = TOFSpec.MaxIntensity;
                         results[0] = TOFSpec.MinIntensity;
@@ -240,6 +220,24 @@ namespace Selnotor
                                 }
                                 break;
                         }
+                        // Labels are anchored to points of the RealTime series by index, so they
+                        // are added once this call's points are plotted.
+                        if (GlobalClass.TOFScan.topLabels.Count > 0)
+                            foreach (KeyValuePair<string, double> pair in GlobalClass.TOFScan.topLabels)
+                            {
+                                CalloutAnnotation _callout = new CalloutAnnotation();
+                                _callout.ClipToChartArea = chartScope.ChartAreas[0].Name;
+                                _callout.AnchorOffsetY = 10;
+                                _callout.Text = pair.Key;
+                                _callout.BackColor = Color.Transparent;
+                                _callout.ForeColor = Color.Black;
+                                _callout.Font = new Font("Cambria", 7f, FontStyle.Regular);
+                                _callout.Alignment = ContentAlignment.TopCenter;
+                                // pair.Value is a double holding a point index; the cast truncates
+                                // it toward zero.
+                                _callout.AnchorDataPoint = chartScope.Series["RealTime"].Points[(int)pair.Value];
+                                chartScope.Annotations.Add(_callout);
+                            }
 
                         chartScope.ChartAreas[0].AxisX.Title = "m/z";
                         chartScope.ChartAreas[0].AxisY.LabelStyle.Format = "#,#";
@@ -396,14 +394,13 @@ namespace Selnotor
         #region Scope_Functions_Quad
         public void PlotQuadReducedData()
         {
-            // ScopeBusy is set before the try, but the early return for a null list skips the
-            // reset at the end, so ScopeBusy stays true in that case.
+            if (GlobalClass.QuadScan.QuadSpecList == null)
+                return;
+
+            // ScopeBusy is set before the try and cleared after the catch.
             GlobalClass.QuadScan.ScopeBusy = true;
             try
             {
-                if (GlobalClass.QuadScan.QuadSpecList == null)
-                    return;
-
                 Spectrum QuadSpec = new Spectrum();
                 // Only the newest spectrum in the list is plotted. An empty list gives index -1
                 // and throws into the catch below.

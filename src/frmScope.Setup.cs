@@ -295,9 +295,9 @@ namespace Selnotor
                     {
                         string[] _pnts = result.Split(',');
                         pnts.Add(new xyPt(Convert.ToDouble(_pnts[2]), Convert.ToDouble(_pnts[1])));
-                        // The raw, unscaled profile points are kept here so the display type can
-                        // be switched later.
-                        lastSetOfPnts.Add(new xyPt(Convert.ToDouble(_pnts[2]), Convert.ToDouble(_pnts[1])));
+                        // The profile points are kept here, scaled by 1000 as they are plotted, so
+                        // the display type can be switched later.
+                        lastSetOfPnts.Add(new xyPt(Convert.ToDouble(_pnts[2]), Convert.ToDouble(_pnts[1]) * 1000));
                     }
                     lastSeries = seriesName;
                 }
@@ -305,8 +305,8 @@ namespace Selnotor
                 List<xyPt> centroids = convertToCentroidPnts(pnts, defalutCentWidth);
                 for (int count = 0; count < centroids.Count; count++)
                 {
-                    // Intensities are multiplied by 1000 for display only. The copy kept in
-                    // lastSetOfPnts stays unscaled.
+                    // Intensities are multiplied by 1000 for display, as is the copy kept in
+                    // lastSetOfPnts.
                     chartScope.Series[seriesName].Points.AddXY(centroids[count].X, centroids[count].Y * 1000);
                     double temp = centroids[count].X;
                     // Status text is updated and the chart invalidated once per point, so a long
@@ -338,7 +338,7 @@ namespace Selnotor
 
                         string[] pnts = result.Split(',');
                         chartScope.Series[seriesName].Points.AddXY(Convert.ToDouble(pnts[2]), Convert.ToDouble(pnts[1]) * 1000);
-                        lastSetOfPnts.Add(new xyPt(Convert.ToDouble(pnts[2]), Convert.ToDouble(pnts[1])));
+                        lastSetOfPnts.Add(new xyPt(Convert.ToDouble(pnts[2]), Convert.ToDouble(pnts[1]) * 1000));
                         updateStatus_Tick(result);
                         chartScope.Invalidate();
                     }
@@ -726,8 +726,7 @@ namespace Selnotor
             try
             {
                 // lastSeries must name an existing series. The series is rebuilt from
-                // lastSetOfPnts, which holds the unscaled profile, so the plotted values may
-                // differ from the first load when that load scaled by 1000.
+                // lastSetOfPnts, which holds the profile at the scale it was plotted.
                 chartScope.Series[lastSeries].Points.Clear();
                 if (specDisplayType == SpectrumDisplayType.Profile)
                 {

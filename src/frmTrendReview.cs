@@ -33,9 +33,10 @@ namespace Selnotor
         private Dictionary<int, Color> lineColors;
         private List<double> timeXvalues;
 
-        private ToolStripRadioButtonMenuItem menuRealTOF;
-        private ToolStripRadioButtonMenuItem menuRealQuad;
-        private ToolStripRadioButtonMenuItem menuRealQGA;
+        // Placeholders until the File menu first opens and builds the real-time submenu.
+        private ToolStripRadioButtonMenuItem menuRealTOF = new ToolStripRadioButtonMenuItem();
+        private ToolStripRadioButtonMenuItem menuRealQuad = new ToolStripRadioButtonMenuItem();
+        private ToolStripRadioButtonMenuItem menuRealQGA = new ToolStripRadioButtonMenuItem();
 
         public enum realTmSelected
         {
@@ -1768,8 +1769,8 @@ namespace Selnotor
 
         public void StartQgaRealTmDisplay()
         {
-            // The QGA menu items are rebuilt each time the File menu opens, so this needs the menu
-            // to have been opened once already.
+            // The QGA menu items are rebuilt each time the File menu opens, with their checks set
+            // from the run started here.
             QGA_RealTmToolStripMenuItem_Click(null, null);
             menuRealQGA.Checked = true;
         }

@@ -1927,7 +1927,7 @@ namespace Selnotor
         /// <param name="filename">the file name to load</param>
         private void loadTuneFile(string filename)
         {
-          
+            try
             {
                 // resolve all the read in Iternal chan values
                 XmlDocument tmpTuneDoc = new XmlDocument();
@@ -1964,6 +1964,10 @@ namespace Selnotor
                 }
 
                 setEditingFileName(filename);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this, "loadTuneFile() Error: " + ex.Message + "\n\n" + ex.StackTrace, "Selnotor", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -2011,8 +2015,8 @@ namespace Selnotor
             {
                 for (int i = 0; i < alllist.Count; i++)
                 {
-                    if ((selnotorElm = alllist.Item(i).SelectSingleNode("./Alias =\"" + sa[0] + "\"]")) != null)
-                        selnotorElm.SelectSingleNode("./Value").InnerText = sa[i];
+                    if ((selnotorElm = alllist.Item(i).SelectSingleNode("./SelnotorElement[Alias =\"" + sa[0] + "\"]")) != null)
+                        selnotorElm.SelectSingleNode("./Value").InnerText = sa[1];
                 }
 
             }

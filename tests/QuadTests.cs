@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml;
 using System.Windows.Forms.DataVisualization.Charting;
 using Xunit;
 using static Selnotor.Tests.ProgramFixture;
@@ -31,8 +32,7 @@ namespace Selnotor.Tests
 
         public void Dispose()
         {
-            p.Ui(() => p.Main.SetQuad(false));
-            p.WaitFor(() => !GlobalClass.QuadScan.IsScanning);
+            p.QuadOff();
             foreach (var kv in saved)
                 File.WriteAllText(Path.Combine("Config", kv.Key), kv.Value);
             p.Ui(() => { GlobalClass.XmlScanQuadDoc.LoadXml(saved["Default.scnq"]); GlobalClass.XmlCalQuadDoc.LoadXml(saved["Default.calq"]); });
@@ -135,6 +135,8 @@ namespace Selnotor.Tests
 
             Menu("Quad Scan On");
             Assert.True(p.WaitFor(() => !GlobalClass.QuadScan.IsScanning && !GlobalClass.QuadScan.IsConnected));
+            // The newest spectrum's highest bin is found at its own m/z.
+            p.Ui(() => Assert.Equal(GlobalClass.QuadScan.QuadSpecList.Last().Maxmz, GlobalClass.QuadScan.FindMaxMass(), 6));
             Assert.Empty(p.TakeBoxes());
         }
 
@@ -379,6 +381,77 @@ namespace Selnotor.Tests
             double[] ao2 = Enumerable.Range(0, a.GetLength(1)).Select(k => a[2, k]).ToArray();
             Assert.DoesNotContain(ao2, double.IsNaN);
             Assert.All(ao2, v => Assert.Equal(0.0, v));
+
+            // A table of one entry holds its value (10 gives -10 / 5 = -2.0) on every sample.
+            p.Ui(() =>
+            {
+                XmlNode pole = GlobalClass.XmlCalQuadDoc.SelectSingleNode("//QPole_Cal");
+                pole.InnerXml = "<Cal_Pole>18,10.0</Cal_Pole>";
+            });
+            Restart();
+            a = p.Ui(() => GlobalClass.QuadScan.dmassArray);
+            Assert.All(Enumerable.Range(0, a.GetLength(1)), k => Assert.Equal(-2.0, a[2, k]));
+            Assert.Empty(p.TakeBoxes());
+        }
+
+        // Scan off and on again, for new calibration or setup values; waits for the new output arrays.
+        void Restart()
+        {
+            double[,] old = GlobalClass.QuadScan.dmassArray;
+            p.QuadOff();
+            ScanOn();
+            Assert.True(p.WaitFor(() => GlobalClass.QuadScan.dmassArray != old));
+        }
+
+        // The mass ramp (ao0) is the same on every start from the same calibration, whatever table was read before it;
+        // an empty mass table gives the plain m/z scale, at the sample's 10 V per 650 m/z.
+        [Fact]
+        public void MassRampFollowsOnlyTheMassTable()
+        {
+            p.Ui(() =>
+            {
+                GlobalClass.XmlCalQuadDoc.SelectSingleNode("//QMass_Cal").InnerXml = "<Cal_Mass>18,0.5</Cal_Mass><Cal_Mass>69,0.5</Cal_Mass>";
+                GlobalClass.XmlCalQuadDoc.SelectSingleNode("//QMass_Prog_Cal").InnerXml = "<Cal_MProg>18,1</Cal_MProg><Cal_MProg>69,2</Cal_MProg><Cal_MProg>131,5</Cal_MProg>";
+            });
+            ScanOn();
+            double[] Ramp() { double[,] a = p.Ui(() => GlobalClass.QuadScan.dmassArray); return Enumerable.Range(0, a.GetLength(1)).Select(k => a[0, k]).ToArray(); }
+            double[] first = Ramp();
+            Restart();
+            Assert.Equal(first, Ramp());
+
+            p.Ui(() => GlobalClass.XmlCalQuadDoc.SelectSingleNode("//QMass_Cal").InnerXml = "");
+            Restart();
+            Assert.Equal(10 * 10.0 / 650, Ramp()[0], 9);
+            Assert.Empty(p.TakeBoxes());
+        }
+
+        // A scan whose bins don't fill the record evenly (10000 samples, Oversample 7, no post-scan: 1428.6 bins) keeps
+        // the whole bins and goes on drawing.
+        [Fact]
+        public void BinsThatDoNotFillTheRecordEvenlyKeepTheWholeOnes()
+        {
+            p.Ui(() =>
+            {
+                GlobalClass.XmlScanQuadDoc.SelectSingleNode("//QScan/Oversample").InnerText = "7";
+                GlobalClass.XmlScanQuadDoc.SelectSingleNode("//QScan/PostScan").InnerText = "0";
+            });
+            ScanOn();
+            Assert.True(p.WaitFor(() => GlobalClass.QuadScan.SpecCount >= 2 && GlobalClass.QuadScan.QuadSpecList.Count > 0));
+            Assert.Equal(1428, p.Ui(() => GlobalClass.QuadScan.QuadSpecList.Last().NumPoints));
+            Assert.Empty(p.TakeBoxes());
+        }
+
+        // A quad plot called with no spectrum list leaves the scope free, so the next scan is drawn.
+        [Fact]
+        public void APlotWithNoSpectrumListLeavesTheScopeFree()
+        {
+            List<Spectrum> list = GlobalClass.QuadScan.QuadSpecList;
+            try
+            {
+                p.Ui(() => { GlobalClass.QuadScan.QuadSpecList = null; Scope.PlotQuadReducedData(); });
+                Assert.False(GlobalClass.QuadScan.ScopeBusy);
+            }
+            finally { GlobalClass.QuadScan.QuadSpecList = list; }
         }
 
         // Quad Test > Auto (baseline) twice on the same signal: the baseline is kept and the noise it reports does not

@@ -390,6 +390,19 @@ namespace Selnotor.Tests
             Assert.Empty(p.TakeBoxes());
         }
 
+        // XY Normalize sets both axes to the traces' extremes, each rounded to ten, and moves no point.
+        [Fact]
+        public void XYNormalizeFitsTheAxesAndMovesNoPoint()
+        {
+            frmScope s = Quad();
+            string a = FileA();
+            Load(s, "bufferAToolStripMenuItem", a);
+            p.Ui(() => s.XYNormalize());
+            Assert.Equal(Read(a), Pts(s, "BufferA"));
+            Assert.Equal(new[] { 0.0, 100.0 }, p.Ui(() => new[] { s.chartScope.ChartAreas[0].AxisX.Minimum, s.chartScope.ChartAreas[0].AxisX.Maximum }));
+            Assert.Empty(p.TakeBoxes());
+        }
+
         static double Num(Match m, int g) => double.Parse(m.Groups[g].Value, NumberStyles.Any, CultureInfo.InvariantCulture);
 
         // Peak Pick and a click on a peak: the status bar gives its mass, height, full width at half height and resolution
@@ -478,6 +491,19 @@ namespace Selnotor.Tests
             Assert.Empty(p.TakeBoxes());
             Assert.Equal(Read(f1), Pts(t, "BufferB"));
             Same(Read(f2, 2, 1).Select(q => new[] { q[0], q[1] * 1000 }), Pts(mass, "BufferB"));
+
+            // Display > Centroid, then Profile again, redraws the mass scope's trace at the height it was drawn.
+            double[] peak = Pts(mass, "BufferB").OrderBy(q => q[1]).Last();
+            Press(mass, "buttonDisplay");
+            p.Ui(() =>
+            {
+                Form display = (Form)F(mass, "dlgScopeDisplay");
+                Find<RadioButton>(display, "radioButtonCentroid").Checked = true;
+                Find<RadioButton>(display, "radioButtonProfile").Checked = true;
+                display.Hide();
+            });
+            Assert.Contains(Pts(mass, "BufferB"), q => q[0] == peak[0] && q[1] == peak[1]);
+            Assert.Empty(p.TakeBoxes());
         }
 
         // Meter opens the meter window, which shows the spectrum mean that a scan hands to the scope.

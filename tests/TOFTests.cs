@@ -93,6 +93,32 @@ namespace Selnotor.Tests
             Assert.Empty(p.TakeBoxes());
         }
 
+        // The TOF Mass scope on Creep, zoomed in where the spectrum has no point, with a top label on a peak: each
+        // spectrum is drawn, the label anchored to its point, without an error box.
+        [Fact]
+        public void MassScopeOnCreepOffTheSpectrumWithATopLabelDrawsEachSpectrum()
+        {
+            Menu("TOF Mass Scope");
+            ComboBox mode = Find<ComboBox>(Mass, "cboScopeMode");
+            int first = p.Ui(() =>
+            {
+                mode.SelectedItem = "Creep";
+                Tof.topLabels["m/z 28"] = 10;
+                return Tof.SPECTRUM_COUNTER;
+            });
+            Menu("TOF Scan On");
+            try
+            {
+                // zoomed once the first spectra, which set the view to the whole trace, are drawn
+                Assert.True(p.WaitFor(() => Tof.SPECTRUM_COUNTER >= Math.Max(first + 1, 2), 30000));
+                int zoomed = p.Ui(() => { Mass.chartScope.ChartAreas[0].AxisX.ScaleView.Zoom(-1000, -900); return Tof.SPECTRUM_COUNTER; });
+                Assert.True(p.WaitFor(() => Tof.SPECTRUM_COUNTER >= zoomed + 2, 30000));
+                Assert.Contains("m/z 28", p.Ui(() => Mass.chartScope.Annotations.OfType<CalloutAnnotation>().Select(a => a.Text).ToArray()));
+            }
+            finally { ScanOff(); p.Ui(() => { Tof.topLabels.Clear(); mode.SelectedIndex = 0; Mass.chartScope.ChartAreas[0].AxisX.ScaleView.ZoomReset(0); }); }
+            Assert.Empty(p.TakeBoxes());
+        }
+
         // Setup > TOF Calibration: a new ion mass gets its theoretical time; Apply fits m = (c1·t + c2)² + c3 through the
         // three measured points, puts it in use and saves it.
         [Fact]

@@ -439,7 +439,7 @@ namespace Selnotor.Tests
                 Assert.Equal(n, p.Ui(() => Line(Trend, 0).Points.Count));
                 Assert.Empty(p.TakeBoxes());
             }
-            finally { p.Ui(() => p.Main.SetQuad(false)); p.WaitFor(() => !GlobalClass.QuadScan.IsScanning); }
+            finally { p.QuadOff(); }
         }
 
         // QGA real time in Trend mode (the box on its own pseudo-terminal): each listed mass is drawn in its own colour,
@@ -549,6 +549,70 @@ namespace Selnotor.Tests
                 Trend.StopRealTmDisplay();
             });
             Assert.Empty(p.TakeBoxes());
+        }
+
+        // A file too short for its header: opening it says so, and the file is not left open, so it can be written again.
+        [Fact]
+        public void AFileThatFailsToOpenIsNotLeftOpen()
+        {
+            string path = Path.Combine(dir, "short.trend");
+            File.WriteAllBytes(path, new byte[] { 5, 0 });
+            Open(path);
+            Assert.Contains(p.TakeBoxes(), b => b.Contains("ReadAndProcessMsdFile()"));
+            File.WriteAllBytes(path, new byte[0]);
+        }
+
+        // Saving a list while the same file object has another write open is refused, and that write goes on untouched.
+        [Fact]
+        public void SavingWhileAnotherWriteIsOpenLeavesThatWriteAlone()
+        {
+            string open = Path.Combine(dir, "open.msd"), other = Path.Combine(dir, "other.msd");
+            MsdFileIO m = new MsdFileIO();
+            p.Ui(() =>
+            {
+                m.InitializeWriting(open, InstrumentType.Quad, Ranges, "cfg", "tun", "cal", "scan");
+                m.ListSpectrum.Add(MakeSpectrum(InstrumentType.Quad, 1, T0));
+                m.WriteToBinaryFile(other, InstrumentType.Quad, "scan");
+            });
+            Assert.Contains(p.TakeBoxes(), b => b.Contains("Cannot initialize a write while another write is in progress"));
+            Assert.True(m.WriteInProgress);
+            m.EndWriting();
+            Assert.Empty(Read(open));
+        }
+
+        // The legacy layout read at fixed offsets: the spectrum after one of a single point is read from its own place.
+        [Fact]
+        public void ALegacyFileReadsTheSpectrumAfterAOnePointOne()
+        {
+            string path = Path.Combine(dir, "old.msd");
+            using (BinaryWriter w = new BinaryWriter(File.Create(path)))
+            {
+                w.Write(0);
+                w.Write(new byte[1820]);
+                foreach (int n in new[] { 1, 3 })
+                {
+                    w.Write(0); w.Write(0); w.Write(100u); w.Write(n); w.Write(0u);
+                    for (int i = 0; i < n; i++) w.Write(18f + i);
+                    for (int i = 0; i < n; i++) w.Write(50 + i);
+                }
+            }
+            List<Spectrum> specs = p.Ui(() => new MsdFileIO()._ReadAndProcessMsdFile(path));
+            Assert.Equal(new[] { 1, 3 }, specs.Select(s => s.NumPoints));
+            Assert.Equal(52, specs[1].MaxIntensity);
+            Assert.Empty(p.TakeBoxes());
+        }
+
+        // QGA real time started from outside the window, before its File menu was ever opened.
+        [Fact]
+        public void QgaRealTimeStartsBeforeTheFileMenuWasOpened()
+        {
+            frmTrendReview fresh = p.Ui(() => new frmTrendReview(p.Main));
+            try
+            {
+                p.Ui(() => fresh.StartQgaRealTmDisplay());
+                Assert.Empty(p.TakeBoxes());
+            }
+            finally { p.Ui(() => { GlobalClass.QGAScan.StopSavingData(); fresh.Dispose(); }); }
         }
 
         class DoubleTol : IEqualityComparer<double>

@@ -303,11 +303,12 @@ namespace Selnotor.Tests
             }
         }
 
-        // File > Save Tune File As, then Load Tune File, through their dialogs, which give '/' paths under Mono.
+        // File > Save Tune File As, then Load Tune File, through their dialogs, which give '/' paths under Mono; a broken
+        // file's Load is refused.
         [Fact]
         public void SaveAsThenLoadThroughTheFileDialogs()
         {
-            string mine = Path.Combine(Path.GetTempPath(), "htune-" + Guid.NewGuid().ToString("N") + ".tun");
+            string mine = Path.Combine(Path.GetTempPath(), "htune-" + Guid.NewGuid().ToString("N") + ".tun"), broken = mine + ".broken.tun";
             try
             {
                 using (new SavedState(p))
@@ -320,9 +321,16 @@ namespace Selnotor.Tests
                     Assert.Equal(mine, GlobalClass.caTunePathName.TrimEnd('\0'));
                     Assert.Contains(mine, p.Ui(() => tune.Text));
                     Assert.Empty(p.TakeBoxes());
+
+                    // A broken file is refused with a message; the tune loaded before stays the current one.
+                    File.WriteAllText(broken, "<SelnotorTune><SelnotorElement>");
+                    Ui.ChooseFile(p, () => Ui.Get<ToolStripMenuItem>(tune, "loadToolStripMenuItem").PerformClick(), broken);
+                    Assert.Contains(p.TakeBoxes(), b => b.Contains("loadTuneFile() Error"));
+                    Assert.Equal(mine, GlobalClass.caTunePathName.TrimEnd('\0'));
+                    Assert.Contains(mine, p.Ui(() => tune.Text));
                 }
             }
-            finally { File.Delete(mine); }
+            finally { File.Delete(mine); File.Delete(broken); }
         }
 
         // The configuration's Apply saves through its dialog; a second Apply starts from the '/' path the first one gave.
