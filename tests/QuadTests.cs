@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using System.Xml;
 using System.Windows.Forms.DataVisualization.Charting;
 using Xunit;
 using static Selnotor.Tests.ProgramFixture;
@@ -377,21 +376,22 @@ namespace Selnotor.Tests
         public void PoleBiasBelowTheFirstPoleMassIsTheFirstValue()
         {
             ScanOn();
-            double[,] a = p.Ui(() => GlobalClass.QuadScan.dmassArray);
-            double[] ao2 = Enumerable.Range(0, a.GetLength(1)).Select(k => a[2, k]).ToArray();
+            double[] ao2 = Output(2);
             Assert.DoesNotContain(ao2, double.IsNaN);
             Assert.All(ao2, v => Assert.Equal(0.0, v));
 
             // A table of one entry holds its value (10 gives -10 / 5 = -2.0) on every sample.
-            p.Ui(() =>
-            {
-                XmlNode pole = GlobalClass.XmlCalQuadDoc.SelectSingleNode("//QPole_Cal");
-                pole.InnerXml = "<Cal_Pole>18,10.0</Cal_Pole>";
-            });
+            p.Ui(() => GlobalClass.XmlCalQuadDoc.SelectSingleNode("//QPole_Cal").InnerXml = "<Cal_Pole>18,10.0</Cal_Pole>");
             Restart();
-            a = p.Ui(() => GlobalClass.QuadScan.dmassArray);
-            Assert.All(Enumerable.Range(0, a.GetLength(1)), k => Assert.Equal(-2.0, a[2, k]));
+            Assert.All(Output(2), v => Assert.Equal(-2.0, v));
             Assert.Empty(p.TakeBoxes());
+        }
+
+        // The samples that the running scan writes to analog output aoN.
+        double[] Output(int n)
+        {
+            double[,] a = p.Ui(() => GlobalClass.QuadScan.dmassArray);
+            return Enumerable.Range(0, a.GetLength(1)).Select(k => a[n, k]).ToArray();
         }
 
         // Scan off and on again, for new calibration or setup values; waits for the new output arrays.
@@ -414,14 +414,13 @@ namespace Selnotor.Tests
                 GlobalClass.XmlCalQuadDoc.SelectSingleNode("//QMass_Prog_Cal").InnerXml = "<Cal_MProg>18,1</Cal_MProg><Cal_MProg>69,2</Cal_MProg><Cal_MProg>131,5</Cal_MProg>";
             });
             ScanOn();
-            double[] Ramp() { double[,] a = p.Ui(() => GlobalClass.QuadScan.dmassArray); return Enumerable.Range(0, a.GetLength(1)).Select(k => a[0, k]).ToArray(); }
-            double[] first = Ramp();
+            double[] first = Output(0);
             Restart();
-            Assert.Equal(first, Ramp());
+            Assert.Equal(first, Output(0));
 
             p.Ui(() => GlobalClass.XmlCalQuadDoc.SelectSingleNode("//QMass_Cal").InnerXml = "");
             Restart();
-            Assert.Equal(10 * 10.0 / 650, Ramp()[0], 9);
+            Assert.Equal(10 * 10.0 / 650, Output(0)[0], 9);
             Assert.Empty(p.TakeBoxes());
         }
 
