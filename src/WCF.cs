@@ -28,7 +28,8 @@ namespace Selnotor
       {
           try
           {
-              return GlobalClass.FromOutsideWorld.Set(elmId, value);
+              // A set refreshes the tune or configuration window, so it runs on the UI thread.
+              return (string)GlobalClass.DlgMain.Invoke(new Func<string>(() => GlobalClass.FromOutsideWorld.Set(elmId, value)));
           }
           catch (Exception e)
           {
@@ -51,7 +52,7 @@ namespace Selnotor
       {
           try
           {
-              return GlobalClass.FromOutsideWorld.SetQuadScanStartMass(mass);
+              return (string)GlobalClass.DlgMain.Invoke(new Func<string>(() => GlobalClass.FromOutsideWorld.SetQuadScanStartMass(mass)));
           }
           catch (Exception e)
           {
@@ -62,7 +63,7 @@ namespace Selnotor
       {
           try
           {
-              return GlobalClass.FromOutsideWorld.SetQuadScanEndMass(mass);
+              return (string)GlobalClass.DlgMain.Invoke(new Func<string>(() => GlobalClass.FromOutsideWorld.SetQuadScanEndMass(mass)));
           }
           catch (Exception e)
           {

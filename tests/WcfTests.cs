@@ -157,7 +157,11 @@ namespace Selnotor.Tests
                 if (!GlobalClass.QuadScan.IsConnected) Menu("Quad Scan On");
                 Menu("Quad Scan Setup");
                 Assert.True(p.WaitFor(() => GlobalClass.QuadScan.IsScanning));
+                // A call from the service's (here the test's) thread sets the dialog's box on the UI thread.
+                bool? onUi = null;
+                p.Ui(() => Box("textBoxEndMass").TextChanged += (s, e) => onUi = !dlg.InvokeRequired);
                 Assert.Equal("Success", new SelnotorWCF().SetQuadScanEndMass(150));
+                Assert.True(onUi);
                 Assert.Equal("Success", new SelnotorWCF().SetQuadScanStartMass(50));
                 Assert.True(p.WaitFor(() =>
                 {
