@@ -415,8 +415,9 @@ namespace Selnotor
                 if(!dlgMain.IsDisposed)
                     dlgMain.UpdateTOFMessage("Scan: " + SpecCount.ToString());
 
+                // This runs on the card's thread, so the windows are refreshed on the UI thread.
                 if (!dlgMain.IsDisposed)
-                    dlgMain.Refresh();
+                    dlgMain.Invoke((MethodInvoker)dlgMain.Refresh);
 
                 // Update scope dialog
                 if (dlgScope != null && PlotData)
@@ -427,7 +428,7 @@ namespace Selnotor
                         dlgScope.UpdateMeter(TOFSpec.IntensitySums[0] / TOFSpec.NumPoints);
 
                     if (!dlgScope.IsDisposed)
-                        dlgScope.Refresh();
+                        dlgMain.Invoke((MethodInvoker)dlgScope.Refresh);
                 }
 
                 // Update profiler dialog
@@ -439,7 +440,7 @@ namespace Selnotor
                         dlgMain.dlgScopeProf.UpdateMeter(TOFSpec.IntensitySums[0] / TOFSpec.NumPoints);
 
                     if (!dlgMain.dlgScopeProf.IsDisposed)
-                        dlgMain.dlgScopeProf.Refresh();
+                        dlgMain.Invoke((MethodInvoker)dlgMain.dlgScopeProf.Refresh);
                 }
             }
             catch (Exception err)
